@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class AchievementsIcon : MonoBehaviour
+{
+    public Image iconImage;
+
+    public Sprite spriteAndroid;
+    public Sprite spriteIOS;
+
+    void Start()
+    {
+        iconImage.sprite = spriteAndroid;
+    }
+
+    public void OpenAchievements()
+    {
+        // Opens the active social platform's own achievements screen.
+        Social.ShowAchievementsUI();
+    }
+}

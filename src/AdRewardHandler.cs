@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.Analytics;
+using Lanretor.Util;
+
+public class AdRewardHandler : MonoBehaviour
+{
+    public RewardModal rewardModal;
+    public GameObject watchAdButton;
+    public int multiplier = 2;
+
+    public void ShowAd()
+    {
+        PA_AdManager.Instance.ShowAd(() =>
+        {
+            AwardReward();
+        }, null);
+    }
+
+    private void AwardReward()
+    {
+        watchAdButton.gameObject.SetActive(false);
+        Grid.rewardHandler.SetMultiplier(multiplier);
+        rewardModal.Close();
+    }
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class AudioPlayer : MonoBehaviour {
+
+  public AudioSource source;
+
+  public bool OnStart;
+  public bool OnAwake;
+
+  private void Start()
+  {
+    if (OnStart) {
+        Grid.soundManager.PlaySingle(source, "fire_impact");
+    }
+  }
+
+  /// <summary>
+  /// Plays on every frame while OnAwake is set.
+  /// </summary>
+  private void Update()
+  {
+    if (OnAwake)
+    {
+        Grid.soundManager.PlaySingle(source, "fire_impact");
+    }
+  }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Collect area for any BaseItem.
+/// </summary>
+public class BaseCollector : CollectArea<BaseItem> {
+
+}

@@ -1,0 +1,84 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// Tracks resting items inside its trigger and starts the clearer once one of them has stayed
+/// asleep.
+/// </summary>
+[RequireComponent(typeof(BlockClearer))]
+public class BlockChecker : MonoBehaviour {
+
+    public float WaitDuration = 2.0f;
+
+    private List<Rigidbody> list;
+    private BlockClearer clearer;
+    private Coroutine waitRoutine;
+
+	// Use this for initialization
+	void Start () {
+        list = new List<Rigidbody>();
+        clearer = GetComponent<BlockClearer>();
+	}
+
+    void OnTriggerEnter(Collider collider)
+    {
+
+        BaseItem item = collider.gameObject.GetComponent<BaseItem>();
+        Rigidbody body = collider.gameObject.GetComponent<Rigidbody>();
+
+        // Only objects with a BaseItem are tracked, and the Contains check stops duplicates when
+        // an object has several colliders.
+        if(item != null &&!list.Contains(body))
+        {
+            list.Add(body);
+        }
+    }
+
+    void OnTriggerExit(Collider collider)
+    {
+        Rigidbody body = collider.gameObject.GetComponent<Rigidbody>();
+
+        if(list.Contains(body))
+        {
+            list.Remove(body);
+        }
+    }
+
+    IEnumerator WaitRoutine()
+    {
+        // Fixed at 2 seconds, so the WaitDuration field does not change this delay.
+        yield return new WaitForSeconds(2.0f);
+
+        foreach (Rigidbody b in list)
+        {
+            // Checks again after the wait, so an item that started moving in the meantime does not
+            // trigger a clear.
+            if (b != null && b.IsSleeping())
+            {
+                clearer.BeginClear();
+                break;
+            }
+        }
+
+        // Cleared so that Update can start another check.
+        waitRoutine = null;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Only one check runs at a time, and none starts while the clearer is moving.
+        if (waitRoutine == null && !clearer.IsAnimated() && list.Count > 0)
+        {
+            foreach (Rigidbody b in list)
+            {
+                if (b != null && b.IsSleeping())
+                {
+                    waitRoutine = StartCoroutine(WaitRoutine());
+                    break;
+                }
+            }
+        }
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Collect area for crane items; all behaviour comes from CollectArea.
+/// </summary>
+public class CraneCollector : CollectArea<CraneItem> {
+
+}

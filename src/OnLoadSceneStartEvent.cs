@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Event with no data.
+/// </summary>
+public class OnLoadSceneStartEvent : GameEvent
+{
+}

@@ -1,0 +1,11 @@
+public class ReviewCancelModal : BaseModal 
+{
+    /// <summary>
+    /// Confirm raises OnConfirm, which sends the feedback e-mail, then closes.
+    /// </summary>
+    public override void Confirm()
+    {
+        base.Confirm();
+        Close();
+    }   
+}

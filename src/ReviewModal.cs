@@ -1,0 +1,7 @@
+/// <summary>
+/// All behaviour comes from BaseModal.
+/// </summary>
+public class ReviewModal : BaseModal 
+{
+    
+}

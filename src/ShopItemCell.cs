@@ -1,0 +1,79 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Coin, chest or membership cell in a grid row.
+/// </summary>
+public class ShopItemCell : MonoBehaviour {
+	public Image itemSprite;
+	public Text nameText;
+	public Text amountText;
+	public Text priceText;
+
+	private ShopItem item;
+
+	/// <summary>
+	/// Translates in Start, after SetItem has filled the name, matching the four English coin pack
+	/// names case-insensitively.
+	/// </summary>
+	private void Start() {
+		ChangeLanguage();
+	}
+
+	public void SetItem(ShopItem shopItem) {
+		item = shopItem;
+
+		nameText.text = shopItem.itemName;
+
+		if (shopItem.itemSprite != null) {
+			itemSprite.sprite = shopItem.itemSprite;
+			itemSprite.SetNativeSize();
+		}
+
+		if (amountText != null) {
+			amountText.enabled = true;
+			amountText.text = shopItem.GetQtyString();
+		}
+
+		// Items with zero or negative cost keep whatever price text the prefab has.
+		if (shopItem.cost > 0) {
+			priceText.text = shopItem.localizedPriceString;
+		}
+	}
+
+	private void ChangeLanguage(){
+		string nameCaturity = nameText.text.ToString().ToUpper();
+		if (nameText.text.ToString().ToUpper() == "HANDFUL OF COINS")
+		{
+			string hc = Grid.languageController.GetText("shop_coins_handful");
+			nameText.text = hc;
+		}
+		else if (nameText.text.ToString().ToUpper() == "BAG OF COINS")
+		{
+			string hc = Grid.languageController.GetText("shop_coins_bag");
+			nameText.text = hc;
+		}
+		else if (nameText.text.ToString().ToUpper() == "BOX OF COINS")
+		{
+			string hc = Grid.languageController.GetText("shop_coins_box");
+			nameText.text = hc;
+		}
+		else if (nameText.text.ToString().ToUpper() == "PURSE OF COINS")
+		{
+			string hc = Grid.languageController.GetText("shop_coins_purse");
+			nameText.text = hc;
+		}
+	}
+
+	public void SelectShopItem() {
+		ShowItem();
+	}
+
+	protected void ShowItem() {
+		Grid.shopManager.ShowItem(item);
+	}
+
+	public ShopItem Item {
+		get { return item; }
+	}
+}

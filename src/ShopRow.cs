@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ShopRow : ScriptableObject {
+    public ShopRowType rowType;
+}

@@ -1,0 +1,128 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+[RequireComponent (typeof (Cooldown))]
+public class WhackamolePowerup : BasePowerup, ICooldown {
+	
+	public Cooldown cooldown;
+    public Quantity quantity;
+	private Animator iconAnimator;
+	public Image enabledImage;
+
+    public AudioSource buttonSource;
+    public AudioSource powerupSource;
+
+    public Text pUpText;
+    public string audioKey;
+
+	private bool isEnabled = true;
+
+	void Start () {
+
+		Initialize();
+		
+		// Assigned in Start after Initialize, so anything in Initialize cannot rely on this field.
+		cooldown = GetComponent<Cooldown>();
+		cooldown.cooldownDelegate = this;
+
+		iconAnimator = GetComponent<Animator>();
+
+		SetCount();
+
+		Grid.powerupManager.OnUpdatePowerup += delegate(PowerupManager powerupManager, PowerupType powerupType) {
+			if (this.powerupType == powerupType) {
+				SetCount();
+			}
+		};
+
+        ChangeLanguage();
+
+	}
+
+    void ChangeLanguage(){
+        
+        string luckyWhackerKey = Grid.languageController.GetText("aw_powerup_lucky_whacker");
+        string zeroGravityKey = Grid.languageController.GetText("aw_powerup_zero_gravity");
+        string mightyMalletKey = Grid.languageController.GetText("aw_powerup_mighty_mallet");
+
+
+        // The serialized text acts as a placeholder key and is replaced with the localized name;
+        // other text is left as is.
+        if(pUpText.text == "MightyMalletKey"){
+            if(mightyMalletKey != null){
+                pUpText.text = mightyMalletKey;
+            }
+        }else if(pUpText.text == "ZeroGravityKey"){
+            if(zeroGravityKey != null){
+                pUpText.text = zeroGravityKey;
+            }
+        }else if(pUpText.text == "LuckyWhackerKey"){
+            if(luckyWhackerKey != null){
+                pUpText.text = luckyWhackerKey;
+            }
+        }
+
+
+    }
+
+	public void SetCount () {
+		int count = Grid.powerupManager.GetCount(powerupType);
+		quantity.SetCount(count);
+	}
+
+	public void EnablePowerup () {
+		isEnabled = true;
+	}
+
+	public void OnCooldownTimer(float percentage){
+		if(enabledImage != null)
+			enabledImage.fillAmount = percentage;
+	}
+	
+	public void OnCooldownFinished(){
+		if(iconAnimator != null)
+			iconAnimator.SetTrigger("enable");
+	}
+
+	bool CanUse (int amount) {
+		return isEnabled && !cooldown.IsOnCooldown && quantity.CanUse(amount);
+	}
+	
+	public bool IsOnCooldown () {
+		// Reports the isEnabled flag, which only EnablePowerup sets back; it is separate from
+		// cooldown.IsOnCooldown.
+		return !isEnabled;
+	}
+
+    public bool HasStock()
+    {
+        return quantity.CanUse(1);
+    }
+	
+	public override void Use (int amount) {
+		// A use needs the flag, a finished cooldown and enough stock; the button sound plays even
+		// on refusal.
+		if (CanUse(amount)) {
+			cooldown.StartCooldown();
+			quantity.Use(amount);
+			Grid.powerupManager.UsePowerup(powerupType, amount);
+			
+			base.Use(amount);
+			
+			// After one use the powerup stays disabled until EnablePowerup is called; ResetPowerup
+			// only finishes the cooldown.
+			isEnabled = false;
+
+            //sfx
+            Grid.soundManager.PlaySingle(powerupSource, audioKey, 1f, false);
+
+		}
+
+        Grid.soundManager.PlaySingle(buttonSource, "common_button", 1f, false);
+	}
+
+	public void ResetPowerup () {
+		cooldown.FinishCooldown();
+	}
+	
+}
