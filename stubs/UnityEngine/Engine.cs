@@ -52,6 +52,9 @@ namespace UnityEngine
 			s_Builders[index] = new KeyValuePair<string, Action>(name, build);
 		}
 
+		/// The scenes loaded now, in load order.
+		public static IEnumerable<Scene> LoadedScenes { get { return s_Loaded.Select(i => new Scene(i)).ToArray(); } }
+
 		/// Forgets every object, scene and pending call, so that a new run starts from nothing.
 		public static void Reset()
 		{
@@ -172,6 +175,11 @@ namespace UnityEngine
 		{
 			if (c is Behaviour b) s_PendingAwake.Add(b);
 			if (s_Defer == 0) FlushAwake();
+		}
+
+		internal static void QueueAwake(GameObject go)
+		{
+			s_PendingAwake.AddRange(go.GetComponentsInChildren<Behaviour>(true));
 		}
 
 		static void FlushAwake()

@@ -13,7 +13,13 @@ namespace UnityEngine
 		readonly int m_Id = ++s_NextId;
 		internal bool m_Destroyed;
 
-		public string name { get; set; }
+		string m_Name;
+
+		public string name
+		{
+			get { return this is Component c && c.m_GameObject != null ? c.m_GameObject.m_Name : m_Name; }
+			set { if (this is Component c && c.m_GameObject != null) c.m_GameObject.m_Name = value; else m_Name = value; }
+		}
 
 		public int GetInstanceID() { return m_Id; }
 
@@ -108,6 +114,7 @@ namespace UnityEngine
 				if (parent != null) clone.transform.SetParent(parent, worldStays);
 				else clone.SetScene(Engine.SceneForNewObjects);
 				if (place != null) place(clone.transform);
+				Engine.QueueAwake(clone);
 			}
 			return original is GameObject ? clone : map[original];
 		}
