@@ -66,5 +66,8 @@ namespace UnityEngine.Purchasing
 	{
 		public Product(ProductDefinition definition) { this.definition = definition; }
 		public ProductDefinition definition { get; private set; }
+		public string receipt { get; internal set; }
+		public string transactionID { get; internal set; }
+		public bool hasReceipt { get { return !string.IsNullOrEmpty(receipt); } }
 	}
 }
