@@ -1,5 +1,6 @@
 // Stands in for the Unity engine's platform classes: Time, Application (the Android player),
-// Screen, Debug (printing to stdout), the attributes, WWW.EscapeURL and the Android Java bridge.
+// SystemInfo's device id, Screen, Debug (printing to stdout), the attributes, WWW.EscapeURL and the
+// Android Java bridge.
 using System;
 
 namespace UnityEngine
@@ -28,6 +29,20 @@ namespace UnityEngine
 			}
 		}
 		public static void OpenURL(string url) { Debug.Log("[Application] OpenURL " + url); }
+	}
+
+	public static class SystemInfo
+	{
+		/// The device's id, a hash of its storage: a device here is its persistentDataPath, so two
+		/// data folders are two devices.
+		public static string deviceUniqueIdentifier
+		{
+			get
+			{
+				byte[] path = System.Text.Encoding.UTF8.GetBytes(System.IO.Path.GetFullPath(Application.persistentDataPath));
+				return Convert.ToHexString(System.Security.Cryptography.MD5.HashData(path)).ToLowerInvariant();
+			}
+		}
 	}
 
 	public static class Screen
