@@ -1,0 +1,6 @@
+public enum BallType
+{
+    Regular,
+    Time,
+    Prize,
+}

@@ -1,0 +1,5 @@
+public enum BundleType
+{
+    Starter,
+    Giveaway,
+}

@@ -1,0 +1,7 @@
+public enum ChestType
+{
+    Bronze,
+    Silver,
+    Golden,
+    Powerup,
+}

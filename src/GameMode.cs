@@ -1,0 +1,6 @@
+public enum GameMode
+{
+    NewGame,
+    Continue,
+    GameOver,
+}

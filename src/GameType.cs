@@ -1,0 +1,7 @@
+public enum GameType
+{
+    UFOCatcher,
+    CoinPusher,
+    AlienWhacker,
+    HoopHero,
+}

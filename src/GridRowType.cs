@@ -1,0 +1,6 @@
+public enum GridRowType
+{
+    Coin,
+    Chest,
+    Membership,
+}

@@ -1,0 +1,6 @@
+public enum HoopState
+{
+    Stopped,
+    Started,
+    Paused,
+}

@@ -1,0 +1,8 @@
+public enum ItemType
+{
+    Coin,
+    Chest,
+    Membership,
+    Powerup,
+    Promo,
+}

@@ -1,0 +1,6 @@
+public enum MachineState
+{
+    Stopped,
+    Started,
+    Paused,
+}

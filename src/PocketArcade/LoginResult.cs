@@ -1,0 +1,9 @@
+namespace PocketArcade
+{
+    public enum LoginResult
+    {
+        Success,
+        Failed,
+        Cancelled,
+    }
+}

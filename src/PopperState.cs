@@ -1,0 +1,6 @@
+public enum PopperState
+{
+    Returned,
+    Popped,
+    Floating,
+}

@@ -1,0 +1,5 @@
+public enum RoundType
+{
+    Normal,
+    Bonus,
+}

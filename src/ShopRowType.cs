@@ -1,0 +1,7 @@
+public enum ShopRowType
+{
+    Header,
+    ItemGrid,
+    ItemSingle,
+    ItemBundle,
+}

@@ -1,0 +1,6 @@
+public enum SingleRowType
+{
+    Promo,
+    MembershipPromo,
+    Powerup,
+}
