@@ -1,0 +1,7 @@
+namespace CoinDozer
+{
+	public interface IPrizeManager
+	{
+		void SpawnPrize(int qty);
+	}
+}

@@ -1,0 +1,4 @@
+public interface ILife
+{
+    void OnLifeEmpty();
+}
