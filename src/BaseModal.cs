@@ -46,9 +46,9 @@ public class BaseModal : ModalChild
 
     protected virtual void OnHide()
     {
-        if (onTransitionFinishedListener != null)
+        if (_onClose != null)
         {
-            onTransitionFinishedListener();
+            _onClose();
         }
 
         panel.transform.localScale = Vector3.zero;
