@@ -90,13 +90,13 @@ public class FacebookLoginModal : BaseModal
     {
         if(FacebookManager.Instance.IsLoggedIn)
         {
-            if (!Grid.rewardsManager.HasClaimedReward(RewardType.FB_Login))
+            if (!Grid.rewardsManager.HasClaimedReward(RewardType.FacebookLogin))
             {
                 // The animation starts before the claim is recorded; ClaimReward runs right after,
                 // so a repeat sync cannot award twice.
                 ShowReward();
-                Grid.rewardsManager.ClaimReward(RewardType.FB_Login);
-                RewardData rewardData = Grid.rewardsManager.GetRewardData(RewardType.FB_Login);
+                Grid.rewardsManager.ClaimReward(RewardType.FacebookLogin);
+                RewardData rewardData = Grid.rewardsManager.GetRewardData(RewardType.FacebookLogin);
                 // StartingCoins is set before AwardRewards, so the award begins from the reward
                 // data's starting value.
                 Grid.coinManager.StartingCoins = rewardData.startingCoins;
