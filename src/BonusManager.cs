@@ -272,7 +272,7 @@ public class BonusManager : MonoBehaviour
         // after the three prize balls.
         ballManager.CanSpawnOnDestroy = !_isActivated;
 
-        AccountManager.Instance.SaveData.IncrementStat("Bonus_Round_Played");
+        AccountManager.Instance.SaveData.IncrementStat("Bonus_Round_Played", 1);
 
         Grid.achievementReporter.CheckStat("Bonus_Round_Played");
     }
