@@ -28,6 +28,7 @@ namespace Host
 		{
 			Debug.Output = _out.WriteLine;
 			Engine.Reset();
+			Vungle.Reset();
 			Scenes.Register();
 			Engine.LoadFirstScene(0);
 		}

@@ -12,6 +12,7 @@ namespace Host
 			var holder = Host.Build.Obj("_holder");
 			holder.Add<Managers>();
 			Host.Build.Obj("EventSystem").Add<EventSystem>();
+			Session.ResetGrid();
 		}
 	}
 }
