@@ -47,6 +47,13 @@ namespace UnityEngine
 		{
 			var rt = new RectTransform();
 			rt.CopyRect(from);
+			// The new transform takes the old one's place in the hierarchy, with its children and
+			// local position, rotation and scale.
+			var old = m_Transform;
+			rt.m_Parent = old.m_Parent;
+			if (old.m_Parent != null) old.m_Parent.m_Children[old.m_Parent.m_Children.IndexOf(old)] = rt;
+			foreach (var child in old.m_Children) { child.m_Parent = rt; rt.m_Children.Add(child); }
+			rt.localPosition = old.localPosition; rt.localRotation = old.localRotation; rt.localScale = old.localScale;
 			m_Components[0] = rt;
 			rt.m_GameObject = this;
 			m_Transform = rt;
