@@ -191,7 +191,23 @@ namespace UnityEngine.UI
 
 	public class InputField : Selectable
 	{
+		[Serializable]
+		public class OnChangeEvent : UnityEvent<string> { }
+
 		[SerializeField] string m_Text = "";
-		public string text { get { return m_Text; } set { m_Text = value ?? ""; } }
+		[SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
+		public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+		/// Setting a different text raises onValueChanged, as typing does.
+		public string text
+		{
+			get { return m_Text; }
+			set
+			{
+				value = value ?? "";
+				if (value == m_Text) return;
+				m_Text = value;
+				m_OnValueChanged.Invoke(value);
+			}
+		}
 	}
 }
