@@ -1,5 +1,7 @@
 // Build index 0, the preload scene: the `_holder` object with the persistent managers, and the
-// persistent UI that later scenes reach.
+// persistent UI that later scenes reach: the loading screen, the spinner, the modal canvas with
+// every modal group and the coin panel, the alerts that managers show themselves, and the reward
+// particles; and the splash.
 using System.Collections.Generic;
 using System.Linq;
 using Lanretor.Data;
@@ -8,6 +10,7 @@ using Lanretor.PlayFab;
 using Lanretor.Social;
 using Lanretor.Util;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
@@ -20,9 +23,12 @@ namespace Host
 
 		public static void Build()
 		{
+			DailyCell("DailyCell", false);
+			DailyCell("DailyCellLarge", true);
 			Assets.Load("shopitems");
 			Assets.Load("preload");
 			Assets.Load("menu");
+			var shopItems = Assets.Get<ShopItemListData>("ShopItemList");
 
 			var holder = Host.Build.Obj("_holder");
 			holder.Add<Managers>();
@@ -31,33 +37,14 @@ namespace Host
 			holder.Add<PlayFabManager>();
 			holder.Add<PlayFabSyncManager>();
 			holder.Add<AccountManager>();
-
-			// The persistent UI, each canvas kept across scene loads.
-			var alerts = Canvas("AlertCanvas");
-			var spinnerCanvas = Canvas("SpinnerCanvas");
-			Host.Build.Image("Spinner", spinnerCanvas);
-			spinnerCanvas.SetActive(false);
-			var loading = LoadingScreen();
-			var modalCanvas = Canvas("ModalCanvas");
-			var credits = Host.Build.UI("Credits", modalCanvas).Inactive();
-
-			holder.Add<Spinner>().spinnerCanvas = spinnerCanvas;
+			var spinner = holder.Add<Spinner>();
 			var modalManager = holder.Add<ModalManager>();
-			modalManager.modalCanvas = modalCanvas;
-			modalManager.modalGroupList = new List<ModalGroup>();
-			holder.Add<InitialRewardManager>();
-			holder.Add<DailyRewardManager>(d =>
-			{
-				d.creditsObject = credits;
-				d.dailyListData = Assets.Get<DailyRewardList>("DailyRewardList");
-				d.rewardListData = Assets.Get<GameRewardList>("GameRewardList");
-			});
+			var initialReward = holder.Add<InitialRewardManager>();
+			var dailyReward = holder.Add<DailyRewardManager>();
 			holder.Add<FacebookHandler>();
 			holder.Add<CloudSyncManager>();
-			holder.Add<LanguageController>();
-			var permissionModal = Modal<GrantPermissionInfoModal>("PermissionInfoModal", alerts);
-			holder.Add<GrantPermissionManager>().grantPermissionInfoModal = PermissionInfo(permissionModal);
-			permissionModal.gameObject.SetActive(false);
+			var language = holder.Add<LanguageController>();
+			var permission = holder.Add<GrantPermissionManager>();
 			holder.Add<AchievementReporter>(a =>
 			{
 				a.achievementList = Assets.Get<AchievementList>("AchievementList");
@@ -65,20 +52,21 @@ namespace Host
 				a.minutesGracePeriod = 5;
 			});
 			holder.Add<PrizeManager>().prizeList = Assets.Get<WallListData>("WallListData");
-			holder.Add<ShopManager>().shopItemData = Assets.Get<ShopItemListData>("ShopItemList");
+			holder.Add<ShopManager>().shopItemData = shopItems;
 			holder.Add<RewardHandler>();
-			var gameManager = holder.Add<GameManager>();
-			gameManager.bootSource = Host.Build.Obj("BootAudio", holder).Add<AudioSource>();
-			gameManager.bgmClip = Assets.Clip("bgm_menu");
-			gameManager.gameMusicList = new List<GameMusic>
+			var gameManager = holder.Add<GameManager>(g =>
 			{
-				new GameMusic { scene = GameScene.MainMenu, bgm = Assets.Clip("bgm_menu") },
-				new GameMusic { scene = GameScene.CraneGame, bgm = Assets.Clip("bgm_crane") },
-				new GameMusic { scene = GameScene.CoinPusher, bgm = Assets.Clip("bgm_pusher") },
-				new GameMusic { scene = GameScene.AlienWhacker, bgm = Assets.Clip("bgm_whacker") },
-				new GameMusic { scene = GameScene.HoopHero, bgm = Assets.Clip("bgm_hoop") },
-			};
-			Common.CoinPanel(modalCanvas, gameManager);
+				g.bootSource = Host.Build.Obj("BootAudio", holder).Add<AudioSource>();
+				g.bgmClip = Assets.Clip("bgm_menu");
+				g.gameMusicList = new List<GameMusic>
+				{
+					new GameMusic { scene = GameScene.MainMenu, bgm = Assets.Clip("bgm_menu") },
+					new GameMusic { scene = GameScene.CraneGame, bgm = Assets.Clip("bgm_crane") },
+					new GameMusic { scene = GameScene.CoinPusher, bgm = Assets.Clip("bgm_pusher") },
+					new GameMusic { scene = GameScene.AlienWhacker, bgm = Assets.Clip("bgm_whacker") },
+					new GameMusic { scene = GameScene.HoopHero, bgm = Assets.Clip("bgm_hoop") },
+				};
+			});
 			holder.Add<CoinManager>(c =>
 			{
 				c.coinTimer = Timer(holder, "CoinTimer", 300f);
@@ -86,7 +74,7 @@ namespace Host
 				c.coinLimit = 50;
 			});
 			var membership = holder.Add<MembershipManager>();
-			membership.shopItemData = Assets.Get<ShopItemListData>("ShopItemList");
+			membership.shopItemData = shopItems;
 			holder.Add<RewardsManager>(r =>
 			{
 				r.rewardList = Assets.Get<GameRewardList>("GameRewardList");
@@ -105,30 +93,93 @@ namespace Host
 			holder.Add<PowerupManager>();
 			holder.Add<PA_Leaderboards>();
 			holder.Add<GameCenterController>();
-			holder.Add<PromoHandler>();
+			var promo = holder.Add<PromoHandler>();
 			holder.Add<FacebookManager>();
-			holder.Add<PurchaseManager>().productIds = Assets.Get<ShopItemListData>("ShopItemList").shopItemList
+			holder.Add<PurchaseManager>().productIds = shopItems.shopItemList
 				.Where(i => i.costType == CostType.Hard).Select(i => i.itemStoreCode).ToList();
-			holder.Add<PA_AdManager>().adFailModal = AdFailed(alerts);
+			var ads = holder.Add<PA_AdManager>();
+			ads.adMobInterval = 3;
 			holder.Add<PAAdManager>();
 			holder.Add<LocalNotificationManager>();
 			holder.Add<AndroidHandler>();
-			holder.Add<ReviewHandler>(r =>
+			var review = holder.Add<ReviewHandler>();
+			review.maxExitCount = 20;
+
+			var loading = Canvas("LoadingScreen");
+			LoadingScreen(loading);
+			spinner.spinnerCanvas = Host.Build.UI("Spinner", Canvas("SpinnerCanvas"));
+			Host.Build.Image("SpinnerImage", spinner.spinnerCanvas);
+			spinner.spinnerCanvas.SetActive(false);
+
+			// The modals, shown by the ModalManager while a group is queued.
+			var modalCanvas = Host.Build.UI("Modals", Canvas("ModalCanvas"));
+			var coinPanel = Common.CoinPanel(modalCanvas, gameManager);
+			var shared = Rewarder("ParticleRewarder", modalCanvas, coinPanel);
+			var credits = Host.Build.UI("Credits", modalCanvas);
+			Host.Build.Text("CreditsTitle", credits, "Credits");
+			Host.Build.Button("CreditsCloseButton", credits, credits, "SetActive", false);
+			credits.SetActive(false);
+			modalManager.modalCanvas = modalCanvas;
+			modalManager.modalGroupList = new List<ModalGroup>
 			{
-				r.reviewModal = Review<ReviewModal>(alerts, "ReviewModal", r, "PositiveButton", "NegativeButton");
-				r.reviewConfirmModal = Review<ReviewConfirmModal>(alerts, "ReviewConfirmModal", null, null, null);
-				r.reviewCancelModal = Review<ReviewCancelModal>(alerts, "ReviewCancelModal", null, null, null);
-				r.maxExitCount = 20;
+				Settings(modalCanvas, coinPanel, credits, language),
+				CloudSync(modalCanvas, coinPanel),
+				Facebook(modalCanvas, coinPanel),
+				Daily(modalCanvas, coinPanel),
+				Initial(modalCanvas, coinPanel, credits),
+				Promo(modalCanvas, coinPanel, promo),
+				ShopItemInfo(modalCanvas, coinPanel, shared),
+				NoCoins(modalCanvas, coinPanel),
+				NoPowerups(modalCanvas, coinPanel),
+				Group<GrantPermissionModalGroup>("GrantPermissionGroup", modalCanvas, ModalGroupType.GrantPermission, coinPanel, false,
+					g => g.grantPermissionInfoModal = PermissionInfo("GrantPermissionModal", g.gameObject)),
+			};
+			dailyReward.creditsObject = credits;
+			dailyReward.dailyListData = Assets.Get<DailyRewardList>("DailyRewardList");
+			dailyReward.rewardListData = Assets.Get<GameRewardList>("GameRewardList");
+			modalCanvas.SetActive(false);
+
+			// The alerts that managers show by themselves, outside the modal queue.
+			var alerts = Canvas("AlertCanvas");
+			ads.adFailModal = Modal<AdFailedModal>("AdFailedModal", alerts, m =>
+			{
+				m.titleText = Host.Build.Text("AdFailedTitle", m.panel, "Video Unavailable");
+				m.descriptionText = Host.Build.Text("AdFailedDescription", m.panel);
+				Host.Build.Button("AdFailedOkButton", m.panel, m, "CloseModal");
+			});
+			permission.grantPermissionInfoModal = PermissionInfo("PermissionInfoModal", alerts);
+			permission.grantPermissionInfoModal.gameObject.SetActive(false);
+			review.reviewModal = Modal<ReviewModal>("ReviewModal", alerts, m =>
+			{
+				Host.Build.Text("ReviewText", m.panel, "Enjoying the game?");
+				Host.Build.Button("ReviewYesButton", m.panel, review, "PositiveButton");
+				Host.Build.Button("ReviewNoButton", m.panel, review, "NegativeButton");
+				Host.Build.Button("ReviewCloseButton", m.panel, m, "Close");
+			});
+			review.reviewConfirmModal = Modal<ReviewConfirmModal>("ReviewConfirmModal", alerts, m =>
+			{
+				Host.Build.Text("ReviewConfirmText", m.panel, "Please rate us on the store!");
+				Host.Build.Button("ReviewRateButton", m.panel, m, "Confirm");
+				Host.Build.Button("ReviewConfirmCloseButton", m.panel, m, "Close");
+			});
+			review.reviewCancelModal = Modal<ReviewCancelModal>("ReviewCancelModal", alerts, m =>
+			{
+				Host.Build.Text("ReviewCancelText", m.panel, "Tell us how to make the game better.");
+				Host.Build.Button("ReviewFeedbackButton", m.panel, m, "Confirm");
+				Host.Build.Button("ReviewCancelCloseButton", m.panel, m, "Close");
 			});
 
-			modalCanvas.SetActive(false);
+			// The reward particles fly over everything to the coin panel.
+			var particles = Canvas("RewardParticleCanvas");
+			var spawner = particles.Add<PACurrencySpawner>();
+			spawner.pairs = new List<SpritePair> { new SpritePair("coins", Assets.Sprite("coin_particle")) };
+			spawner.Set("burstPrefab", Burst());
 
 			var events = Host.Build.Obj("EventSystem");
 			events.Add<EventSystem>();
 			events.Add<DontDestroyOnLoad>();
 
-			var splash = Host.Build.Obj("Splash");
-			splash.Add<Splash>(s =>
+			Host.Build.Obj("Splash").Add<Splash>(s =>
 			{
 				s.loadTime = 4f;
 				s.splashImage = Host.Build.Image("SplashImage", Canvas("SplashCanvas", false)).gameObject;
@@ -154,9 +205,8 @@ namespace Host
 
 		/// The loading screen's doors, closed at the start: the door clip's events load the next
 		/// scene once they have closed and report the load finished once they have opened again.
-		static GameObject LoadingScreen()
+		static void LoadingScreen(GameObject go)
 		{
-			var go = Canvas("LoadingScreen");
 			var doors = go.Add<Animator>();
 			doors.SetBool("isDoorOpen", false);
 			doors.AddClipEvent("isDoorOpen", false, "OnDoorsOpenClose", 0.3f);
@@ -164,67 +214,416 @@ namespace Host
 			doors.AddClipEvent("isDoorOpen", false, "StartLoadAction", 0.5f);
 			doors.AddClipEvent("isDoorOpen", true, "OnDoorsOpenClose", 0.2f);
 			doors.AddClipEvent("isDoorOpen", true, "FinishLoadAction", 0.5f);
-			go.Add<AudioSource>();
 			var screen = go.Add<LoadingScreen>();
+			screen.audioSource = go.Add<AudioSource>();
 			screen.doorAnimator = doors;
-			screen.audioSource = go.GetComponent<AudioSource>();
-			return go;
+		}
+
+		/// A modal group on the modal canvas.
+		static T Group<T>(string name, GameObject canvas, ModalGroupType type, GameObject coinPanel, bool usesCoinPanel, System.Action<T> fill) where T : ModalGroup
+		{
+			var group = Host.Build.UI(name, canvas).Add<T>();
+			group.groupType = type;
+			group.coinPanel = coinPanel;
+			group.usesCoinPanel = usesCoinPanel;
+			fill(group);
+			return group;
 		}
 
 		/// A modal: its panel, hidden (scale zero) until the show clip grows it, and its Animator,
 		/// whose show and hide clips end in the OnShow and OnHide events.
-		static T Modal<T>(string name, GameObject parent) where T : BaseModal
+		static T Modal<T>(string name, GameObject parent, System.Action<T> fill = null) where T : BaseModal
 		{
 			var go = Host.Build.UI(name, parent);
 			var modal = go.Add<T>();
-			modal.panel = Host.Build.UI("Panel", go);
+			modal.panel = Host.Build.UI(name + "Panel", go);
 			modal.panel.transform.localScale = Vector3.zero;
 			go.Add<PanelClip>().panel = modal.panel;
-			modal.anim = Host.Build.Animator(go, ("showTrigger", null, "GrowPanel", 0f),
-				("showTrigger", null, "OnShow", ModalClip), ("hideTrigger", null, "OnHide", ModalClip));
+			modal.anim = Host.Build.Animator(go, ("showTrigger", null, "GrowPanel", 0f), ("showTrigger", null, "OnShow", ModalClip),
+				("hideTrigger", null, "OnHide", ModalClip), ("hideTrigger", null, "ShrinkPanel", ModalClip));
+			if (fill != null)
+				fill(modal);
 			return modal;
 		}
 
-		static GrantPermissionInfoModal PermissionInfo(GrantPermissionInfoModal modal)
+		/// A particle rewarder: particles fly from its spawn point to the coin panel, which counts up.
+		static ParticleRewarder Rewarder(string name, GameObject parent, GameObject coinPanel)
 		{
-			var panel = modal.panel;
-			modal.adPermissionDetails = Host.Build.Text("PermissionDetails", panel, "Videos need permission to save files on your device.");
-			var allow = Host.Build.Button("AllowButton", panel, modal, "Allow");
-			modal.allowText = Host.Build.Text("AllowText", allow.gameObject, "Allow");
-			var deny = Host.Build.Button("DenyButton", panel, modal, "Deny");
-			modal.denyText = Host.Build.Text("DenyText", deny.gameObject, "Cancel");
-			return modal;
+			var rewarder = Host.Build.UI(name, parent).Add<ParticleRewarder>();
+			rewarder.spawnPoint = rewarder.transform;
+			rewarder.panel = coinPanel.GetComponent<CoinPanel>();
+			rewarder.didCompleteAnim = new UnityEvent();
+			return rewarder;
 		}
 
-		static AdFailedModal AdFailed(GameObject parent)
+		/// The modal that shows one reward: OK claims it (an openable one plays the open clip, whose
+		/// events burst the particle effect and then hide the modal), and the watch-ad button doubles
+		/// it where the group binds one.
+		static T Reward<T>(string name, GameObject parent, GameObject coinPanel) where T : RewardModal
 		{
-			var modal = Modal<AdFailedModal>("AdFailedModal", parent);
-			modal.titleText = Host.Build.Text("AdFailedTitle", modal.panel, "Video Unavailable");
-			modal.descriptionText = Host.Build.Text("AdFailedDescription", modal.panel, "No videos are available right now.");
-			Host.Build.Button("AdFailedOkButton", modal.panel, modal, "CloseModal");
-			return modal;
-		}
-
-		/// The review prompt (yes and no go to the handler) and its two follow-ups (confirm, close).
-		static T Review<T>(GameObject parent, string name, ReviewHandler handler, string yes, string no) where T : BaseModal
-		{
-			var modal = Modal<T>(name, parent);
-			if (handler != null)
+			return Modal<T>(name, parent, m =>
 			{
-				Host.Build.Text(name + "Text", modal.panel, "Enjoying the game?");
-				Host.Build.Button(name + "YesButton", modal.panel, handler, yes);
-				Host.Build.Button(name + "NoButton", modal.panel, handler, no);
-			}
-			else
-			{
-				Host.Build.Text(name + "Text", modal.panel, typeof(T) == typeof(ReviewConfirmModal) ? "Rate us on the store?" : "Send us your feedback?");
-				Host.Build.Button(name + "ConfirmButton", modal.panel, modal, "Confirm");
-			}
-			Host.Build.Button(name + "CloseButton", modal.panel, modal, "Close");
-			return modal;
+				m.anim.AddClipEvent("openRewardTrigger", null, "OnRewardOpen", 0.5f);
+				m.anim.AddClipEvent("openRewardTrigger", null, "OnRewardOpenFinished", 1.5f);
+				m.awesomeText = Host.Build.Text(name + "Title", m.panel, "Awesome!");
+				m.title = m.awesomeText;
+				m.image = Host.Build.Image(name + "Image", m.panel);
+				m.message = Host.Build.Text(name + "Message", m.panel);
+				var ok = Host.Build.Button(name + "OkButton", m.panel, m, "Confirm");
+				m.button = Host.Build.Text(name + "OkText", ok.gameObject, "OK");
+				m.watchAdButton = Host.Build.UI(name + "WatchAd", m.panel);
+				m.watchVideoToDouble = Host.Build.Text(name + "WatchAdText", m.watchAdButton, "Watch a video to double your rewards!");
+				m.watchAdButton.SetActive(false);
+				m.particleRewarderOrigin = m.image.transform;
+				m.particleRewarder = Rewarder(name + "Rewarder", m.panel, coinPanel);
+				var effect = Host.Build.Obj("RewardOpenEffect");
+				effect.Add<ParticleSystem>();
+				m.particleEffect = Host.Build.Prefab(effect);
+			});
 		}
 
-		/// The scale curve of a modal's show clip: the clip grows the panel from nothing to full size.
+		static SettingsModalGroup Settings(GameObject canvas, GameObject coinPanel, GameObject credits, LanguageController language)
+		{
+			return Group<SettingsModalGroup>("SettingsGroup", canvas, ModalGroupType.Settings, coinPanel, false, g =>
+			{
+				g.creditsObject = credits;
+				g.settingsModal = Modal<SettingsModal>("SettingsModal", g.gameObject, m =>
+				{
+					var p = m.panel;
+					m.creditsObject = credits;
+					m.settingsText = Host.Build.Text("SettingsTitle", p, "Settings");
+					m.music = Host.Build.Text("MusicLabel", p, "Music");
+					m.musicSlider = Switch("Music", p, m, "ToggleMusic");
+					m.sfx = Host.Build.Text("SfxLabel", p, "Sound Effects");
+					m.sfxSlider = Switch("Sfx", p, m, "ToggleSFX");
+					m.onText = new[] { m.musicSlider.offText.transform.parent.Find("MusicOn").GetComponent<Text>(), m.sfxSlider.offText.transform.parent.Find("SfxOn").GetComponent<Text>() };
+					m.offText = new[] { m.musicSlider.offText.GetComponent<Text>(), m.sfxSlider.offText.GetComponent<Text>() };
+					m.languageLabelText = Host.Build.Text("LanguageLabel", p, "Language");
+					m.selectedLanguageText = Host.Build.Text("SelectedLanguage", p, "ENGLISH");
+					m.moreGames = Host.Build.Text("MoreGamesText", Host.Build.Button("MoreGamesButton", p, m, "OpenMoreGames").gameObject, "More Games");
+					m.creditsText = Host.Build.Text("CreditsText", Host.Build.Button("CreditsButton", p, m, "ShowCredits").gameObject, "Credits");
+					m.privacyPolicy = Host.Build.Text("PrivacyPolicyText", Host.Build.Button("PrivacyPolicyButton", p, m, "PrivacyPolicy").gameObject, "Privacy Policy");
+					m.dailyRewardsText = Host.Build.Text("DailyRewardsText", Host.Build.Button("DailyRewardsButton", p, m, "ShowDailyReward").gameObject, "Daily Rewards");
+					Host.Build.Button("RestorePurchasesButton", p, m, "RestorePurchases");
+					Host.Build.Button("SettingsFacebookLoginButton", p, m, "OpenFacebookLogin");
+					m.facebookLogoutButton = Host.Build.Button("FacebookLogoutButton", p, m, "LogoutFromFacebook").gameObject;
+					m.playFabId = Host.Build.Text("PlayFabId", p);
+					m.applicationVersion = Host.Build.Text("GameVersion", p);
+					Host.Build.Button("GameVersionButton", m.applicationVersion.gameObject, m, "ShowCheatPanel");
+					m.cheatPanel = CheatPanel(p);
+					Host.Build.Button("SettingsCloseButton", p, m, "Close");
+
+					m.languageModal = Modal<LanguageModal>("LanguageModal", g.gameObject);
+					m.confirmationModal = Modal<LanguageModal>("LanguageConfirmModal", g.gameObject, c =>
+					{
+						c.languageButtons = new LanguageButton[0];
+						language.confirmationDescription = Host.Build.Text("LanguageConfirmText", c.panel);
+						var yes = Host.Build.Button("LanguageConfirmButton", c.panel, language, "SetLanguage");
+						yes.onClick.AddPersistentListener(c, "Close");
+						yes.onClick.AddPersistentListener(m.languageModal, "Close");
+						m.confirmButtonText = Host.Build.Text("LanguageConfirmButtonText", yes.gameObject, "Confirm");
+						m.denyButtonText = Host.Build.Text("LanguageDenyButtonText", Host.Build.Button("LanguageDenyButton", c.panel, c, "Close").gameObject, "Cancel");
+					});
+					m.languageModal.languageButtons = System.Enum.GetValues(typeof(SupportedLanguages)).Cast<SupportedLanguages>().Select(l =>
+					{
+						var button = Host.Build.Button(l + "Button", m.languageModal.panel, null, null);
+						var choice = button.gameObject.Add<LanguageButton>();
+						choice.language = l;
+						button.onClick.AddPersistentListener(choice, "SelectLanguage");
+						button.onClick.AddPersistentListener(m.confirmationModal, "Show");
+						return choice;
+					}).ToArray();
+					Host.Build.Button("LanguageCloseButton", m.languageModal.panel, m.languageModal, "Close");
+					Host.Build.Button("LanguageButton", p, m.languageModal, "Show");
+				});
+			});
+		}
+
+		/// An on/off switch: tapping it flips the slider, whose change goes to the settings modal.
+		static Switch Switch(string name, GameObject parent, SettingsModal modal, string toggle)
+		{
+			var button = Host.Build.Button(name + "Switch", parent, null, null);
+			var sw = button.gameObject.Add<Switch>();
+			button.onClick.AddPersistentListener(sw, "OnHandleClick");
+			sw.slider = button.gameObject.Add<Slider>();
+			sw.slider.onValueChanged.AddPersistentListener(modal, toggle);
+			sw.handleImage = button.GetComponent<Image>();
+			sw.handleOn = Assets.Sprite("switch_on");
+			sw.handleOff = Assets.Sprite("switch_off");
+			Host.Build.Text(name + "On", button.gameObject, "On");
+			sw.offText = Host.Build.Text(name + "Off", button.gameObject, "Off").gameObject;
+			return sw;
+		}
+
+		static GameObject CheatPanel(GameObject parent)
+		{
+			var cheats = Host.Build.UI("CheatPanel", parent).Add<CheatPanel>();
+			cheats.coinAmount = Host.Build.UI("CheatCoinAmount", cheats.gameObject).Add<InputField>();
+			Host.Build.Button("CheatAddCoinsButton", cheats.gameObject, cheats, "AddCoins");
+			Host.Build.Button("CheatUnlockPrizesButton", cheats.gameObject, cheats, "UnlockAllPrizes");
+			Host.Build.Button("CheatPermissionButton", cheats.gameObject, cheats, "ShowPermissionPanel");
+			cheats.gameObject.SetActive(false);
+			return cheats.gameObject;
+		}
+
+		static CloudSyncModalGroup CloudSync(GameObject canvas, GameObject coinPanel)
+		{
+			return Group<CloudSyncModalGroup>("CloudSyncGroup", canvas, ModalGroupType.CloudSync, coinPanel, false, g =>
+			{
+				g.conflictModal = Modal<CloudSyncConflictModal>("CloudSyncConflictModal", g.gameObject, m =>
+				{
+					Host.Build.Text("CloudSyncConflictTitle", m.panel, "Choose the progress to keep");
+					m.keepLocal = SyncItem("KeepLocal", m.panel);
+					Host.Build.Button("KeepLocalButton", m.keepLocal.gameObject, m, "OnSelectItem", m.keepLocal);
+					m.loadCloud = SyncItem("LoadCloud", m.panel);
+					Host.Build.Button("LoadCloudButton", m.loadCloud.gameObject, m, "OnSelectItem", m.loadCloud);
+					Host.Build.Button("CloudSyncSelectButton", m.panel, m, "ConfirmSelection");
+				});
+				g.confirmationModal = Modal<CloudSyncConfirmationModal>("CloudSyncConfirmationModal", g.gameObject, m =>
+				{
+					m.syncDataItem = SyncItem("SelectedData", m.panel);
+					m.confirmationText = Host.Build.Text("CloudSyncConfirmText", m.panel);
+					m.confirmationText2 = Host.Build.Text("CloudSyncConfirmText2", m.panel);
+					Host.Build.Text("CloudSyncTypeYes", m.panel, "Type YES to confirm");
+					m.confirmationField = Host.Build.UI("CloudSyncConfirmField", m.panel).Add<InputField>();
+					m.confirmationField.onValueChanged.AddPersistentListener(m, "CapitalizeResponse");
+					Host.Build.Button("CloudSyncConfirmButton", m.panel, m, "ConfirmCloudSync");
+					Host.Build.Button("CloudSyncCancelButton", m.panel, m, "Close");
+				});
+				g.successModal = Modal<CloudSyncSuccessModal>("CloudSyncSuccessModal", g.gameObject, m =>
+				{
+					Host.Build.Text("CloudSyncSuccessText", m.panel, "Your progress is synced.");
+					g.ok = Host.Build.Text("CloudSyncOkText", Host.Build.Button("CloudSyncOkButton", m.panel, m, "Confirm").gameObject, "OK");
+				});
+			});
+		}
+
+		/// One side of a sync conflict: its coins and the time it was saved, with the selection mark.
+		static CloudSyncDataItem SyncItem(string name, GameObject parent)
+		{
+			var item = Host.Build.UI(name, parent).Add<CloudSyncDataItem>();
+			item._selectedIndicator = Host.Build.Image(name + "Indicator", item.gameObject);
+			item._selectedImage = Assets.Sprite("sync_selected");
+			item._unselectedImage = Assets.Sprite("sync_unselected");
+			item._button = item.gameObject.Add<RadioButton>();
+			item._button._selectedIndicator = Host.Build.Text(name + "Selected", item.gameObject, "Selected").gameObject;
+			item._button._selectedIndicator.SetActive(false);
+			item.coinsText = Host.Build.Text(name + "Coins", item.gameObject);
+			item.timestamp = Host.Build.Text(name + "Time", item.gameObject);
+			return item;
+		}
+
+		static FacebookModalGroup Facebook(GameObject canvas, GameObject coinPanel)
+		{
+			return Group<FacebookModalGroup>("FacebookGroup", canvas, ModalGroupType.FacebookLogin, coinPanel, true, g =>
+			{
+				g.facebookLoginModal = Modal<FacebookLoginModal>("FacebookLoginModal", g.gameObject, m =>
+				{
+					var p = m.panel;
+					m.connectToFB = Host.Build.Text("FacebookTitle", p, "Connect to Facebook");
+					m.get100coinsforFREE = Host.Build.Text("FacebookReward", p, "Get 100 FREE coins");
+					m.backupyourprogress = Host.Build.Text("FacebookBackup", p, "Back up your progress");
+					m.layacrossmultipledevices = Host.Build.Text("FacebookDevices", p, "Play on multiple devices");
+					m.loginButton = Host.Build.Button("FacebookModalLoginButton", p, m, "LoginToFacebook");
+					m.loginWithFB = Host.Build.Text("FacebookLoginText", m.loginButton.gameObject, "Log in with Facebook");
+					Host.Build.Button("FacebookCloseButton", p, m, "Close");
+					m.particleRewarderOrigin = m.loginButton.transform;
+					m.particleRewarder = Rewarder("FacebookRewarder", p, coinPanel);
+				});
+				g.facebookLoginErrorModal = Modal<FacebookLoginErrorModal>("FacebookLoginErrorModal", g.gameObject, m =>
+				{
+					m.facebookFail = Host.Build.Text("FacebookFailText", m.panel);
+					Host.Build.Button("FacebookErrorOkButton", m.panel, m, "Confirm");
+				});
+			});
+		}
+
+		static DailyRewardModalGroup Daily(GameObject canvas, GameObject coinPanel)
+		{
+			return Group<DailyRewardModalGroup>("DailyRewardGroup", canvas, ModalGroupType.DailyReward, coinPanel, true, g =>
+			{
+				g.dailyRewardModal = Modal<DailyRewardModal>("DailyRewardModal", g.gameObject, m =>
+				{
+					m.dailyRewardsText = Host.Build.Text("DailyRewardTitle", m.panel, "Daily Rewards");
+					m.rewardPrefabs = Assets.Get<RewardPrefab>("RewardPrefab");
+					m.rows = Enumerable.Range(1, 5).Select(i => Host.Build.UI("DailyRow" + i, m.panel)).ToList();
+					m.rowLimit = 6;
+				});
+				g.rewardModal = Reward<RewardModal>("DailyRewardReward", g.gameObject, coinPanel);
+				g.adRewardHandler = g.gameObject.Add<AdRewardHandler>();
+				g.adRewardHandler.rewardModal = g.rewardModal;
+				g.adRewardHandler.watchAdButton = g.rewardModal.watchAdButton;
+				g.adRewardHandler.multiplier = 2;
+				g.rewardModal.watchAdButton.Add<Image>();
+				g.rewardModal.watchAdButton.Add<Button>().onClick.AddPersistentListener(g.adRewardHandler, "ShowAd");
+			});
+		}
+
+		static InitialRewardModalGroup Initial(GameObject canvas, GameObject coinPanel, GameObject credits)
+		{
+			return Group<InitialRewardModalGroup>("InitialRewardGroup", canvas, ModalGroupType.InitialReward, coinPanel, true, g =>
+			{
+				g.initialRewardModal = Modal<InitialRewardModal>("InitialRewardModal", g.gameObject, m =>
+				{
+					m.creditsObject = credits;
+					m.welcomeText = Host.Build.Text("WelcomeTitle", m.panel, "Welcome!");
+					m.descriptionText = Host.Build.Text("WelcomeText", m.panel);
+					var confirm = Host.Build.Button("WelcomeConfirmButton", m.panel, m, "Confirm");
+					m.confirmText = Host.Build.Text("WelcomeConfirmText", confirm.gameObject, "Confirm");
+					m.particleRewarderOrigin = confirm.transform;
+					m.particleRewarder = Rewarder("WelcomeRewarder", m.panel, coinPanel);
+				});
+			});
+		}
+
+		static PromoModalGroup Promo(GameObject canvas, GameObject coinPanel, PromoHandler handler)
+		{
+			return Group<PromoModalGroup>("PromoGroup", canvas, ModalGroupType.PromoReward, coinPanel, true, g =>
+			{
+				g.promoModal = Reward<RewardModal>("PromoReward", g.gameObject, coinPanel);
+				handler.promoModal = g.promoModal;
+			});
+		}
+
+		static ShopItemInfoModalGroup ShopItemInfo(GameObject canvas, GameObject coinPanel, ParticleRewarder shared)
+		{
+			return Group<ShopItemInfoModalGroup>("ShopItemInfoGroup", canvas, ModalGroupType.PurchaseShopItem, coinPanel, true, g =>
+			{
+				g.shopItemInfoModal = Modal<ShopItemInfoModal>("ShopItemInfoModal", g.gameObject, m =>
+				{
+					ItemInfo(m, "ShopItem");
+					m.buyButton = Host.Build.Button("ShopItemBuyButton", m.panel, m, "BuyItem");
+					Host.Build.Button("ShopItemCloseButton", m.panel, m, "Close");
+				});
+				g.powerupShopItemInfoModal = PowerupInfo("PowerupInfoModal", g.gameObject, true);
+				g.purchasePowerupFailedModal = Modal<PurchasePowerupFailedModal>("PowerupFailedModal", g.gameObject, m =>
+				{
+					m.particleRewarder = shared;
+					m.particleRewarderOrigin = m.panel.transform;
+					m.powerupImage = Host.Build.Image("PowerupFailedImage", m.panel);
+					m.needMoreCoinsText = Host.Build.Text("PowerupFailedTitle", m.panel, "Need More Coins!");
+					m.dontHaveEnoughText = Host.Build.Text("PowerupFailedText", m.panel);
+					m.rewardAmount = Host.Build.Text("PowerupFailedAdCoins", m.panel);
+					m.watchVideo = Host.Build.Text("PowerupFailedWatchText", Host.Build.Button("PowerupFailedWatchAdButton", m.panel, m, "WatchAd").gameObject, "Watch a Video");
+					Host.Build.Button("PowerupFailedCloseButton", m.panel, m, "Close");
+				});
+				g.purchaseFailedModal = Modal<PurchaseFailedModal>("PurchaseFailedModal", g.gameObject, m =>
+				{
+					Host.Build.Text("PurchaseFailedText", m.panel, "The purchase did not go through.");
+					Host.Build.Button("PurchaseFailedOkButton", m.panel, m, "Close");
+				});
+				g.rewardModal = Reward<RewardModal>("PurchaseReward", g.gameObject, coinPanel);
+			});
+		}
+
+		static void ItemInfo(ShopItemInfoModal m, string name)
+		{
+			m.itemSprite = Host.Build.Image(name + "Image", m.panel);
+			m.itemName = Host.Build.Text(name + "Name", m.panel);
+			m.itemDescription = Host.Build.Text(name + "Description", m.panel);
+			m.itemCost = Host.Build.Text(name + "Cost", m.panel);
+		}
+
+		/// The power-up info modal: the quantity to buy (plus and minus) and its cost in coins. The
+		/// shop's shows the item's name; the no-power-ups warning shares its object with the warning
+		/// modal, which names the power-up instead.
+		static PowerupShopItemInfoModal PowerupInfo(string name, GameObject parent, bool named)
+		{
+			return Modal<PowerupShopItemInfoModal>(name, parent, m =>
+			{
+				var p = m.panel;
+				m.itemSprite = Host.Build.Image(name + "Image", p);
+				if (named)
+					m.itemName = Host.Build.Text(name + "Name", p);
+				m.itemDescription = Host.Build.Text(name + "Description", p);
+				m.gameNamePanel = Host.Build.UI(name + "GamePanel", p);
+				m.gameLabel = Host.Build.Text(name + "GameLabel", m.gameNamePanel, "Game");
+				m.gameName = Host.Build.Text(name + "GameName", m.gameNamePanel);
+				m.itemQty = Host.Build.Text(name + "Qty", p);
+				m.addButton = Host.Build.Button(name + "AddButton", p, m, "AddQty");
+				m.subtractButton = Host.Build.Button(name + "SubtractButton", p, m, "SubtractQty");
+				m.itemCost = Host.Build.Text(name + "Cost", p);
+				m.buyButton = Host.Build.Button(name + "BuyButton", p, m, "BuyItem");
+				Host.Build.Button(name + "CloseButton", p, m, "Close");
+				m.particleRewarderOrigin = m.buyButton.transform;
+			});
+		}
+
+		static NoCoinsWarningModalGroup NoCoins(GameObject canvas, GameObject coinPanel)
+		{
+			return Group<NoCoinsWarningModalGroup>("NoCoinsGroup", canvas, ModalGroupType.NoCoinsWarning, coinPanel, true, g =>
+			{
+				g.noCoinsWarningModal = Modal<NoCoinsWarningModal>("NoCoinsModal", g.gameObject, m =>
+				{
+					m.needMoreCoins = Host.Build.Text("NoCoinsTitle", m.panel, "Need More Coins!");
+					m.notEnoughCoinsToPlay = Host.Build.Text("NoCoinsText", m.panel, "You don't have enough coins to play.");
+					m.goToShop = Host.Build.Text("NoCoinsShopText", Host.Build.Button("NoCoinsShopButton", m.panel, m, "GoToShop").gameObject, "Go to Shop");
+					Host.Build.Button("NoCoinsCloseButton", m.panel, m, "Close");
+				});
+			});
+		}
+
+		static NoPowerUpWarningModalGroup NoPowerups(GameObject canvas, GameObject coinPanel)
+		{
+			return Group<NoPowerUpWarningModalGroup>("NoPowerupsGroup", canvas, ModalGroupType.NoPowerupsWarning, coinPanel, true, g =>
+			{
+				g.powerupShopItemInfoModal = PowerupInfo("NoPowerupsModal", g.gameObject, false);
+				var warning = g.powerupShopItemInfoModal.gameObject.Add<NoPowerupsWarningModal>();
+				var p = g.powerupShopItemInfoModal.panel;
+				warning.panel = p;
+				warning.anim = g.powerupShopItemInfoModal.anim;
+				warning.ohNoText = Host.Build.Text("NoPowerupsTitle", p, "Oh no!");
+				warning.powerupImage = g.powerupShopItemInfoModal.itemSprite;
+				warning.descriptionText = Host.Build.Text("NoPowerupsText", p);
+				warning.gameNameText = Host.Build.Text("NoPowerupsGame", p);
+				Host.Build.Button("NoPowerupsShopButton", p, warning, "GoToShop");
+				g.noPowerupsWarningModal = warning;
+			});
+		}
+
+		/// The storage permission prompt that an ad failure leads to: allow or deny.
+		static GrantPermissionInfoModal PermissionInfo(string name, GameObject parent)
+		{
+			return Modal<GrantPermissionInfoModal>(name, parent, m =>
+			{
+				m.adPermissionDetails = Host.Build.Text(name + "Details", m.panel);
+				m.allowText = Host.Build.Text(name + "AllowText", Host.Build.Button(name + "AllowButton", m.panel, m, "Allow").gameObject, "Allow");
+				m.denyText = Host.Build.Text(name + "DenyText", Host.Build.Button(name + "DenyButton", m.panel, m, "Deny").gameObject, "Cancel");
+			});
+		}
+
+		/// A day of the daily reward calendar, a prefab that RewardPrefab names: the picture, and the
+		/// mark of an earned day that its Show clip grows.
+		static void DailyCell(string name, bool large)
+		{
+			var go = Host.Build.UI(name);
+			var cell = large ? go.Add<CellItemLarge>() : go.Add<CellItem>();
+			cell.image = go.Add<Image>();
+			cell.obtainedRoot = Host.Build.Image("Obtained", go).gameObject;
+			go.Add<PanelClip>().panel = cell.obtainedRoot;
+			Host.Build.Animator(go, ("Show", null, "GrowPanel", 0.2f));
+			Assets.Register(name, Host.Build.Prefab(go));
+		}
+
+		/// The currency burst: its particles (a coin image each) fly out, wait and home in on the
+		/// coin panel, each landing counting the panel up.
+		static GameObject Burst()
+		{
+			var particle = Host.Build.UI("CoinParticle");
+			particle.Add<Image>();
+			var item = particle.Add<CurrencyItem>();
+			item.animator = particle.Add<Animator>();
+			var burst = Host.Build.UI("CurrencyBurst");
+			var b = burst.Add<PACurrencyBurst>();
+			b.particlePrefab = Host.Build.Prefab(particle);
+			b.awayMoveCurve = b.towardMoveCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+			b.awayAnimCurve = b.towardAnimCurve = b.awayEaseCurve = b.towardEaseCurve = AnimationCurve.Linear(0f, 0f, 1f, 0f);
+			b.waitTime = 0.2f;
+			return Host.Build.Prefab(burst);
+		}
+
+		/// The scale curves of a modal's clips: the show clip grows the panel from nothing to full
+		/// size, the hide clip shrinks it back to nothing.
 		class PanelClip : MonoBehaviour
 		{
 			public GameObject panel;
@@ -232,6 +631,11 @@ namespace Host
 			void GrowPanel()
 			{
 				panel.transform.localScale = Vector3.one;
+			}
+
+			void ShrinkPanel()
+			{
+				panel.transform.localScale = Vector3.zero;
 			}
 		}
 	}
