@@ -33,12 +33,17 @@ namespace Host
 			Engine.LoadFirstScene(0);
 		}
 
-		/// Grid resolves its managers once, in its static constructor; a new run in the same process
-		/// runs it again over the new preload scene, as Unity's reload of the scripts would.
+		/// Grid resolves its managers once, in its static constructor, by type name on `_holder`; a
+		/// new run in the same process looks them up again over the new preload scene, as Unity's
+		/// reload of the scripts would.
 		internal static void ResetGrid()
 		{
 			if (_gridReady)
-				typeof(Grid).TypeInitializer.Invoke(null, null);
+			{
+				var holder = GameObject.Find("_holder");
+				foreach (var f in typeof(Grid).GetFields(BindingFlags.Static | BindingFlags.Public))
+					f.SetValue(null, holder.GetComponent(f.FieldType.Name));
+			}
 			_gridReady = true;
 		}
 
