@@ -1,6 +1,7 @@
 // Stands in for the Unity engine's camera, rendering, audio, particles and Animator as plain state:
 // nothing is drawn or heard. The camera's projection is computed for real; an Animator keeps its
-// parameters and fires the animation events that the host ties to a parameter change.
+// parameters, fires the animation events and sets the end poses that the host ties to a parameter
+// change.
 using System;
 using System.Collections.Generic;
 
@@ -149,7 +150,8 @@ namespace UnityEngine
 	{
 		/// An animation event of the clip that a parameter change starts: when the parameter is set
 		/// (a trigger) or changes to the value, the method is called after the delay on the
-		/// behaviours of the animator's object.
+		/// behaviours of the animator's object. With from, the clip starts only out of the clip that
+		/// that parameter started, as a transition of the state machine would.
 		[Serializable]
 		public class ClipEvent
 		{
@@ -158,17 +160,40 @@ namespace UnityEngine
 			public string method;
 			public float delay;
 			public string argument;
+			public string from;
+		}
+
+		/// The pose that a clip's curves leave a transform in (its local position and scale), set
+		/// when the parameter change starts the clip: the stand-in plays no frames in between.
+		[Serializable]
+		public class ClipPose
+		{
+			public string parameter;
+			public string value;
+			public string from;
+			public string path;
+			public Vector3 localPosition;
+			public Vector3 localScale;
 		}
 
 		[SerializeField] List<ClipEvent> m_Events = new List<ClipEvent>();
+		[SerializeField] List<ClipPose> m_Poses = new List<ClipPose>();
 		readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
+		string m_Clip;
 		static readonly List<KeyValuePair<Animator, ClipEvent>> s_Due = new List<KeyValuePair<Animator, ClipEvent>>();
 		static readonly Dictionary<KeyValuePair<Animator, ClipEvent>, float> s_At = new Dictionary<KeyValuePair<Animator, ClipEvent>, float>();
 
 		/// Host: ties an animation event to a parameter change, as the scene's clip would.
-		public void AddClipEvent(string parameter, object value, string method, float delay, object argument = null)
+		public void AddClipEvent(string parameter, object value, string method, float delay, object argument = null, string from = null)
 		{
-			m_Events.Add(new ClipEvent { parameter = parameter, value = value == null ? null : value.ToString(), method = method, delay = delay, argument = argument == null ? null : argument.ToString() });
+			m_Events.Add(new ClipEvent { parameter = parameter, value = value == null ? null : value.ToString(), method = method, delay = delay, argument = argument == null ? null : argument.ToString(), from = from });
+		}
+
+		/// Host: ties the end pose of a clip on the child at path ("" for this object) to a parameter
+		/// change, as the scene's clip would animate it.
+		public void AddClipPose(string parameter, object value, string path, Vector3 localPosition, Vector3 localScale, string from = null)
+		{
+			m_Poses.Add(new ClipPose { parameter = parameter, value = value == null ? null : value.ToString(), from = from, path = path, localPosition = localPosition, localScale = localScale });
 		}
 
 		public void SetTrigger(string name) { m_Parameters[name] = true; Fire(name, null); }
@@ -186,16 +211,32 @@ namespace UnityEngine
 			if (changed) Fire(name, value.ToString());
 		}
 
+		bool Starts(string parameter, string expected, string from, string name, string value)
+		{
+			return parameter == name && (expected == null || expected == value) && (from == null || from == m_Clip);
+		}
+
 		void Fire(string name, string value)
 		{
 			if (!isActiveAndEnabled) return;
+			bool started = false;
+			foreach (var p in m_Poses)
+			{
+				if (!Starts(p.parameter, p.value, p.from, name, value)) continue;
+				var t = p.path == "" ? transform : transform.Find(p.path);
+				t.localPosition = p.localPosition;
+				t.localScale = p.localScale;
+				started = true;
+			}
 			foreach (var e in m_Events)
 			{
-				if (e.parameter != name || (e.value != null && e.value != value)) continue;
+				if (!Starts(e.parameter, e.value, e.from, name, value)) continue;
 				var key = new KeyValuePair<Animator, ClipEvent>(this, e);
 				if (!s_Due.Contains(key)) s_Due.Add(key);
 				s_At[key] = Time.time + e.delay;
+				started = true;
 			}
+			if (started) m_Clip = name;
 		}
 
 		internal static void Clear() { s_Due.Clear(); s_At.Clear(); }
