@@ -27,8 +27,8 @@ namespace UnityEngine.Events
 		[NonSerialized] internal readonly List<Delegate> m_Runtime = new List<Delegate>();
 
 		/// Host: a listener saved with the scene, as the editor's UnityEventTools.AddPersistentListener
-		/// makes; a method of a Unity object, by name, with an optional fixed argument (a value, or a
-		/// Unity object that Instantiate remaps as it does the target).
+		/// makes; a method of a Unity object, by name, with an optional fixed argument (a Unity object
+		/// is passed as itself, as the inspector's object argument).
 		public void AddPersistentListener(Object target, string method, object argument = null)
 		{
 			m_Persistent.Add(new PersistentCall { target = target, method = method, objectArgument = argument as Object,
@@ -42,7 +42,7 @@ namespace UnityEngine.Events
 			foreach (var p in m_Persistent.ToArray())
 			{
 				if (p.target == null) continue;
-				if ((object)p.objectArgument != null)
+				if (p.objectArgument != null)
 				{
 					var m = Engine.FindMethod(p.target.GetType(), p.method, 1);
 					Call(() => m.Invoke(p.target, new object[] { p.objectArgument }));
