@@ -63,10 +63,6 @@ public class MenuScrollerController : MonoBehaviour, IEnhancedScrollerDelegate {
     }
 
     public void DidSnap(EnhancedScroller scroller, int cellIndex, int dataIndex) {
-        if (scroller.snapping) {
-            scroller.snapping = false;
-        }
-
         currentDataIndex = dataIndex;
     }
 
