@@ -3,6 +3,7 @@ using System.Reflection;
 using EnhancedUI.EnhancedScroller;
 using PocketArcade.Menu;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Host
@@ -29,7 +30,9 @@ namespace Host
 			var scroller = Host.Build.UI("Scroller", container).Add<EnhancedScroller>();
 			scroller.scrollDirection = EnhancedScroller.ScrollDirectionEnum.Horizontal;
 			scroller.snapping = true;
-			scroller.gameObject.Add<MenuSwipe>().scroller = scroller;
+			var swipe = scroller.gameObject.Add<MenuSwipe>();
+			swipe.scroller = scroller;
+			swipe.onValueChanged = new UnityEvent();
 
 			var controller = scrollerCanvas.Add<MenuScrollerController>();
 			controller.scroller = scroller;
@@ -44,6 +47,7 @@ namespace Host
 			controller.rightButton.onClick.AddPersistentListener(controller, "MoveRight", controller.rightButton);
 			controller.OnMenuScroll = new GameMenu.MenuScrollEvent();
 			controller.OnMenuScroll.AddPersistentListener(menu, "OnScroll");
+			swipe.onValueChanged.AddPersistentListener(menu, "OnScroll");
 			menu.scrollController = controller;
 
 			var facebook = Host.Build.Button("FacebookLoginButton", canvas, menu, "OpenFacebookLogin").gameObject;
@@ -82,12 +86,13 @@ namespace Host
 		}
 
 		/// What the scroll view and the event system do with a finger on the menu: a drag across it
-		/// scrolls the scroller by the drag when the finger lifts; and the cells the scroller lays
-		/// out are named after their machines, so that the player can tap one by name
-		/// (e.g. CoinPusherButton).
+		/// scrolls the scroller by the drag when the finger lifts, and the scroll view's value change
+		/// (bound to the menu's scroll sound) fires; and the cells the scroller lays out are named
+		/// after their machines, so that the player can tap one by name (e.g. CoinPusherButton).
 		class MenuSwipe : MonoBehaviour
 		{
 			public EnhancedScroller scroller;
+			public UnityEvent onValueChanged;
 			Vector2 _start;
 
 			void Update()
@@ -107,7 +112,10 @@ namespace Host
 				if (touch.phase == TouchPhase.Began)
 					_start = touch.position;
 				else if (touch.phase == TouchPhase.Ended && touch.position != _start)
+				{
 					scroller.Drag(touch.position - _start);
+					onValueChanged.Invoke();
+				}
 			}
 		}
 	}

@@ -271,7 +271,7 @@ namespace Host
 				m.message = Host.Build.Text(name + "Message", m.panel);
 				var ok = Host.Build.Button(name + "OkButton", m.panel, m, "Confirm");
 				m.button = Host.Build.Text(name + "OkText", ok.gameObject, "OK");
-				m.watchAdButton = Host.Build.UI(name + "WatchAd", m.panel);
+				m.watchAdButton = Host.Build.UI(name + "WatchAdButton", m.panel);
 				m.watchVideoToDouble = Host.Build.Text(name + "WatchAdText", m.watchAdButton, "Watch a video to double your rewards!");
 				m.watchAdButton.SetActive(false);
 				m.particleRewarderOrigin = m.image.transform;
@@ -296,8 +296,8 @@ namespace Host
 					m.musicSlider = Switch("Music", p, m, "ToggleMusic");
 					m.sfx = Host.Build.Text("SfxLabel", p, "Sound Effects");
 					m.sfxSlider = Switch("Sfx", p, m, "ToggleSFX");
-					m.onText = new[] { m.musicSlider.offText.transform.parent.Find("MusicOn").GetComponent<Text>(), m.sfxSlider.offText.transform.parent.Find("SfxOn").GetComponent<Text>() };
-					m.offText = new[] { m.musicSlider.offText.GetComponent<Text>(), m.sfxSlider.offText.GetComponent<Text>() };
+					m.onText = new[] { Host.Build.Text("MusicOn", p, "On"), Host.Build.Text("SfxOn", p, "On") };
+					m.offText = new[] { Host.Build.Text("MusicOff", p, "Off"), Host.Build.Text("SfxOff", p, "Off") };
 					m.languageLabelText = Host.Build.Text("LanguageLabel", p, "Language");
 					m.selectedLanguageText = Host.Build.Text("SelectedLanguage", p, "ENGLISH");
 					m.moreGames = Host.Build.Text("MoreGamesText", Host.Build.Button("MoreGamesButton", p, m, "OpenMoreGames").gameObject, "More Games");
@@ -350,8 +350,7 @@ namespace Host
 			sw.handleImage = button.GetComponent<Image>();
 			sw.handleOn = Assets.Sprite("switch_on");
 			sw.handleOff = Assets.Sprite("switch_off");
-			Host.Build.Text(name + "On", button.gameObject, "On");
-			sw.offText = Host.Build.Text(name + "Off", button.gameObject, "Off").gameObject;
+			sw.offText = Host.Build.Image(name + "Shade", button.gameObject).gameObject;
 			return sw;
 		}
 
@@ -449,7 +448,7 @@ namespace Host
 					m.rows = Enumerable.Range(1, 5).Select(i => Host.Build.UI("DailyRow" + i, m.panel)).ToList();
 					m.rowLimit = 6;
 				});
-				g.rewardModal = Reward<RewardModal>("DailyRewardReward", g.gameObject, coinPanel);
+				g.rewardModal = Reward<RewardModal>("DailyPrize", g.gameObject, coinPanel);
 				g.adRewardHandler = g.gameObject.Add<AdRewardHandler>();
 				g.adRewardHandler.rewardModal = g.rewardModal;
 				g.adRewardHandler.watchAdButton = g.rewardModal.watchAdButton;
@@ -480,7 +479,7 @@ namespace Host
 		{
 			return Group<PromoModalGroup>("PromoGroup", canvas, ModalGroupType.PromoReward, coinPanel, true, g =>
 			{
-				g.promoModal = Reward<RewardModal>("PromoReward", g.gameObject, coinPanel);
+				g.promoModal = Reward<RewardModal>("PromoPrize", g.gameObject, coinPanel);
 				handler.promoModal = g.promoModal;
 			});
 		}
@@ -512,7 +511,7 @@ namespace Host
 					Host.Build.Text("PurchaseFailedText", m.panel, "The purchase did not go through.");
 					Host.Build.Button("PurchaseFailedOkButton", m.panel, m, "Close");
 				});
-				g.rewardModal = Reward<RewardModal>("PurchaseReward", g.gameObject, coinPanel);
+				g.rewardModal = Reward<RewardModal>("PurchasePrize", g.gameObject, coinPanel);
 			});
 		}
 
