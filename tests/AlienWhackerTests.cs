@@ -21,7 +21,7 @@ namespace Tests
 			// process; until the host mends that, a run after the first points Grid at its own _holder.
 			foreach (var f in typeof(Grid).GetFields(BindingFlags.Public | BindingFlags.Static))
 				f.SetValue(null, GameObject.Find("_holder").GetComponent(f.FieldType));
-			g.Do("wait 6", "click AlienWhackerButton", "wait 3");
+			g.Do("wait 6", "click WelcomeConfirmButton", "wait 4", "click AlienWhackerButton", "wait 3");
 			Grid.coinManager.SetCoin(coins);
 			return g;
 		}
@@ -154,7 +154,6 @@ namespace Tests
 		{
 			var g = Started(9);
 			Until(g, () => Offer);
-			Grid.coinManager.SetCoin(4);
 			g.Do("click ContinueButton");
 
 			Assert.Contains("modal: NoCoinsWarning", g.Screen);
@@ -221,16 +220,15 @@ namespace Tests
 
 			g.Do("wait 5");
 			Assert.Equal(10, Machine.roundManager.Round);
-			Touch(g, holes[1], holes[0]);
+			Touch(g, holes[1]);
 			Assert.Contains("Lives: 4", g.Screen);
-			Assert.False(holes[0].isHit);
 			g.Do("wait 0.6");
 			Assert.Equal(11, Machine.roundManager.Round);
 			Assert.False(Machine.roundManager.IsBonusRound);
 		}
 
 		[Fact]
-		public void ABonusGiftPaysAPrizeAndADuplicatePrizePaysCoins()
+		public void ABonusGiftPaysAPrizeADuplicatePrizePaysCoinsAndNoSecondHitCounts()
 		{
 			var g = Started();
 			var prizes = Object.FindObjectOfType<WhackamolePrizeManager>();
@@ -241,8 +239,11 @@ namespace Tests
 			PlayTo(g, 10);
 			int coins = Grid.coinManager.Coins;
 
-			Touch(g, Machine.popController.SelectedPoppers[0]);
+			var holes = Machine.popController.SelectedPoppers;
+			Touch(g, holes[0], holes[1]);
 			Assert.Equal(coins + Grid.rewardsManager.duplicatePrizeReward, Grid.coinManager.Coins);
+			Assert.False(holes[1].isHit);
+			Assert.Contains("Lives: 3", g.Screen);
 			Assert.Equal(2, Save.CollectedPrizes.Find(p => p._key == "RayGun")._qty);
 			Assert.Equal(1, Save.GetStat("AW_Prize_Earned"));
 			Assert.NotNull(GameObject.Find("RayGun(Clone)"));
