@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using Lanretor.Recycler;
 using Lanretor.Util;
 using UnityEngine;
-using UnityEngine.UI;
 using B = Host.Build;
 
 namespace Host
