@@ -4,6 +4,7 @@
 // particles; and the splash.
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Lanretor.Data;
 using Lanretor.Monetization;
 using Lanretor.PlayFab;
@@ -184,7 +185,17 @@ namespace Host
 				s.loadTime = 4f;
 				s.splashImage = Host.Build.Image("SplashImage", Canvas("SplashCanvas", false)).gameObject;
 			});
+			ResolveGrid(holder);
 			Session.ResetGrid();
+		}
+
+		/// Grid's lookup again, over this run's _holder: on .NET, invoking a type initializer through
+		/// reflection (as Session.ResetGrid does) does not run it again once it has run, so a second
+		/// run in one process would keep the first run's destroyed managers.
+		static void ResolveGrid(GameObject holder)
+		{
+			foreach (var field in typeof(Grid).GetFields(BindingFlags.Public | BindingFlags.Static))
+				field.SetValue(null, holder.GetComponent(field.FieldType.Name));
 		}
 
 		static GameObject Canvas(string name, bool persistent = true)
