@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -17,10 +16,6 @@ namespace Tests
 		static Game Enter(int coins)
 		{
 			var g = new Game();
-			// Session.ResetGrid re-invokes Grid's type initializer, which .NET runs only once per
-			// process; until the host mends that, a run after the first points Grid at its own _holder.
-			foreach (var f in typeof(Grid).GetFields(BindingFlags.Public | BindingFlags.Static))
-				f.SetValue(null, GameObject.Find("_holder").GetComponent(f.FieldType));
 			g.Do("wait 6", "click WelcomeConfirmButton", "wait 4", "click AlienWhackerButton", "wait 3");
 			Grid.coinManager.SetCoin(coins);
 			return g;
