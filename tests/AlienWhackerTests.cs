@@ -123,8 +123,9 @@ namespace Tests
 			Touch(g, Up(Alien));
 			int score = Save.GetStat("AW_Alien_Hits");
 			var output = "";
-			while (!Offer)
+			for (int i = 0; i < 600 && !Offer; i++)
 				output += g.Do("wait 0.1");
+			Assert.True(Offer);
 			int round = Machine.roundManager.Round;
 			Assert.Contains("Lives: 0", g.Screen);
 			Assert.Contains("ContinueButton", g.Screen);
