@@ -20,16 +20,19 @@ namespace UnityEngine.Events
 			public Object target;
 			public string method;
 			public string argument;
+			public Object objectArgument;
 		}
 
 		[SerializeField] internal List<PersistentCall> m_Persistent = new List<PersistentCall>();
 		[NonSerialized] internal readonly List<Delegate> m_Runtime = new List<Delegate>();
 
 		/// Host: a listener saved with the scene, as the editor's UnityEventTools.AddPersistentListener
-		/// makes; a method of a Unity object, by name, with an optional fixed argument.
+		/// makes; a method of a Unity object, by name, with an optional fixed argument (a value, or a
+		/// Unity object as the inspector's object argument).
 		public void AddPersistentListener(Object target, string method, object argument = null)
 		{
-			m_Persistent.Add(new PersistentCall { target = target, method = method, argument = argument == null ? null : argument.ToString() });
+			var obj = argument as Object;
+			m_Persistent.Add(new PersistentCall { target = target, method = method, objectArgument = obj, argument = argument == null || (object)obj != null ? null : argument.ToString() });
 		}
 
 		public int GetPersistentEventCount() { return m_Persistent.Count; }
@@ -39,7 +42,13 @@ namespace UnityEngine.Events
 			foreach (var p in m_Persistent.ToArray())
 			{
 				if (p.target == null) continue;
-				if (p.argument != null)
+				if ((object)p.objectArgument != null)
+				{
+					var m = Engine.FindMethod(p.target.GetType(), p.method, 1);
+					var arg = p.objectArgument == null ? null : p.objectArgument;
+					Call(() => m.Invoke(p.target, new object[] { arg }));
+				}
+				else if (p.argument != null)
 				{
 					var m = Engine.FindMethod(p.target.GetType(), p.method, 1);
 					var type = m.GetParameters()[0].ParameterType;
