@@ -98,7 +98,7 @@ namespace Host
 
 			// Prizes and the giant coin fall from above the board; dropped coins come down the chute.
 			var spawnerObj = Obj("ItemSpawner", machineObj);
-			spawnerObj.transform.position = new Vector3(0f, 3f, 9f);
+			spawnerObj.transform.position = new Vector3(0f, 1.5f, 9f);
 			var itemSpawner = spawnerObj.Add<DozerItemSpawner>(s =>
 			{
 				s.itemData = itemData;
@@ -149,6 +149,7 @@ namespace Host
 			cheatPanel.Inactive();
 			var banners = UI("Banners", canvas);
 			var prizePoint = UI("PrizeEffectPoint", canvas);
+			Common.CoinPanel(canvas, manager);
 
 			manager.cheatPanel = cheatPanel;
 			manager.coinCollector = coinCollector;
