@@ -21,7 +21,7 @@ public class PA_AdManager : SingletonBehaviour<PA_AdManager>
 		SingletonBehaviour<EventManager>.Instance.AddListener<OnExitGameMachineEvent>(OnExitGameMachine);
 	}
 
-	private void Destroy()
+	private void OnDestroy()
 	{
 		SingletonBehaviour<EventManager>.Instance.RemoveListener<OnExitGameMachineEvent>(OnExitGameMachine);
 	}

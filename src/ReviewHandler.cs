@@ -72,10 +72,7 @@ public class ReviewHandler : MonoBehaviour
         reviewCancelModal.OnClose += DidReview;
     }
 
-    /// <summary>
-    /// Unity never calls a method named Destroy, so this listener is not removed here.
-    /// </summary>
-    void Destroy()
+    void OnDestroy()
     {
         // Unsubscribe on exit event
         EventManager.Instance.RemoveListener<OnExitGameMachineEvent>(OnExitGameMachine);

@@ -68,7 +68,7 @@ namespace CoinDozer
 			EventManager.Instance.AddListener<OnDropGiantCoinEvent>(OnDropGiantCoin);
 		}
 
-		private void Destroy() {
+		private void OnDestroy() {
 			EventManager.Instance.RemoveListener<OnDropGiantCoinEvent>(OnDropGiantCoin);
 		}
 
