@@ -19,7 +19,7 @@ public class PrizeItemData : ScriptableObject {
   public PrizeItem RandomItem()
   {
     // The int overload excludes the upper bound, so rand is in [0, totalChance). With chances 3
-    // and 5, rand 0 to 3 picks the first item and 4 to 7 picks the second.
+    // and 5, rand 0 to 2 picks the first item and 3 to 7 picks the second.
     int rand = Random.Range(0, totalChance);
 	
     for (int i = 0; i < itemList.Count; i++)
@@ -28,8 +28,8 @@ public class PrizeItemData : ScriptableObject {
       
       rand -= item.chance;
     
-      // Items with chance zero are never picked, even when rand already sits at or below zero.
-      if (item.chance > 0 && rand <= 0)
+      // Items with chance zero are never picked, even when rand already sits below zero.
+      if (item.chance > 0 && rand < 0)
         return item;
 		}
 
@@ -52,7 +52,7 @@ public class PrizeItemData : ScriptableObject {
       {
         rand -= item.chance;
     
-        if (item.chance > 0 && rand <= 0)
+        if (item.chance > 0 && rand < 0)
           return item;
       }
 		}
