@@ -166,11 +166,17 @@ namespace Host
 			manager.uiCanvas = canvas.transform;
 			manager.collectedPoint = B.UI("CollectedPoint", canvas).transform;
 			manager.coinBannerSpendTarget = B.UI("CoinBannerTarget", canvas).transform;
+			Common.CoinPanel(canvas, manager);
 			manager.coinBannerPrefab = CoinBanner();
 			manager.collectedEffect = PrizeCollectedEffect();
 
 			var button = B.Button("CraneButton", canvas, null, null);
+			// A press moves the round on and, the first time, starts the game (the play stat and
+			// the help panel's hiding).
 			B.Hold(button.gameObject, crane, "DidHoldButton", "DidReleaseButton");
+			var start = new UnityEngine.EventSystems.EventTrigger.Entry { eventID = UnityEngine.EventSystems.EventTriggerType.PointerDown };
+			start.callback.AddPersistentListener(manager, "StartGame");
+			button.GetComponent<UnityEngine.EventSystems.EventTrigger>().triggers.Add(start);
 			manager.button = button.gameObject.Add<CraneButton>(b =>
 			{
 				b.image = b.GetComponent<Image>();
