@@ -187,7 +187,9 @@ namespace Host
 			// start) and tells the manager, which locks the crane button while it is open.
 			var menuButton = B.Button("PowerupMenuButton", canvas, null, null);
 			var panel = B.UI("PowerupPanel", canvas);
-			var panelAnimator = B.Animator(panel);
+			panel.transform.localScale = Vector3.zero;
+			panel.Add<DrawerClip>();
+			var panelAnimator = B.Animator(panel, ("isHidden", false, "SlideIn", 0f), ("isHidden", true, "SlideOut", 0f));
 			panelAnimator.SetBool("isHidden", true);
 			manager.powerupMenu = menuButton.gameObject.Add<PowerupMenu>(m =>
 			{
@@ -306,6 +308,20 @@ namespace Host
 			var go = B.Obj(name, parent);
 			go.transform.localPosition = position;
 			return go.transform;
+		}
+
+		/// The drawer's clips: showing slides the powerup panel on screen, hiding slides it off.
+		class DrawerClip : MonoBehaviour
+		{
+			void SlideIn()
+			{
+				transform.localScale = Vector3.one;
+			}
+
+			void SlideOut()
+			{
+				transform.localScale = Vector3.zero;
+			}
 		}
 	}
 }
