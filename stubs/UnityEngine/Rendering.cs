@@ -1,6 +1,7 @@
 // Stands in for the Unity engine's camera, rendering, audio, particles and Animator as plain state:
 // nothing is drawn or heard. The camera's projection is computed for real; an Animator keeps its
-// parameters and fires the animation events that the host ties to a parameter change.
+// parameters and fires the animation events that the host ties to a parameter change, from the
+// states that the host's transitions allow.
 using System;
 using System.Collections.Generic;
 
@@ -160,7 +161,19 @@ namespace UnityEngine
 			public string argument;
 		}
 
+		/// A transition of the animator's controller: the parameter plays its clip only from one
+		/// state, and leaves the animator in another.
+		[Serializable]
+		public class Transition
+		{
+			public string parameter;
+			public string from;
+			public string to;
+		}
+
 		[SerializeField] List<ClipEvent> m_Events = new List<ClipEvent>();
+		[SerializeField] List<Transition> m_Transitions = new List<Transition>();
+		[SerializeField] string m_State;
 		readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
 		static readonly List<KeyValuePair<Animator, ClipEvent>> s_Due = new List<KeyValuePair<Animator, ClipEvent>>();
 		static readonly Dictionary<KeyValuePair<Animator, ClipEvent>, float> s_At = new Dictionary<KeyValuePair<Animator, ClipEvent>, float>();
@@ -170,6 +183,15 @@ namespace UnityEngine
 		{
 			m_Events.Add(new ClipEvent { parameter = parameter, value = value == null ? null : value.ToString(), method = method, delay = delay, argument = argument == null ? null : argument.ToString() });
 		}
+
+		/// Host: the controller's transitions and the state it starts in. A parameter with
+		/// transitions plays its clip (and so its events) only from a state it leaves; one without
+		/// plays from any state.
+		public void AddTransition(string parameter, string from, string to)
+		{
+			m_Transitions.Add(new Transition { parameter = parameter, from = from, to = to });
+		}
+		public void SetState(string state) { m_State = state; }
 
 		public void SetTrigger(string name) { m_Parameters[name] = true; Fire(name, null); }
 		public void ResetTrigger(string name) { m_Parameters.Remove(name); }
@@ -189,6 +211,12 @@ namespace UnityEngine
 		void Fire(string name, string value)
 		{
 			if (!isActiveAndEnabled) return;
+			if (m_Transitions.Exists(t => t.parameter == name))
+			{
+				var transition = m_Transitions.Find(t => t.parameter == name && t.from == m_State);
+				if (transition == null) return;
+				m_State = transition.to;
+			}
 			foreach (var e in m_Events)
 			{
 				if (e.parameter != name || (e.value != null && e.value != value)) continue;
