@@ -242,7 +242,8 @@ namespace Host
 		}
 
 		/// A modal: its panel, hidden (scale zero) until the show clip grows it, and its Animator,
-		/// whose show and hide clips end in the OnShow and OnHide events.
+		/// whose show and hide clips end in the OnShow and OnHide events; the show clip plays only
+		/// from the hidden state and the hide clip only from the shown one.
 		static T Modal<T>(string name, GameObject parent, System.Action<T> fill = null) where T : BaseModal
 		{
 			var go = Host.Build.UI(name, parent);
@@ -252,6 +253,9 @@ namespace Host
 			go.Add<PanelClip>().panel = modal.panel;
 			modal.anim = Host.Build.Animator(go, ("showTrigger", null, "GrowPanel", 0f), ("showTrigger", null, "OnShow", ModalClip),
 				("hideTrigger", null, "OnHide", ModalClip), ("hideTrigger", null, "ShrinkPanel", ModalClip));
+			modal.anim.SetState("Hidden");
+			modal.anim.AddTransition("showTrigger", "Hidden", "Shown");
+			modal.anim.AddTransition("hideTrigger", "Shown", "Hidden");
 			if (fill != null)
 				fill(modal);
 			return modal;
