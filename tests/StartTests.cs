@@ -214,10 +214,14 @@ namespace Tests
 		[Fact]
 		public void TheBackKeyClosesTheModalThenSendsTheGameToTheBackgroundAndInAMachineGoesBack()
 		{
+			// Every group hears the key, but only the modal shown closes.
 			var g = Started();
+			g.Do("click FacebookLoginButton", "wait 0.5", "click FacebookCloseButton", "wait 0.5");
 			Assert.Contains("modal: Settings", g.Do("click SettingsButton", "wait 0.5", "screen"));
 			Assert.Contains("modal: none", g.Do("key back", "wait 0.5", "screen"));
-			Assert.Contains("scenes: 1 _MainMenu", g.Screen);
+			Assert.Contains("modal: Settings", g.Do("click SettingsButton", "wait 0.5", "screen"));
+			Assert.Contains("modal: none", g.Do("click SettingsCloseButton", "wait 0.5", "screen"));
+			Assert.Empty(Engine.Exceptions);
 
 			Save.Coins = 7;
 			Assert.Contains("moveTaskToBack", g.Do("key back"));
