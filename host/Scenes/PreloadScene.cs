@@ -4,6 +4,7 @@
 // particles; and the splash.
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Lanretor.Data;
 using Lanretor.Monetization;
 using Lanretor.PlayFab;
@@ -184,7 +185,17 @@ namespace Host
 				s.loadTime = 4f;
 				s.splashImage = Host.Build.Image("SplashImage", Canvas("SplashCanvas", false)).gameObject;
 			});
+			ResolveGrid(holder);
 			Session.ResetGrid();
+		}
+
+		/// Grid's lookup again, over this run's _holder: on .NET, invoking a type initializer through
+		/// reflection (as Session.ResetGrid does) does not run it again once it has run, so a second
+		/// run in one process would keep the first run's destroyed managers.
+		static void ResolveGrid(GameObject holder)
+		{
+			foreach (var field in typeof(Grid).GetFields(BindingFlags.Public | BindingFlags.Static))
+				field.SetValue(null, holder.GetComponent(field.FieldType.Name));
 		}
 
 		static GameObject Canvas(string name, bool persistent = true)
@@ -231,7 +242,8 @@ namespace Host
 		}
 
 		/// A modal: its panel, hidden (scale zero) until the show clip grows it, and its Animator,
-		/// whose show and hide clips end in the OnShow and OnHide events.
+		/// whose show and hide clips end in the OnShow and OnHide events; the show clip plays only
+		/// from the hidden state and the hide clip only from the shown one.
 		static T Modal<T>(string name, GameObject parent, System.Action<T> fill = null) where T : BaseModal
 		{
 			var go = Host.Build.UI(name, parent);
@@ -241,6 +253,9 @@ namespace Host
 			go.Add<PanelClip>().panel = modal.panel;
 			modal.anim = Host.Build.Animator(go, ("showTrigger", null, "GrowPanel", 0f), ("showTrigger", null, "OnShow", ModalClip),
 				("hideTrigger", null, "OnHide", ModalClip), ("hideTrigger", null, "ShrinkPanel", ModalClip));
+			modal.anim.SetState("Hidden");
+			modal.anim.AddTransition("showTrigger", "Hidden", "Shown");
+			modal.anim.AddTransition("hideTrigger", "Shown", "Hidden");
 			if (fill != null)
 				fill(modal);
 			return modal;
@@ -271,7 +286,7 @@ namespace Host
 				m.message = Host.Build.Text(name + "Message", m.panel);
 				var ok = Host.Build.Button(name + "OkButton", m.panel, m, "Confirm");
 				m.button = Host.Build.Text(name + "OkText", ok.gameObject, "OK");
-				m.watchAdButton = Host.Build.UI(name + "WatchAd", m.panel);
+				m.watchAdButton = Host.Build.UI(name + "WatchAdButton", m.panel);
 				m.watchVideoToDouble = Host.Build.Text(name + "WatchAdText", m.watchAdButton, "Watch a video to double your rewards!");
 				m.watchAdButton.SetActive(false);
 				m.particleRewarderOrigin = m.image.transform;
@@ -296,8 +311,8 @@ namespace Host
 					m.musicSlider = Switch("Music", p, m, "ToggleMusic");
 					m.sfx = Host.Build.Text("SfxLabel", p, "Sound Effects");
 					m.sfxSlider = Switch("Sfx", p, m, "ToggleSFX");
-					m.onText = new[] { m.musicSlider.offText.transform.parent.Find("MusicOn").GetComponent<Text>(), m.sfxSlider.offText.transform.parent.Find("SfxOn").GetComponent<Text>() };
-					m.offText = new[] { m.musicSlider.offText.GetComponent<Text>(), m.sfxSlider.offText.GetComponent<Text>() };
+					m.onText = new[] { Host.Build.Text("MusicOn", p, "On"), Host.Build.Text("SfxOn", p, "On") };
+					m.offText = new[] { Host.Build.Text("MusicOff", p, "Off"), Host.Build.Text("SfxOff", p, "Off") };
 					m.languageLabelText = Host.Build.Text("LanguageLabel", p, "Language");
 					m.selectedLanguageText = Host.Build.Text("SelectedLanguage", p, "ENGLISH");
 					m.moreGames = Host.Build.Text("MoreGamesText", Host.Build.Button("MoreGamesButton", p, m, "OpenMoreGames").gameObject, "More Games");
@@ -350,8 +365,7 @@ namespace Host
 			sw.handleImage = button.GetComponent<Image>();
 			sw.handleOn = Assets.Sprite("switch_on");
 			sw.handleOff = Assets.Sprite("switch_off");
-			Host.Build.Text(name + "On", button.gameObject, "On");
-			sw.offText = Host.Build.Text(name + "Off", button.gameObject, "Off").gameObject;
+			sw.offText = Host.Build.Image(name + "Shade", button.gameObject).gameObject;
 			return sw;
 		}
 
@@ -449,7 +463,7 @@ namespace Host
 					m.rows = Enumerable.Range(1, 5).Select(i => Host.Build.UI("DailyRow" + i, m.panel)).ToList();
 					m.rowLimit = 6;
 				});
-				g.rewardModal = Reward<RewardModal>("DailyRewardReward", g.gameObject, coinPanel);
+				g.rewardModal = Reward<RewardModal>("DailyPrize", g.gameObject, coinPanel);
 				g.adRewardHandler = g.gameObject.Add<AdRewardHandler>();
 				g.adRewardHandler.rewardModal = g.rewardModal;
 				g.adRewardHandler.watchAdButton = g.rewardModal.watchAdButton;
@@ -480,7 +494,7 @@ namespace Host
 		{
 			return Group<PromoModalGroup>("PromoGroup", canvas, ModalGroupType.PromoReward, coinPanel, true, g =>
 			{
-				g.promoModal = Reward<RewardModal>("PromoReward", g.gameObject, coinPanel);
+				g.promoModal = Reward<RewardModal>("PromoPrize", g.gameObject, coinPanel);
 				handler.promoModal = g.promoModal;
 			});
 		}
@@ -512,7 +526,7 @@ namespace Host
 					Host.Build.Text("PurchaseFailedText", m.panel, "The purchase did not go through.");
 					Host.Build.Button("PurchaseFailedOkButton", m.panel, m, "Close");
 				});
-				g.rewardModal = Reward<RewardModal>("PurchaseReward", g.gameObject, coinPanel);
+				g.rewardModal = Reward<RewardModal>("PurchasePrize", g.gameObject, coinPanel);
 			});
 		}
 
