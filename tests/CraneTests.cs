@@ -13,9 +13,7 @@ namespace Tests
 		static Game Crane(int coins, params PowerupType[] powerups)
 		{
 			var g = new Game();
-			for (int i = 0; i < 10 && !Tappable(g, "WelcomeConfirmButton"); i++)
-				g.Do("wait 1");
-			g.Do("click WelcomeConfirmButton", "wait 5");
+			g.Do("wait 6", "click WelcomeConfirmButton", "wait 5");
 			Grid.coinManager.SetCoin(coins);
 			foreach (var p in powerups)
 				Grid.powerupManager.AddPowerup(p, 1);
