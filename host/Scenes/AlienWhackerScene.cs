@@ -182,11 +182,15 @@ namespace Host
 			floater.OnReturnFloaterEvent.AddPersistentListener(whackamole, "OnReturnFloaters");
 
 			var anim = B.Animator(hole, ("returnTrigger", null, "OnReturnPopper", 0.3f));
-			anim.AddClipEvent("returnFromFloatTrigger", null, "OnReturnFromFloat", 0.5f, null, "floatTrigger");
-			anim.AddClipPose("popTrigger", null, "Container", Popped, Vector3.one);
-			anim.AddClipPose("floatTrigger", null, "Container", Floating, Vector3.one);
-			anim.AddClipPose("returnFromFloatTrigger", null, "Container", Popped, Vector3.one, "floatTrigger");
-			anim.AddClipPose("returnTrigger", null, "Container", Down, Vector3.zero);
+			anim.AddClipEvent("returnFromFloatTrigger", null, "OnReturnFromFloat", 0.5f);
+			anim.AddTransition("popTrigger", null, "Popped");
+			anim.AddTransition("floatTrigger", null, "Floating");
+			anim.AddTransition("returnFromFloatTrigger", "Floating", "Popped");
+			anim.AddTransition("returnTrigger", null, "Returned");
+			anim.AddClipPose("popTrigger", "Container", Popped, Vector3.one);
+			anim.AddClipPose("floatTrigger", "Container", Floating, Vector3.one);
+			anim.AddClipPose("returnFromFloatTrigger", "Container", Popped, Vector3.one);
+			anim.AddClipPose("returnTrigger", "Container", Down, Vector3.zero);
 
 			var popper = hole.Add<Popper>();
 			popper.container = container;
