@@ -169,6 +169,9 @@ namespace Host
 			menuButton.gameObject.Add<AudioSource>().playOnAwake = false;
 			menu.pUpText = Text("PowerupLabel", menuButton.gameObject);
 			menu.canOpen = true;
+			// Off until a round starts: the game enables the menu on each start and disables it
+			// between rounds.
+			menuButton.interactable = false;
 			var panel = UI("PowerupsPanel", hud);
 			// The panel starts hidden, as the animator controller's default.
 			var panelAnim = panel.Add<Animator>();
