@@ -109,7 +109,7 @@ namespace Host
 			flick.rightLimit = At(Obj("RightLimit"), 1.8f, 0f, -4f).transform;
 			flick.leftXLimit = At(Obj("LeftXLimit"), -3.2f, 4f, 6f).transform;
 			flick.rightXLimit = At(Obj("RightXLimit"), 3.2f, 4f, 6f).transform;
-			flick.target = At(Obj("Target"), 0f, 4f, 6f).transform;
+			flick.target = At(Obj("ShotTarget"), 0f, 4f, 6f).transform;
 			flick.maxTime = 0.5f;
 			flick.minDistance = 0.5f;
 			flick.touchCount = 5;
