@@ -3,7 +3,6 @@
 // power-ups, the continue offer and the HUD. The data (levels, hoop patterns, prizes) is data/hoop.json.
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 using static Host.Build;
 
 namespace Host
@@ -19,12 +18,11 @@ namespace Host
 			Assets.Load("hoop");
 
 			var camera = Obj("Main Camera", null, "MainCamera");
-			camera.transform.position = new Vector3(0f, 2f, -10f);
-			camera.Add<Camera>();
+			At(camera, 0f, 2f, -10f).Add<Camera>();
 
 			var gameObj = Obj("GameManager");
 			var machine = Obj("HoopMachine").Add<HoopMachine>();
-			var sfx = Obj("SFX", machine.gameObject);
+			var sfx = Obj("MachineSFX", machine.gameObject);
 			sfx.Add<AudioSource>().playOnAwake = false;
 			var game = gameObj.Add<HoopGameManager>();
 			var hoopManager = Obj("HoopManager").Add<HoopManager>();
@@ -207,7 +205,7 @@ namespace Host
 
 		static GameObject At(GameObject go, float x, float y, float z)
 		{
-			go.transform.position = new Vector3(x, y, z);
+			go.transform.localPosition = new Vector3(x, y, z);
 			return go;
 		}
 
