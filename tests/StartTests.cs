@@ -190,7 +190,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TheFirstMenuAfterAMachineRaisesTheExitEventOnce()
+		public void BackFromAMachineSavesAndTheFirstMenuAfterItRaisesTheExitEventOnce()
 		{
 			var g = Started();
 			int exits = 0;
@@ -199,12 +199,14 @@ namespace Tests
 			g.Do("wait 2");
 			Assert.Equal(0, exits);
 
-			g.Do("click HoopHeroButton", "wait 2");
-			Grid.gameManager.BackToMenu();
-			var menu = g.Do("wait 2", "screen");
+			g.Do("click AlienWhackerButton", "wait 2");
+			Save.Coins = 33;
+			var menu = g.Do("click MenuButton", "wait 2", "screen");
 			Assert.Contains("scenes: 1 _MainMenu", menu);
+			Assert.Contains("CoinCount: 33", menu);
 			Assert.Equal(1, exits);
-			Assert.Equal(3 * 720f, UnityEngine.Object.FindObjectOfType<EnhancedScroller>().ScrollPosition);
+			Assert.Equal(2 * 720f, UnityEngine.Object.FindObjectOfType<EnhancedScroller>().ScrollPosition);
+			EditSave(g.DataDir, d => Assert.Equal(33, d.Coins));
 
 			Grid.gameManager.BackToMenu();
 			g.Do("wait 2");
@@ -229,14 +231,10 @@ namespace Tests
 			saved.Do("wait 0.1");
 			Assert.Equal(7, Save.Coins);
 
-			// In a machine the key is passed on to the scene, but not while the doors still move.
-			saved.Do("wait 6.5", "click CraneGameButton", "wait 0.6");
-			int backs = 0;
-			EventManager.Instance.AddListener<OnBackPressedEvent>(e => backs++);
-			saved.Do("key back");
-			Assert.Equal(0, backs);
-			saved.Do("wait 1", "key back");
-			Assert.Equal(1, backs);
+			// In a machine it goes back to the menu, but not while the doors still move.
+			saved.Do("wait 6.5", "click AlienWhackerButton", "wait 0.6", "key back", "wait 2");
+			Assert.Contains("scenes: 4 AlienWhacker", saved.Screen);
+			Assert.Contains("scenes: 1 _MainMenu", saved.Do("key back", "wait 2", "screen"));
 		}
 	}
 }
