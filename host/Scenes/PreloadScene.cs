@@ -39,7 +39,7 @@ namespace Host
 			holder.Add<AccountManager>();
 			var spinner = holder.Add<Spinner>();
 			var modalManager = holder.Add<ModalManager>();
-			var initialReward = holder.Add<InitialRewardManager>();
+			holder.Add<InitialRewardManager>();
 			var dailyReward = holder.Add<DailyRewardManager>();
 			holder.Add<FacebookHandler>();
 			holder.Add<CloudSyncManager>();
@@ -105,8 +105,7 @@ namespace Host
 			var review = holder.Add<ReviewHandler>();
 			review.maxExitCount = 20;
 
-			var loading = Canvas("LoadingScreen");
-			LoadingScreen(loading);
+			LoadingScreen(Canvas("LoadingScreen"));
 			spinner.spinnerCanvas = Host.Build.UI("Spinner", Canvas("SpinnerCanvas"));
 			Host.Build.Image("SpinnerImage", spinner.spinnerCanvas);
 			spinner.spinnerCanvas.SetActive(false);
