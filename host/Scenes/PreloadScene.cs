@@ -239,6 +239,7 @@ namespace Host
 			var modal = go.Add<T>();
 			modal.panel = Host.Build.UI(name + "Panel", go);
 			modal.anim = go.Add<Animator>();
+			// The hide clip's pose at once puts the controller in its hidden state, as it starts.
 			modal.anim.AddClipPose("hideTrigger", null, modal.panel.name, Vector3.zero, Vector3.zero);
 			modal.anim.SetTrigger("hideTrigger");
 			modal.anim.AddClipPose("showTrigger", null, modal.panel.name, Vector3.zero, Vector3.one, "hideTrigger");
