@@ -4,7 +4,6 @@
 // particles; and the splash.
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Lanretor.Data;
 using Lanretor.Monetization;
 using Lanretor.PlayFab;
@@ -40,7 +39,7 @@ namespace Host
 			holder.Add<AccountManager>();
 			var spinner = holder.Add<Spinner>();
 			var modalManager = holder.Add<ModalManager>();
-			var initialReward = holder.Add<InitialRewardManager>();
+			holder.Add<InitialRewardManager>();
 			var dailyReward = holder.Add<DailyRewardManager>();
 			holder.Add<FacebookHandler>();
 			holder.Add<CloudSyncManager>();
@@ -106,8 +105,7 @@ namespace Host
 			var review = holder.Add<ReviewHandler>();
 			review.maxExitCount = 20;
 
-			var loading = Canvas("LoadingScreen");
-			LoadingScreen(loading);
+			LoadingScreen(Canvas("LoadingScreen"));
 			spinner.spinnerCanvas = Host.Build.UI("Spinner", Canvas("SpinnerCanvas"));
 			Host.Build.Image("SpinnerImage", spinner.spinnerCanvas);
 			spinner.spinnerCanvas.SetActive(false);
@@ -185,17 +183,7 @@ namespace Host
 				s.loadTime = 4f;
 				s.splashImage = Host.Build.Image("SplashImage", Canvas("SplashCanvas", false)).gameObject;
 			});
-			ResolveGrid(holder);
 			Session.ResetGrid();
-		}
-
-		/// Grid's lookup again, over this run's _holder: on .NET, invoking a type initializer through
-		/// reflection (as Session.ResetGrid does) does not run it again once it has run, so a second
-		/// run in one process would keep the first run's destroyed managers.
-		static void ResolveGrid(GameObject holder)
-		{
-			foreach (var field in typeof(Grid).GetFields(BindingFlags.Public | BindingFlags.Static))
-				field.SetValue(null, holder.GetComponent(field.FieldType.Name));
 		}
 
 		static GameObject Canvas(string name, bool persistent = true)
@@ -241,21 +229,23 @@ namespace Host
 			return group;
 		}
 
-		/// A modal: its panel, hidden (scale zero) until the show clip grows it, and its Animator,
-		/// whose show and hide clips end in the OnShow and OnHide events; the show clip plays only
-		/// from the hidden state and the hide clip only from the shown one.
+		/// A modal: its panel, and its Animator, whose show clip grows the panel from nothing and
+		/// ends in the OnShow event, and whose hide clip shrinks it and ends in OnHide. The
+		/// controller starts hidden: the show clip plays only from there, the hide clip only from the
+		/// shown state (or the opened one, for a reward that opens).
 		static T Modal<T>(string name, GameObject parent, System.Action<T> fill = null) where T : BaseModal
 		{
 			var go = Host.Build.UI(name, parent);
 			var modal = go.Add<T>();
 			modal.panel = Host.Build.UI(name + "Panel", go);
 			modal.panel.transform.localScale = Vector3.zero;
-			go.Add<PanelClip>().panel = modal.panel;
-			modal.anim = Host.Build.Animator(go, ("showTrigger", null, "GrowPanel", 0f), ("showTrigger", null, "OnShow", ModalClip),
-				("hideTrigger", null, "OnHide", ModalClip), ("hideTrigger", null, "ShrinkPanel", ModalClip));
+			modal.anim = Host.Build.Animator(go, ("showTrigger", null, "OnShow", ModalClip), ("hideTrigger", null, "OnHide", ModalClip));
 			modal.anim.SetState("Hidden");
 			modal.anim.AddTransition("showTrigger", "Hidden", "Shown");
 			modal.anim.AddTransition("hideTrigger", "Shown", "Hidden");
+			modal.anim.AddTransition("hideTrigger", "Opened", "Hidden");
+			modal.anim.AddClipPose("showTrigger", modal.panel.name, Vector3.zero, Vector3.one);
+			modal.anim.AddClipPose("hideTrigger", modal.panel.name, Vector3.zero, Vector3.zero);
 			if (fill != null)
 				fill(modal);
 			return modal;
@@ -278,6 +268,7 @@ namespace Host
 		{
 			return Modal<T>(name, parent, m =>
 			{
+				m.anim.AddTransition("openRewardTrigger", "Shown", "Opened");
 				m.anim.AddClipEvent("openRewardTrigger", null, "OnRewardOpen", 0.5f);
 				m.anim.AddClipEvent("openRewardTrigger", null, "OnRewardOpenFinished", 1.5f);
 				m.awesomeText = Host.Build.Text(name + "Title", m.panel, "Awesome!");
@@ -614,8 +605,7 @@ namespace Host
 			var cell = large ? go.Add<CellItemLarge>() : go.Add<CellItem>();
 			cell.image = go.Add<Image>();
 			cell.obtainedRoot = Host.Build.Image("Obtained", go).gameObject;
-			go.Add<PanelClip>().panel = cell.obtainedRoot;
-			Host.Build.Animator(go, ("Show", null, "GrowPanel", 0.2f));
+			go.Add<Animator>().AddClipPose("Show", "Obtained", Vector3.zero, Vector3.one);
 			Assets.Register(name, Host.Build.Prefab(go));
 		}
 
@@ -634,23 +624,6 @@ namespace Host
 			b.awayAnimCurve = b.towardAnimCurve = b.awayEaseCurve = b.towardEaseCurve = AnimationCurve.Linear(0f, 0f, 1f, 0f);
 			b.waitTime = 0.2f;
 			return Host.Build.Prefab(burst);
-		}
-
-		/// The scale curves of a modal's clips: the show clip grows the panel from nothing to full
-		/// size, the hide clip shrinks it back to nothing.
-		class PanelClip : MonoBehaviour
-		{
-			public GameObject panel;
-
-			void GrowPanel()
-			{
-				panel.transform.localScale = Vector3.one;
-			}
-
-			void ShrinkPanel()
-			{
-				panel.transform.localScale = Vector3.zero;
-			}
 		}
 	}
 }
