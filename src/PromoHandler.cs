@@ -8,11 +8,6 @@ public class PromoHandler : MonoBehaviour
 {
     public RewardModal promoModal;
 
-    void Start()
-    {
-        Grid.rewardHandler.OnFinishRewards += OnFinishRewards;
-    }
-
     /// <summary>
     /// Checks again when the app resumes, to pick up rewards that began claiming while it was in
     /// the background.
