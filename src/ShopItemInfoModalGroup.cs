@@ -16,6 +16,7 @@ public class ShopItemInfoModalGroup : ModalGroup
     {
         shopItemInfoModal.OnClose += OnClose;
         powerupShopItemInfoModal.OnClose += OnClose;
+        purchaseFailedModal.OnClose += OnClose;
     }
 
     /// <summary>
@@ -42,6 +43,7 @@ public class ShopItemInfoModalGroup : ModalGroup
     /// </summary>
     public void ShowRewards(RewardData rewardData)
     {
+        Grid.rewardHandler.OnFinishRewards += OnFinishRewards;
         Grid.rewardHandler.SetModal(rewardModal);
         Grid.rewardHandler.SetRewards(rewardData);
         Grid.rewardHandler.ShowRewards();
@@ -78,6 +80,12 @@ public class ShopItemInfoModalGroup : ModalGroup
 
     private void OnClose()
     {
+        Close();
+    }
+
+    private void OnFinishRewards(RewardData rewardData)
+    {
+        Grid.rewardHandler.OnFinishRewards -= OnFinishRewards;
         Close();
     }
 
