@@ -25,6 +25,8 @@ namespace Host
 			shop.coinsTab = controller.tabs[0].title;
 			shop.powerUpsTab = controller.tabs[1].title;
 			Host.Build.Button("CloseShop", root, shop, "CloseShop");
+			// The shop is open already: its coin panel's buy button is off.
+			Common.CoinPanel(root).GetComponent<CoinPanel>().buyButton.interactable = false;
 
 			controller.shopHeaderCellViewPrefab = HeaderCell<ShopHeaderCellView>("HeaderCell", "");
 			controller.specialPromoHeaderPrefab = HeaderCell<SpecialPromoHeaderCellView>("SpecialBundleHeaderCell", "Special Bundle");
