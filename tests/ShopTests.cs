@@ -146,27 +146,53 @@ namespace Tests
 			Assert.Equal(powerups + 4, Powerups);
 		}
 
-		/// The warnings a machine shows when its coins or a power-up run out (the machine's own two
-		/// calls): the power-up one sells the missing power-up in place, both lead to the shop.
-		[Fact]
-		public void TheNoPowerupsAndNoCoinsWarningsSellInPlaceOrLeadToTheShop()
+		/// The alien whacker (it pauses under the shop) entered from the menu after the welcome reward.
+		static Game InWhacker()
 		{
 			var g = new Game();
-			g.Do("wait 6.5", "click WelcomeConfirmButton", "wait 6");
-			var warning = (NoPowerUpWarningModalGroup)Grid.modalManager.modalGroupList.Find(m => m.groupType == ModalGroupType.NoPowerupsWarning);
-			warning.SetPowerupType(PowerupType.UC_Bomb);
-			Grid.modalManager.ShowModal(ModalGroupType.NoPowerupsWarning);
-			g.Do("wait 0.5", "click NoPowerupsModalBuyButton", "wait 3");
+			g.Do("wait 6.5", "click WelcomeConfirmButton", "wait 6", "click AlienWhackerButton", "wait 3");
+			return g;
+		}
 
-			Assert.Equal(1, Grid.powerupManager.GetCount(PowerupType.UC_Bomb));
-			Assert.Equal(50, Save.Coins);
+		[Fact]
+		public void AMachinePausesUnderTheShopAndGoesOnWhenItCloses()
+		{
+			var g = InWhacker();
+			var machine = UnityEngine.Object.FindObjectOfType<Whackamole>();
+			g.Do("click StartButton", "wait 3.1", "click BuyCoinsButton", "wait 0.5");
+
+			Assert.Contains("scenes: 4 AlienWhacker, 7 Shop", g.Screen);
+			Assert.True(machine.IsPaused);
+
+			g.Do("click CloseShop", "wait 3.5");
+
+			Assert.Contains("scenes: 4 AlienWhacker\n", g.Screen);
+			Assert.True(machine.IsStarted);
+		}
+
+		/// The warnings a machine shows when its coins or a power-up run out: the power-up one sells
+		/// the missing power-up in place, both lead to the shop.
+		[Fact]
+		public void TheNoCoinsAndNoPowerupsWarningsLeadToTheShopOrSellInPlace()
+		{
+			var g = InWhacker();
+			Grid.coinManager.SetCoin(0);
+			g.Do("click StartButton", "wait 0.5");
+			Assert.Contains("modal: NoCoinsWarning", g.Screen);
+			Assert.Contains("scenes: 4 AlienWhacker, 7 Shop", g.Do("click NoCoinsShopButton", "wait 0.5", "screen"));
+			Assert.Contains("modal: none", g.Screen);
+			g.Do("click CloseShop", "wait 0.5");
+
+			Grid.coinManager.SetCoin(100);
+			g.Do("click StartButton", "wait 3.1", "click MalletButton", "wait 0.5");
+			Assert.Contains("NoPowerupsText: You ran out of / <color=#39ffb2>Mighty Mallet</color> power-ups!", g.Screen);
+			g.Do("click NoPowerupsModalBuyButton", "wait 3");
+			Assert.Equal(1, Grid.powerupManager.GetCount(PowerupType.AW_MightyMallet));
+			Assert.Equal(45, Save.Coins);
 			Assert.Contains("modal: none", g.Screen);
 
-			Grid.modalManager.ShowModal(ModalGroupType.NoPowerupsWarning);
-			Assert.Contains("scenes: 1 _MainMenu, 7 Shop", g.Do("wait 0.5", "click NoPowerupsShopButton", "wait 0.5", "screen"));
-			g.Do("click CloseShop", "wait 0.5");
-			Grid.modalManager.ShowModal(ModalGroupType.NoCoinsWarning);
-			Assert.Contains("scenes: 1 _MainMenu, 7 Shop", g.Do("wait 0.5", "click NoCoinsShopButton", "wait 0.5", "screen"));
+			g.Do("click GravityButton", "wait 0.5");
+			Assert.Contains("scenes: 4 AlienWhacker, 7 Shop", g.Do("click NoPowerupsShopButton", "wait 0.5", "screen"));
 			Assert.Contains("modal: none", g.Screen);
 		}
 	}
