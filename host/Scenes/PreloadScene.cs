@@ -39,7 +39,7 @@ namespace Host
 			holder.Add<AccountManager>();
 			var spinner = holder.Add<Spinner>();
 			var modalManager = holder.Add<ModalManager>();
-			var initialReward = holder.Add<InitialRewardManager>();
+			holder.Add<InitialRewardManager>();
 			var dailyReward = holder.Add<DailyRewardManager>();
 			holder.Add<FacebookHandler>();
 			holder.Add<CloudSyncManager>();
@@ -105,8 +105,7 @@ namespace Host
 			var review = holder.Add<ReviewHandler>();
 			review.maxExitCount = 20;
 
-			var loading = Canvas("LoadingScreen");
-			LoadingScreen(loading);
+			LoadingScreen(Canvas("LoadingScreen"));
 			spinner.spinnerCanvas = Host.Build.UI("Spinner", Canvas("SpinnerCanvas"));
 			Host.Build.Image("SpinnerImage", spinner.spinnerCanvas);
 			spinner.spinnerCanvas.SetActive(false);
@@ -240,6 +239,7 @@ namespace Host
 			var modal = go.Add<T>();
 			modal.panel = Host.Build.UI(name + "Panel", go);
 			modal.anim = go.Add<Animator>();
+			// The hide clip's pose at once puts the controller in its hidden state, as it starts.
 			modal.anim.AddClipPose("hideTrigger", null, modal.panel.name, Vector3.zero, Vector3.zero);
 			modal.anim.SetTrigger("hideTrigger");
 			modal.anim.AddClipPose("showTrigger", null, modal.panel.name, Vector3.zero, Vector3.one, "hideTrigger");
