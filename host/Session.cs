@@ -23,9 +23,11 @@ namespace Host
 			_out = output;
 		}
 
-		/// Starts the game as the player does: a fresh engine, the scenes registered, scene 0 loaded.
+		/// Starts the game as the player does, on a device set to US English: a fresh engine, the
+		/// scenes registered, scene 0 loaded.
 		public void Start()
 		{
+			CultureInfo.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("en-US");
 			Debug.Output = _out.WriteLine;
 			Engine.Reset();
 			Vungle.Reset();
