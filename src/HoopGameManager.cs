@@ -124,7 +124,7 @@ public class HoopGameManager : PAGameScene, IContinue
         _isRunning = false;
         // Recorded before the continue offer, so the score is submitted even if the player then
         // pays to continue.
-        Grid.pa_Leaderboards.RecordScore("YOUR_LEADERBOARD_ID");
+        Grid.pa_Leaderboards.RecordScore(PA_Leaderboards.HH_Leaderboard);
         continueHandler.Show();
     }
 

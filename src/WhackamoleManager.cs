@@ -153,7 +153,7 @@ public class WhackamoleManager : PAGameScene, IContinue {
 	void OnGameOver () {
 		gamePanel.SetActive(true);
 		
-		Grid.pa_Leaderboards.RecordScore("LEADERBOARD_ID_PLACEHOLDER");
+		Grid.pa_Leaderboards.RecordScore(PA_Leaderboards.AW_Leaderboard);
 		
 		continueHandler.Show();
 	}
