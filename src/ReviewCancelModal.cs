@@ -5,7 +5,8 @@ public class ReviewCancelModal : BaseModal
     /// </summary>
     public override void Confirm()
     {
-        base.Confirm();
+        if (_onConfirm != null)
+            _onConfirm();
         Close();
     }   
 }
