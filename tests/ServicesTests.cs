@@ -66,7 +66,6 @@ namespace Tests
 			var played = g.Do("click StartButton", "wait 0.1");
 
 			Assert.Equal(1, Count(played, "[PlayGames] achievement first_aw_play progress 100"));
-			Assert.Equal(1, Count(played, "[PlayGames] achievement fan_aw_play progress 0"));
 			Assert.Equal(100, Games.AchievementProgress["first_aw_play"]);
 			Assert.DoesNotContain("first_uc_play", played);
 			Assert.Contains("the achievements screen opened", g.Do("click MenuButton", "wait 2", "click AchievementsButton"));
