@@ -45,7 +45,9 @@ public class CloudSyncManager : MonoBehaviour
         _localData = new CloudSyncData(true, localData.Coins, localData.DataTimestamp);
         _cloudData = new CloudSyncData(false, cloudData.Coins, cloudData.DataTimestamp);
 
-        Grid.modalManager.ShowModal(ModalGroupType.CloudSync);
+        // Queued behind a group that waits for this sync, the group would never show.
+        if (!Grid.modalManager.IsShowingModal())
+            Grid.modalManager.ShowModal(ModalGroupType.CloudSync);
 
         if (_onDataConflict != null)
         {

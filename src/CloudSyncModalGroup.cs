@@ -24,6 +24,11 @@ public class CloudSyncModalGroup : ModalGroup
 
         successModal.OnConfirmation += OnConfirmation;
         ChangeLanguage();
+
+        // A conflict raised while another group shows (the Facebook login that reached the
+        // account) is shown over it, as the group is not shown from the queue then.
+        syncManager = Grid.cloudSyncManager;
+        syncManager.OnDataConflict += OnDataConflict;
     }
 
     void ChangeLanguage()
