@@ -33,12 +33,13 @@ namespace Host
 			var holder = Host.Build.Obj("_holder");
 			holder.Add<Managers>();
 			holder.Add<EventManager>();
+			// Its queue is ready before the save's first sync, which may find a conflict to show.
+			var modalManager = holder.Add<ModalManager>();
 			holder.Add<DataManager>().saveDataType = "PlayerData";
 			holder.Add<PlayFabManager>();
 			holder.Add<PlayFabSyncManager>();
 			holder.Add<AccountManager>();
 			var spinner = holder.Add<Spinner>();
-			var modalManager = holder.Add<ModalManager>();
 			holder.Add<InitialRewardManager>();
 			var dailyReward = holder.Add<DailyRewardManager>();
 			holder.Add<FacebookHandler>();
