@@ -88,6 +88,7 @@ namespace Host
 			holder.Add<SoundManager>(s =>
 			{
 				s.bgmSource = Host.Build.Obj("BGM", holder).Add<AudioSource>();
+				s.bgmSource.loop = true;
 				s.sfxSource = Host.Build.Obj("SFX", holder).Add<AudioSource>();
 				s.sfxList = Assets.Get<AudioList>("AudioList");
 			});
