@@ -313,7 +313,7 @@ namespace Host
 					m.privacyPolicy = Host.Build.Text("PrivacyPolicyText", Host.Build.Button("PrivacyPolicyButton", p, m, "PrivacyPolicy").gameObject, "Privacy Policy");
 					m.dailyRewardsText = Host.Build.Text("DailyRewardsText", Host.Build.Button("DailyRewardsButton", p, m, "ShowDailyReward").gameObject, "Daily Rewards");
 					Host.Build.Button("RestorePurchasesButton", p, m, "RestorePurchases");
-					Host.Build.Button("SettingsFacebookLoginButton", p, m, "OpenFacebookLogin");
+					Host.Build.Button("SettingsFacebookLoginButton", p, m, "OpenFacebookLogin").onClick.AddPersistentListener(m, "Close");
 					m.facebookLogoutButton = Host.Build.Button("FacebookLogoutButton", p, m, "LogoutFromFacebook").gameObject;
 					m.playFabId = Host.Build.Text("PlayFabId", p);
 					m.applicationVersion = Host.Build.Text("GameVersion", p);
