@@ -366,6 +366,7 @@ namespace Host
 		{
 			var cheats = Host.Build.UI("CheatPanel", parent).Add<CheatPanel>();
 			cheats.coinAmount = Host.Build.UI("CheatCoinAmount", cheats.gameObject).Add<InputField>();
+			cheats.prizeItems = Assets.Get<PrizeItemData>("CheatPrizes");
 			Host.Build.Button("CheatAddCoinsButton", cheats.gameObject, cheats, "AddCoins");
 			Host.Build.Button("CheatUnlockPrizesButton", cheats.gameObject, cheats, "UnlockAllPrizes");
 			Host.Build.Button("CheatPermissionButton", cheats.gameObject, cheats, "ShowPermissionPanel");
