@@ -33,12 +33,13 @@ namespace Host
 			var holder = Host.Build.Obj("_holder");
 			holder.Add<Managers>();
 			holder.Add<EventManager>();
+			// Its queue is ready before the save's first sync, which may find a conflict to show.
+			var modalManager = holder.Add<ModalManager>();
 			holder.Add<DataManager>().saveDataType = "PlayerData";
 			holder.Add<PlayFabManager>();
 			holder.Add<PlayFabSyncManager>();
 			holder.Add<AccountManager>();
 			var spinner = holder.Add<Spinner>();
-			var modalManager = holder.Add<ModalManager>();
 			holder.Add<InitialRewardManager>();
 			var dailyReward = holder.Add<DailyRewardManager>();
 			holder.Add<FacebookHandler>();
@@ -87,6 +88,7 @@ namespace Host
 			holder.Add<SoundManager>(s =>
 			{
 				s.bgmSource = Host.Build.Obj("BGM", holder).Add<AudioSource>();
+				s.bgmSource.loop = true;
 				s.sfxSource = Host.Build.Obj("SFX", holder).Add<AudioSource>();
 				s.sfxList = Assets.Get<AudioList>("AudioList");
 			});
@@ -311,7 +313,7 @@ namespace Host
 					m.privacyPolicy = Host.Build.Text("PrivacyPolicyText", Host.Build.Button("PrivacyPolicyButton", p, m, "PrivacyPolicy").gameObject, "Privacy Policy");
 					m.dailyRewardsText = Host.Build.Text("DailyRewardsText", Host.Build.Button("DailyRewardsButton", p, m, "ShowDailyReward").gameObject, "Daily Rewards");
 					Host.Build.Button("RestorePurchasesButton", p, m, "RestorePurchases");
-					Host.Build.Button("SettingsFacebookLoginButton", p, m, "OpenFacebookLogin");
+					Host.Build.Button("SettingsFacebookLoginButton", p, m, "OpenFacebookLogin").onClick.AddPersistentListener(m, "Close");
 					m.facebookLogoutButton = Host.Build.Button("FacebookLogoutButton", p, m, "LogoutFromFacebook").gameObject;
 					m.playFabId = Host.Build.Text("PlayFabId", p);
 					m.applicationVersion = Host.Build.Text("GameVersion", p);
@@ -364,6 +366,7 @@ namespace Host
 		{
 			var cheats = Host.Build.UI("CheatPanel", parent).Add<CheatPanel>();
 			cheats.coinAmount = Host.Build.UI("CheatCoinAmount", cheats.gameObject).Add<InputField>();
+			cheats.prizeItems = Assets.Get<PrizeItemData>("CheatPrizes");
 			Host.Build.Button("CheatAddCoinsButton", cheats.gameObject, cheats, "AddCoins");
 			Host.Build.Button("CheatUnlockPrizesButton", cheats.gameObject, cheats, "UnlockAllPrizes");
 			Host.Build.Button("CheatPermissionButton", cheats.gameObject, cheats, "ShowPermissionPanel");
