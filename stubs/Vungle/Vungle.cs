@@ -1,6 +1,6 @@
 // Stands in for the Vungle plug-in's static API. An ad is there unless a test says otherwise:
-// playing it raises its start, then its finish (the close) as a completed view, and then reports
-// the next ad as playable. Every call is printed.
+// playing it raises its start, then its finish (the close) as a completed view unless a test has
+// the player close it early, and then reports the next ad as playable. Every call is printed.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -14,6 +14,9 @@ public static class Vungle
 	/// Whether the network has a video ad ready; true unless a test sets it to false.
 	public static bool AdAvailable = true;
 
+	/// Whether the player watches a video to the end; true unless a test sets it to false.
+	public static bool WatchedToTheEnd = true;
+
 	/// Forgets the subscribers and makes an ad available again, as a new start of the app does; for
 	/// a test that starts the game again in the same process.
 	public static void Reset()
@@ -22,6 +25,7 @@ public static class Vungle
 		onAdStartedEvent = null;
 		onAdFinishedEvent = null;
 		AdAvailable = true;
+		WatchedToTheEnd = true;
 	}
 
 	public static void init(string androidAppId, string iosAppId, string winAppId)
@@ -48,8 +52,8 @@ public static class Vungle
 	{
 		Debug.Log("[Vungle] playing a video ad");
 		if (onAdStartedEvent != null) onAdStartedEvent();
-		Debug.Log("[Vungle] the video ad was watched to the end and closed");
-		if (onAdFinishedEvent != null) onAdFinishedEvent(new AdFinishedEventArgs { IsCompletedView = true });
+		Debug.Log(WatchedToTheEnd ? "[Vungle] the video ad was watched to the end and closed" : "[Vungle] the video ad was closed before the end");
+		if (onAdFinishedEvent != null) onAdFinishedEvent(new AdFinishedEventArgs { IsCompletedView = WatchedToTheEnd });
 		if (AdAvailable && adPlayableEvent != null) adPlayableEvent(true);
 	}
 }
