@@ -70,6 +70,8 @@ namespace Host
 			Host.Build.Button("AlienWhackerLeaderboardButton", leaderboards.gameObject, leaderboards, "ShowLeaderboard", PA_Leaderboards.AW_Leaderboard);
 			Host.Build.Button("HoopHeroLeaderboardButton", leaderboards.gameObject, leaderboards, "ShowLeaderboard", PA_Leaderboards.HH_Leaderboard);
 			Host.Build.Button("SettingsButton", canvas, menu, "OpenSettings");
+			var badge = Host.Build.Button("MembershipBadge", canvas, null, null);
+			badge.onClick.AddPersistentListener(badge.gameObject.Add<MembershipBadge>(), "LoadShop");
 			Common.CoinPanel(canvas, menu);
 		}
 
