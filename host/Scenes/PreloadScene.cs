@@ -54,6 +54,9 @@ namespace Host
 			holder.Add<PrizeManager>().prizeList = Assets.Get<WallListData>("WallListData");
 			holder.Add<ShopManager>().shopItemData = shopItems;
 			holder.Add<RewardHandler>();
+			// Ahead of the GameManager: on resume the promos begun show before the save syncs, whose
+			// answer comes later on a device than from the stand-in.
+			var promo = holder.Add<PromoHandler>();
 			var gameManager = holder.Add<GameManager>(g =>
 			{
 				g.bootSource = Host.Build.Obj("BootAudio", holder).Add<AudioSource>();
@@ -93,7 +96,6 @@ namespace Host
 			holder.Add<PowerupManager>();
 			holder.Add<PA_Leaderboards>();
 			holder.Add<GameCenterController>();
-			var promo = holder.Add<PromoHandler>();
 			holder.Add<FacebookManager>();
 			holder.Add<PurchaseManager>().productIds = shopItems.shopItemList
 				.Where(i => i.costType == CostType.Hard).Select(i => i.itemStoreCode).ToList();
