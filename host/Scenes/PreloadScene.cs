@@ -53,7 +53,7 @@ namespace Host
 			});
 			holder.Add<PrizeManager>().prizeList = Assets.Get<WallListData>("WallListData");
 			holder.Add<ShopManager>().shopItemData = shopItems;
-			holder.Add<RewardHandler>();
+			var rewardHandler = holder.Add<RewardHandler>();
 			// Ahead of the GameManager: on resume the promos begun show before the save syncs, whose
 			// answer comes later on a device than from the stand-in.
 			var promo = holder.Add<PromoHandler>();
@@ -126,7 +126,7 @@ namespace Host
 				Settings(modalCanvas, coinPanel, credits, language),
 				CloudSync(modalCanvas, coinPanel),
 				Facebook(modalCanvas, coinPanel),
-				Daily(modalCanvas, coinPanel),
+				Daily(modalCanvas, coinPanel, rewardHandler),
 				Initial(modalCanvas, coinPanel, credits),
 				Promo(modalCanvas, coinPanel, promo),
 				ShopItemInfo(modalCanvas, coinPanel, shared),
@@ -445,7 +445,7 @@ namespace Host
 			});
 		}
 
-		static DailyRewardModalGroup Daily(GameObject canvas, GameObject coinPanel)
+		static DailyRewardModalGroup Daily(GameObject canvas, GameObject coinPanel, RewardHandler rewardHandler)
 		{
 			return Group<DailyRewardModalGroup>("DailyRewardGroup", canvas, ModalGroupType.DailyReward, coinPanel, true, g =>
 			{
@@ -455,6 +455,8 @@ namespace Host
 					m.rewardPrefabs = Assets.Get<RewardPrefab>("RewardPrefab");
 					m.rows = Enumerable.Range(1, 5).Select(i => Host.Build.UI("DailyRow" + i, m.panel)).ToList();
 					m.rowLimit = 6;
+					// Closing also drops the reward chain's hooks, left when the track had nothing to earn.
+					Host.Build.Button("DailyRewardCloseButton", m.panel, m, "Close").onClick.AddPersistentListener(rewardHandler, "RemoveRewards");
 				});
 				g.rewardModal = Reward<RewardModal>("DailyPrize", g.gameObject, coinPanel);
 				g.adRewardHandler = g.gameObject.Add<AdRewardHandler>();
@@ -600,13 +602,13 @@ namespace Host
 		}
 
 		/// A day of the daily reward calendar, a prefab that RewardPrefab names: the picture, and the
-		/// mark of an earned day that its Show clip grows.
+		/// mark of an earned day ("Earned") that its Show clip grows.
 		static void DailyCell(string name, bool large)
 		{
 			var go = Host.Build.UI(name);
 			var cell = large ? go.Add<CellItemLarge>() : go.Add<CellItem>();
 			cell.image = go.Add<Image>();
-			cell.obtainedRoot = Host.Build.Image("Obtained", go).gameObject;
+			cell.obtainedRoot = Host.Build.Text("Obtained", go, "Earned").gameObject;
 			go.Add<Animator>().AddClipPose("Show", "Obtained", Vector3.zero, Vector3.one);
 			Assets.Register(name, Host.Build.Prefab(go));
 		}
