@@ -54,7 +54,10 @@ namespace Host
 			});
 			holder.Add<PrizeManager>().prizeList = Assets.Get<WallListData>("WallListData");
 			holder.Add<ShopManager>().shopItemData = shopItems;
-			holder.Add<RewardHandler>();
+			var rewardHandler = holder.Add<RewardHandler>();
+			// Ahead of the GameManager: on resume the promos begun show before the save syncs, whose
+			// answer comes later on a device than from the stand-in.
+			var promo = holder.Add<PromoHandler>();
 			var gameManager = holder.Add<GameManager>(g =>
 			{
 				g.bootSource = Host.Build.Obj("BootAudio", holder).Add<AudioSource>();
@@ -95,7 +98,6 @@ namespace Host
 			holder.Add<PowerupManager>();
 			holder.Add<PA_Leaderboards>();
 			holder.Add<GameCenterController>();
-			var promo = holder.Add<PromoHandler>();
 			holder.Add<FacebookManager>();
 			holder.Add<PurchaseManager>().productIds = shopItems.shopItemList
 				.Where(i => i.costType == CostType.Hard).Select(i => i.itemStoreCode).ToList();
@@ -126,7 +128,7 @@ namespace Host
 				Settings(modalCanvas, coinPanel, credits, language),
 				CloudSync(modalCanvas, coinPanel),
 				Facebook(modalCanvas, coinPanel),
-				Daily(modalCanvas, coinPanel),
+				Daily(modalCanvas, coinPanel, rewardHandler),
 				Initial(modalCanvas, coinPanel, credits),
 				Promo(modalCanvas, coinPanel, promo),
 				ShopItemInfo(modalCanvas, coinPanel, shared),
@@ -446,7 +448,7 @@ namespace Host
 			});
 		}
 
-		static DailyRewardModalGroup Daily(GameObject canvas, GameObject coinPanel)
+		static DailyRewardModalGroup Daily(GameObject canvas, GameObject coinPanel, RewardHandler rewardHandler)
 		{
 			return Group<DailyRewardModalGroup>("DailyRewardGroup", canvas, ModalGroupType.DailyReward, coinPanel, true, g =>
 			{
@@ -456,6 +458,8 @@ namespace Host
 					m.rewardPrefabs = Assets.Get<RewardPrefab>("RewardPrefab");
 					m.rows = Enumerable.Range(1, 5).Select(i => Host.Build.UI("DailyRow" + i, m.panel)).ToList();
 					m.rowLimit = 6;
+					// Closing also drops the reward chain's hooks, left when the track had nothing to earn.
+					Host.Build.Button("DailyRewardCloseButton", m.panel, m, "Close").onClick.AddPersistentListener(rewardHandler, "RemoveRewards");
 				});
 				g.rewardModal = Reward<RewardModal>("DailyPrize", g.gameObject, coinPanel);
 				g.adRewardHandler = g.gameObject.Add<AdRewardHandler>();
@@ -601,13 +605,13 @@ namespace Host
 		}
 
 		/// A day of the daily reward calendar, a prefab that RewardPrefab names: the picture, and the
-		/// mark of an earned day that its Show clip grows.
+		/// mark of an earned day ("Earned") that its Show clip grows.
 		static void DailyCell(string name, bool large)
 		{
 			var go = Host.Build.UI(name);
 			var cell = large ? go.Add<CellItemLarge>() : go.Add<CellItem>();
 			cell.image = go.Add<Image>();
-			cell.obtainedRoot = Host.Build.Image("Obtained", go).gameObject;
+			cell.obtainedRoot = Host.Build.Text("Obtained", go, "Earned").gameObject;
 			go.Add<Animator>().AddClipPose("Show", "Obtained", Vector3.zero, Vector3.one);
 			Assets.Register(name, Host.Build.Prefab(go));
 		}
