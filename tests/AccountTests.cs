@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Lanretor.Social;
 using Lanretor.Util;
-using PlayFab;
 using PlayFab.ClientModels;
 using Xunit;
 
@@ -13,13 +12,6 @@ namespace Tests
 		static PlayerData Save
 		{
 			get { return SingletonBehaviour<AccountManager>.Instance.SaveData; }
-		}
-
-		static Dictionary<string, UserDataRecord> Cloud()
-		{
-			Dictionary<string, UserDataRecord> data = null;
-			PlayFabClientAPI.GetUserData(new GetUserDataRequest(), r => data = r.Data, e => { });
-			return data;
 		}
 
 		/// The login reward is taken first, so that the coins show which copy was kept.
@@ -112,7 +104,7 @@ namespace Tests
 			Grid.cloudSyncManager.FinishCloudSync();
 
 			Assert.Equal(keepLocal ? 3 : 7, Save.Coins);
-			Assert.True(Save.Equals(Cloud()));
+			Assert.True(Save.Equals(Game.Cloud()));
 		}
 	}
 }

@@ -67,8 +67,8 @@ namespace Tests
 		/// A first start up to the welcome reward claimed (100 coins), quit.
 		static Game Welcomed()
 		{
-			var g = new Game();
-			g.Do("wait 6.5", "click WelcomeConfirmButton", "wait 6", "quit");
+			var g = Game.Started();
+			g.Do("quit");
 			return g;
 		}
 

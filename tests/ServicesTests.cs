@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Runtime.Serialization;
 using System.Text.RegularExpressions;
 using GooglePlayGames;
 using UnityEngine;
@@ -18,27 +16,6 @@ namespace Tests
 	{
 		static PlayerData Save { get { return AccountManager.Instance.SaveData; } }
 		static PlayGamesPlatform Games { get { return PlayGamesPlatform.Instance; } }
-
-		/// A first start up to the welcome reward claimed (100 coins), on the menu.
-		static Game Started()
-		{
-			var g = new Game();
-			g.Do("wait 6.5", "click WelcomeConfirmButton", "wait 6");
-			return g;
-		}
-
-		/// Changes the save on the device between two runs.
-		static void EditSave(string dataDir, Action<PlayerData> edit)
-		{
-			var path = Path.Combine(dataDir, "save0.dat");
-			var serializer = new DataContractSerializer(typeof(PlayerData));
-			PlayerData data;
-			using (var stream = File.OpenRead(path))
-				data = (PlayerData)serializer.ReadObject(stream);
-			edit(data);
-			using (var stream = File.Create(path))
-				serializer.WriteObject(stream, data);
-		}
 
 		/// Walks into the alien whacker and back to the menu the given number of times.
 		static string Exits(Game g, int times)
@@ -75,11 +52,11 @@ namespace Tests
 		public void DaysInARowAndAnHourStraightCountToo()
 		{
 			Games.AchievementProgress.Clear();
-			var first = Started();
+			var first = Game.Started();
 			Assert.Equal(1, Save.GetStat("Days_Played"));
 			Assert.False(Games.AchievementProgress.ContainsKey("days_played"));
 			first.Do("quit");
-			EditSave(first.DataDir, d =>
+			Game.EditSave(first.DataDir, d =>
 			{
 				d.SetStat("Days_Played", 6);
 				d.LastActiveSessionTime = DateTime.Now.AddDays(-1);
@@ -115,7 +92,7 @@ namespace Tests
 		public void TheEndOfAWhackerOrHoopGameReportsItsBestScoreToItsLeaderboardAndTheIconsOpenThem()
 		{
 			Games.BestScores.Clear();
-			var g = Started();
+			var g = Game.Started();
 			g.Do("click AlienWhackerButton", "wait 3", "click StartButton", "wait 3.1");
 			WhackAliens(g);
 			var output = "";
@@ -139,9 +116,9 @@ namespace Tests
 		[Fact]
 		public void PauseAndQuitScheduleTheCoinsFullDailyRewardAndComeBackNotificationsAndResumeCancelsThem()
 		{
-			var first = Started();
+			var first = Game.Started();
 			first.Do("quit");
-			EditSave(first.DataDir, d => d.Coins = 10);
+			Game.EditSave(first.DataDir, d => d.Coins = 10);
 			var g = new Game(first.DataDir, first.CloudDir);
 			g.Do("wait 6.5", "click DailyPrizeOkButton", "wait 6");
 
@@ -164,7 +141,7 @@ namespace Tests
 		[Fact]
 		public void TheTwentiethReturnFromAMachineAsksForAReviewAndYesOpensTheStorePage()
 		{
-			var g = Started();
+			var g = Game.Started();
 			Exits(g, 19);
 			Assert.DoesNotContain("ReviewText", g.Screen);
 			Exits(g, 1);
@@ -181,7 +158,7 @@ namespace Tests
 		[Fact]
 		public void NoLeadsToTheFeedbackMailAndClosingEitherFollowUpRecordsTheReviewSoItIsAskedOnce()
 		{
-			var g = Started();
+			var g = Game.Started();
 			Exits(g, 20);
 			g.Do("click ReviewNoButton", "wait 0.5");
 			Assert.Contains("ReviewCancelText", g.Screen);
@@ -189,7 +166,7 @@ namespace Tests
 			Assert.Equal(Application.version, Save.ReviewedVersion);
 
 			// Closing the confirm modal records it too; the next start does not ask again.
-			var other = Started();
+			var other = Game.Started();
 			Exits(other, 20);
 			var closed = other.Do("click ReviewYesButton", "wait 0.5", "click ReviewConfirmCloseButton", "wait 0.5");
 			Assert.DoesNotContain("OpenURL", closed);
@@ -205,7 +182,7 @@ namespace Tests
 		public void EveryThirdReturnFromAMachineShowsAnInterstitialButNoneAfterAnInAppPurchase()
 		{
 			const string shown = "[AdMob] interstitial YOUR_ADMOB_AD_UNIT_ID_ANDROID shown";
-			var g = Started();
+			var g = Game.Started();
 			Assert.DoesNotContain(shown, Exits(g, 2));
 			Assert.Equal(1, Count(Exits(g, 1), shown));
 			Assert.DoesNotContain(shown, Exits(g, 2));
@@ -220,7 +197,7 @@ namespace Tests
 		/// The shop's magnet bought beyond the player's coins: the failed modal offers a video.
 		static Game AtWatchAd()
 		{
-			var g = Started();
+			var g = Game.Started();
 			g.Do("click ShopButton", "wait 0.5", "click TabPowerups", "wait 0.1", "click PowerupMagnet", "wait 0.5",
 				"click PowerupInfoModalAddButton", "click PowerupInfoModalAddButton", "click PowerupInfoModalBuyButton", "wait 0.5");
 			Vungle.AdAvailable = false;

@@ -1,8 +1,5 @@
-using System.Collections.Generic;
 using Facebook.Unity;
 using Lanretor.Util;
-using PlayFab;
-using PlayFab.ClientModels;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -18,23 +15,8 @@ namespace Tests
 			get { return SingletonBehaviour<AccountManager>.Instance.SaveData; }
 		}
 
-		/// A first start up to the welcome reward claimed: 100 coins, on the menu.
-		static Game Started(string dataDir = null, string cloudDir = null)
-		{
-			var g = new Game(dataDir, cloudDir);
-			g.Do("wait 6.5", "click WelcomeConfirmButton", "wait 6");
-			return g;
-		}
-
 		/// The menu's login button among the buttons that can be tapped.
 		const string MenuLoginButton = @"[:,] FacebookLoginButton\b";
-
-		static Dictionary<string, UserDataRecord> Cloud()
-		{
-			Dictionary<string, UserDataRecord> data = null;
-			PlayFabClientAPI.GetUserData(new GetUserDataRequest(), r => data = r.Data, e => { });
-			return data;
-		}
 
 		[Fact]
 		public void ASavedLanguageGivesItsTextsAtTheNextStart()
@@ -53,7 +35,7 @@ namespace Tests
 		[Fact]
 		public void TheSwitchesTurnMusicAndEffectsOffAtOnceAndTheyStayOffAfterARestart()
 		{
-			var g = Started();
+			var g = Game.Started();
 			var bgm = Grid.soundManager.bgmSource;
 			Assert.True(bgm.isPlaying);
 			Assert.Contains("modal: Settings", g.Do("click SettingsButton", "wait 0.5", "screen"));
@@ -82,7 +64,7 @@ namespace Tests
 		[Fact]
 		public void AConfirmedLanguageChangesEveryShownTextAtOnceAndIsKeptForTheNextStart()
 		{
-			var g = Started();
+			var g = Game.Started();
 			g.Do("click SettingsButton", "wait 0.5", "click LanguageButton", "wait 0.5");
 			Assert.Equal(6, Object.FindObjectsOfType<LanguageButton>().Length);
 			Assert.DoesNotContain("EnglishButton", g.Screen);
@@ -108,7 +90,7 @@ namespace Tests
 		[Fact]
 		public void LoggingInToFacebookPaysTheRewardOnceAndSwapsTheLoginAndLogoutButtons()
 		{
-			var g = Started();
+			var g = Game.Started();
 			g.Do("click FacebookLoginButton", "wait 0.5", "click FacebookModalLoginButton", "wait 1");
 			Assert.Equal(200, Save.Coins);
 			Assert.DoesNotMatch(MenuLoginButton, g.Screen);
@@ -132,7 +114,7 @@ namespace Tests
 		[Fact]
 		public void AFailedOrCancelledLoginShowsTheErrorModalAndPaysNothing()
 		{
-			var g = Started();
+			var g = Game.Started();
 			g.Do("click FacebookLoginButton", "wait 0.5");
 
 			FacebookStandIn.FailNextLogin("network");
@@ -153,7 +135,7 @@ namespace Tests
 		/// the cloud has the 100 uploaded as the account was linked.
 		static Game LoggedIn(string cloudDir = null)
 		{
-			var g = Started(null, cloudDir);
+			var g = Game.Started(null, cloudDir);
 			g.Do("click FacebookLoginButton", "wait 0.5", "click FacebookModalLoginButton", "wait 6");
 			return g;
 		}
@@ -165,7 +147,7 @@ namespace Tests
 		{
 			var a = LoggedIn();
 			a.Do("pause", "resume", "quit");
-			var b = Started(null, a.CloudDir);
+			var b = Game.Started(null, a.CloudDir);
 			Save.SetGameReward(RewardType.FacebookLogin, RewardState.Claimed);
 			b.Do("click FacebookLoginButton", "wait 0.5", "click FacebookModalLoginButton", "wait 0.5");
 			return b;
@@ -189,7 +171,7 @@ namespace Tests
 			g.Do("click CloudSyncOkButton", "wait 4");
 
 			Assert.Equal(keepLocal ? 100 : 200, Save.Coins);
-			Assert.True(Save.Equals(Cloud()));
+			Assert.True(Save.Equals(Game.Cloud()));
 			Assert.DoesNotContain("CloudSync", g.Screen);
 			Assert.Contains("modal: none", g.Screen);
 		}
@@ -198,13 +180,13 @@ namespace Tests
 		public void AnyWordButYesAppliesNothing()
 		{
 			var g = SecondDeviceInConflict();
-			var cloud = Cloud();
+			var cloud = Game.Cloud();
 			g.Do("click LoadCloudButton", "click CloudSyncSelectButton", "wait 0.5", "type CloudSyncConfirmField no", "click CloudSyncConfirmButton", "wait 3");
 
 			Assert.DoesNotContain("CloudSyncSuccessText", g.Screen);
 			Assert.Contains("CloudSyncConfirmText", g.Screen);
 			Assert.Equal(100, Save.Coins);
-			Assert.Equal(cloud["Coins"].Value, Cloud()["Coins"].Value);
+			Assert.Equal(cloud["Coins"].Value, Game.Cloud()["Coins"].Value);
 		}
 
 		[Fact]
@@ -225,7 +207,7 @@ namespace Tests
 				"type CloudSyncConfirmField YES", "click CloudSyncConfirmButton", "wait 0.5", "click CloudSyncOkButton", "wait 3");
 
 			Assert.Contains("modal: DailyReward", g.Screen);
-			Assert.True(Save.Equals(Cloud()));
+			Assert.True(Save.Equals(Game.Cloud()));
 			Assert.Empty(Engine.Exceptions);
 		}
 
@@ -235,7 +217,7 @@ namespace Tests
 			Debug.isDebugBuild = true;
 			try
 			{
-				var g = Started();
+				var g = Game.Started();
 				g.Do("click SettingsButton", "wait 0.5", "click GameVersionButton", "type CheatCoinAmount 25", "click CheatAddCoinsButton");
 				Assert.Equal(125, Save.Coins);
 				g.Do("click CheatUnlockPrizesButton");
@@ -252,7 +234,7 @@ namespace Tests
 		[Fact]
 		public void AReleaseBuildDoesNotOpenTheCheatPanel()
 		{
-			var g = Started();
+			var g = Game.Started();
 			g.Do("click SettingsButton", "wait 0.5", "click GameVersionButton");
 			Assert.DoesNotContain("CheatAddCoinsButton", g.Screen);
 		}

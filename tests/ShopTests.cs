@@ -23,8 +23,8 @@ namespace Tests
 		/// A first start with the welcome reward claimed (100 coins), then the menu's shop entry.
 		static Game InShop()
 		{
-			var g = new Game();
-			g.Do("wait 6.5", "click WelcomeConfirmButton", "wait 6", "click ShopButton", "wait 0.5");
+			var g = Game.Started();
+			g.Do("click ShopButton", "wait 0.5");
 			return g;
 		}
 
@@ -149,8 +149,8 @@ namespace Tests
 		/// The alien whacker (it pauses under the shop) entered from the menu after the welcome reward.
 		static Game InWhacker()
 		{
-			var g = new Game();
-			g.Do("wait 6.5", "click WelcomeConfirmButton", "wait 6", "click AlienWhackerButton", "wait 3");
+			var g = Game.Started();
+			g.Do("click AlienWhackerButton", "wait 3");
 			return g;
 		}
 

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.Serialization;
 using EnhancedUI.EnhancedScroller;
 using Lanretor.PlayFab;
 using Lanretor.Util;
@@ -13,30 +12,9 @@ namespace Tests
 	/// and the back key.
 	public class StartTests
 	{
-		/// A first start up to the welcome reward claimed: 100 coins.
-		static Game Started(string dataDir = null)
-		{
-			var g = new Game(dataDir);
-			g.Do("wait 6.5", "click WelcomeConfirmButton", "wait 6");
-			return g;
-		}
-
 		static PlayerData Save
 		{
 			get { return AccountManager.Instance.SaveData; }
-		}
-
-		/// Changes the save on the device between two runs.
-		static void EditSave(string dataDir, Action<PlayerData> edit)
-		{
-			var path = Path.Combine(dataDir, "save0.dat");
-			var serializer = new DataContractSerializer(typeof(PlayerData));
-			PlayerData data;
-			using (var stream = File.OpenRead(path))
-				data = (PlayerData)serializer.ReadObject(stream);
-			edit(data);
-			using (var stream = File.Create(path))
-				serializer.WriteObject(stream, data);
 		}
 
 		[Fact]
@@ -69,7 +47,7 @@ namespace Tests
 		[Fact]
 		public void PauseAndQuitKeepTheProgressForTheNextStartOnTheSameDevice()
 		{
-			var first = Started();
+			var first = Game.Started();
 			first.Do("pause");
 
 			// No welcome again, and the daily reward is due.
@@ -97,9 +75,9 @@ namespace Tests
 		public void BelowFiftyCoinsOneComesBackEachFiveMinutes()
 		{
 			// Quit with 10 coins, 280 s into the five minutes to the next one.
-			var first = Started();
+			var first = Game.Started();
 			first.Do("quit");
-			EditSave(first.DataDir, d =>
+			Game.EditSave(first.DataDir, d =>
 			{
 				d.Coins = 10;
 				d.CoinRestockTimer = 280f;
@@ -119,9 +97,9 @@ namespace Tests
 		public void TheTimeAwayEarnsAFreeCoinEachFiveMinutesUpToFifty()
 		{
 			// 700 s away with 120 s of the timer run: 820 s, two coins and 220 s into the next one.
-			var first = Started();
+			var first = Game.Started();
 			first.Do("quit");
-			EditSave(first.DataDir, d =>
+			Game.EditSave(first.DataDir, d =>
 			{
 				d.Coins = 10;
 				d.CoinRestockTimer = 120f;
@@ -134,7 +112,7 @@ namespace Tests
 
 			// A day away stops at the cap, with the timer stopped and hidden.
 			g.Do("quit");
-			EditSave(first.DataDir, d =>
+			Game.EditSave(first.DataDir, d =>
 			{
 				d.Coins = 48;
 				d.LastActiveSessionTime = DateTime.Now.AddDays(-1);
@@ -148,7 +126,7 @@ namespace Tests
 
 			// Above the cap, time away adds nothing.
 			full.Do("quit");
-			EditSave(first.DataDir, d =>
+			Game.EditSave(first.DataDir, d =>
 			{
 				d.Coins = 80;
 				d.LastActiveSessionTime = DateTime.Now.AddDays(-1);
@@ -160,7 +138,7 @@ namespace Tests
 		[Fact]
 		public void TheArrowsAndASwipeBrowseTheMachinesAndChoosingOneLoadsIt()
 		{
-			var g = Started();
+			var g = Game.Started();
 			var scroller = UnityEngine.Object.FindObjectOfType<EnhancedScroller>();
 			var menu = UnityEngine.Object.FindObjectOfType<GameMenu>();
 			Assert.Equal(0f, scroller.ScrollPosition);
@@ -192,7 +170,7 @@ namespace Tests
 		[Fact]
 		public void BackFromAMachineSavesAndTheFirstMenuAfterItRaisesTheExitEventOnce()
 		{
-			var g = Started();
+			var g = Game.Started();
 			int exits = 0;
 			EventManager.Instance.AddListener<OnExitGameMachineEvent>(e => exits++);
 			Grid.gameManager.BackToMenu();
@@ -206,7 +184,7 @@ namespace Tests
 			Assert.Contains("CoinCount: 33", menu);
 			Assert.Equal(1, exits);
 			Assert.Equal(2 * 720f, UnityEngine.Object.FindObjectOfType<EnhancedScroller>().ScrollPosition);
-			EditSave(g.DataDir, d => Assert.Equal(33, d.Coins));
+			Game.EditSave(g.DataDir, d => Assert.Equal(33, d.Coins));
 
 			Grid.gameManager.BackToMenu();
 			g.Do("wait 2");
@@ -217,7 +195,7 @@ namespace Tests
 		public void TheBackKeyClosesTheModalThenSendsTheGameToTheBackgroundAndInAMachineGoesBack()
 		{
 			// Every group hears the key, but only the modal shown closes.
-			var g = Started();
+			var g = Game.Started();
 			g.Do("click FacebookLoginButton", "wait 0.5", "click FacebookCloseButton", "wait 0.5");
 			Assert.Contains("modal: Settings", g.Do("click SettingsButton", "wait 0.5", "screen"));
 			Assert.Contains("modal: none", g.Do("key back", "wait 0.5", "screen"));
