@@ -10,7 +10,6 @@ namespace UnityEngine
 		public static float time { get { return Engine.s_Time; } }
 		public static float deltaTime { get { return Engine.FrameTime; } }
 		public static float fixedDeltaTime { get { return Engine.FrameTime; } }
-		public static int frameCount { get { return Engine.s_Frame; } }
 	}
 
 	public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }

@@ -273,7 +273,7 @@ namespace UnityEngine
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
 		{
-			var co = new Coroutine { m_Owner = owner, m_Routine = routine, m_Name = name };
+			var co = new Coroutine { m_Owner = owner, m_Name = name };
 			if (routine == null || !owner.gameObject.activeInHierarchy)
 			{
 				co.m_Done = true;
@@ -301,7 +301,7 @@ namespace UnityEngine
 					continue;
 				}
 				var cur = e.Current;
-				if (cur is IEnumerator nested && !(cur is CustomYieldInstruction)) { co.m_Stack.Push(nested); continue; }
+				if (cur is IEnumerator nested) { co.m_Stack.Push(nested); continue; }
 				co.m_Wait = cur;
 				co.m_WaitFrame = s_Frame;
 				if (cur is WaitForSeconds ws) co.m_ResumeAt = s_Time + ws.m_Seconds;
@@ -316,7 +316,6 @@ namespace UnityEngine
 			if (fixedPhase) return false;
 			if (w is WaitForSeconds) return s_Time >= co.m_ResumeAt - 0.0001f;
 			if (w is Coroutine other) return other.m_Done;
-			if (w is CustomYieldInstruction cy) return !cy.keepWaiting;
 			return co.m_WaitFrame < s_Frame;
 		}
 
@@ -339,14 +338,6 @@ namespace UnityEngine
 		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
 		{
 			s_Invokes.Add(new InvokeCall { owner = owner, method = method, at = s_Time + time, repeat = repeat });
-		}
-		internal static void CancelInvokes(MonoBehaviour owner, string method)
-		{
-			s_Invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-		}
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return s_Invokes.Any(i => i.owner == (object)owner && i.method == method);
 		}
 
 		static void RunInvokes()

@@ -17,7 +17,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
@@ -40,7 +39,6 @@ namespace UnityEngine
 				return !m_Destroyed;
 			}
 		}
-		public UnityEngine.SceneManagement.Scene scene { get { return new UnityEngine.SceneManagement.Scene(m_Scene); } }
 		internal bool IsPrefab { get { return m_Scene == Engine.PrefabScene; } }
 
 		internal RectTransform MakeRect(RectTransform from)
@@ -117,7 +115,6 @@ namespace UnityEngine
 			return null;
 		}
 		public T[] GetComponents<T>() { return m_Components.Where(c => c is T && !c.m_Destroyed).Cast<T>().ToArray(); }
-		public Component[] GetComponents(Type type) { return m_Components.Where(c => type.IsInstanceOfType(c) && !c.m_Destroyed).ToArray(); }
 
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive)
@@ -148,8 +145,6 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public bool CompareTag(string tag) { return this.tag == tag; }
-
 		public static GameObject Find(string name)
 		{
 			string[] path = name.Split('/');
@@ -170,11 +165,6 @@ namespace UnityEngine
 		public static GameObject FindWithTag(string tag)
 		{
 			return Engine.Objects().FirstOrDefault(go => go.tag == tag && go.activeInHierarchy);
-		}
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return Engine.Objects().Where(go => go.tag == tag && go.activeInHierarchy).ToArray();
 		}
 	}
 }

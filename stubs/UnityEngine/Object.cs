@@ -21,8 +21,6 @@ namespace UnityEngine
 			set { if (this is Component c && c.m_GameObject != null) c.m_GameObject.m_Name = value; else m_Name = value; }
 		}
 
-		public int GetInstanceID() { return m_Id; }
-
 		internal virtual bool IsAlive { get { return !m_Destroyed; } }
 
 		public override bool Equals(object other) { return CompareBaseObjects(this, other as Object) && (other is Object || other == null); }
@@ -81,16 +79,11 @@ namespace UnityEngine
 		{
 			return (T)Clone(original, null, false, t => { t.position = position; t.rotation = rotation; });
 		}
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-		{
-			return (T)Clone(original, parent, true, t => { t.position = position; t.rotation = rotation; });
-		}
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return Instantiate(original, parent, false); }
 		public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object
 		{
 			return (T)Clone(original, parent, instantiateInWorldSpace, null);
 		}
-		public static Object Instantiate(Object original) { return Clone(original, null, false, null); }
 
 		static Object Clone(Object original, Transform parent, bool worldStays, Action<Transform> place)
 		{

@@ -7,7 +7,7 @@ using System.Linq;
 namespace UnityEngine
 {
 	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-	public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
+	public enum QueryTriggerInteraction { UseGlobal, Ignore }
 
 	public class Collider : Component
 	{
@@ -66,18 +66,15 @@ namespace UnityEngine
 	{
 		public float targetVelocity { get; set; }
 		public float force { get; set; }
-		public bool freeSpin { get; set; }
 	}
 
 	public class Joint : Component
 	{
 		public Rigidbody connectedBody;
-		public float breakForce = Mathf.Infinity;
 	}
 	public class HingeJoint : Joint
 	{
 		public JointMotor motor;
-		public bool useMotor;
 		public bool useLimits;
 	}
 	public class FixedJoint : Joint { }
@@ -89,8 +86,6 @@ namespace UnityEngine
 		internal Collision(Collider other, Vector3 relativeVelocity) { m_Collider = other; m_Velocity = relativeVelocity; }
 		public Collider collider { get { return m_Collider; } }
 		public GameObject gameObject { get { return m_Collider.gameObject; } }
-		public Transform transform { get { return m_Collider.transform; } }
-		public Rigidbody rigidbody { get { return m_Collider.attachedRigidbody; } }
 		public Vector3 relativeVelocity { get { return m_Velocity; } }
 	}
 
@@ -100,7 +95,6 @@ namespace UnityEngine
 		public float distance { get; internal set; }
 		public Vector3 point { get; internal set; }
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 	}
 
 	public struct LayerMask
@@ -108,10 +102,7 @@ namespace UnityEngine
 		static readonly string[] s_Names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Prize", "Coin", "Floor", "Pusher" };
 		int m_Mask;
 		public int value { get { return m_Mask; } set { m_Mask = value; } }
-		public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-		public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
 		public static int NameToLayer(string layerName) { return System.Array.IndexOf(s_Names, layerName); }
-		public static string LayerToName(int layer) { return layer >= 0 && layer < s_Names.Length ? s_Names[layer] : ""; }
 		public static int GetMask(params string[] layerNames)
 		{
 			int mask = 0;

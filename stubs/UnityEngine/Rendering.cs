@@ -80,9 +80,7 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		[SerializeField] bool m_Enabled = true;
 		public Material[] sharedMaterials = { new Material() };
-		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 		public Material material { get { return sharedMaterials[0]; } set { sharedMaterials[0] = value; } }
 		public Material[] materials { get { return sharedMaterials; } set { sharedMaterials = value; } }
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
@@ -134,7 +132,6 @@ namespace UnityEngine
 		public float volume = 1f;
 		public bool loop;
 		public bool playOnAwake = true;
-		public bool mute;
 		float m_Start = -1f;
 
 		public bool isPlaying
@@ -217,8 +214,6 @@ namespace UnityEngine
 		public void SetBool(string name, bool value) { Set(name, value); }
 		public bool GetBool(string name) { return m_Parameters.TryGetValue(name, out var v) && v is bool b && b; }
 		public void SetFloat(string name, float value) { Set(name, value); }
-		public float GetFloat(string name) { return m_Parameters.TryGetValue(name, out var v) && v is float f ? f : 0f; }
-		public void SetInteger(string name, int value) { Set(name, value); }
 
 		void Set(string name, object value)
 		{

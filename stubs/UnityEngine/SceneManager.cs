@@ -10,7 +10,6 @@ namespace UnityEngine.SceneManagement
 		internal Scene(int index) { m_Index = index; }
 		public string name { get { return Engine.SceneName(m_Index); } }
 		public int buildIndex { get { return m_Index; } }
-		public bool isLoaded { get { return Engine.s_Loaded.Contains(m_Index); } }
 	}
 
 	public static class SceneManager

@@ -6,13 +6,12 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
 {
-	public interface IUserProfile { string userName { get; } string id { get; } }
-	public interface ILocalUser : IUserProfile
+	public interface ILocalUser
 	{
 		void Authenticate(Action<bool> callback);
 		bool authenticated { get; }
 	}
-	public interface IAchievement { string id { get; set; } double percentCompleted { get; set; } bool completed { get; } }
+	public interface IAchievement { }
 	public interface ISocialPlatform
 	{
 		ILocalUser localUser { get; }
@@ -38,7 +37,7 @@ namespace UnityEngine
 
 namespace UnityEngine.Analytics
 {
-	public enum AnalyticsResult { Ok, NotInitialized, AnalyticsDisabled }
+	public enum AnalyticsResult { Ok }
 
 	public static class Analytics
 	{
@@ -54,7 +53,7 @@ namespace UnityEngine.Analytics
 
 namespace UnityEngine.Purchasing
 {
-	public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
+	public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined }
 
 	public class ProductDefinition
 	{

@@ -9,7 +9,6 @@ namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
 	public delegate void UnityAction<T0>(T0 arg0);
-	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
 	[Serializable]
 	public abstract class UnityEventBase
@@ -34,8 +33,6 @@ namespace UnityEngine.Events
 			m_Persistent.Add(new PersistentCall { target = target, method = method, objectArgument = argument as Object,
 				argument = argument == null || argument is Object ? null : argument.ToString() });
 		}
-
-		public int GetPersistentEventCount() { return m_Persistent.Count; }
 
 		protected void InvokeAll(object[] args)
 		{
@@ -82,15 +79,12 @@ namespace UnityEngine.Events
 	public abstract class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0> call) { m_Runtime.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { m_Runtime.Remove(call); }
 		public void Invoke(T0 arg0) { InvokeAll(new object[] { arg0 }); }
 	}
 
 	[Serializable]
 	public abstract class UnityEvent<T0, T1> : UnityEventBase
 	{
-		public void AddListener(UnityAction<T0, T1> call) { m_Runtime.Add(call); }
-		public void RemoveListener(UnityAction<T0, T1> call) { m_Runtime.Remove(call); }
 		public void Invoke(T0 arg0, T1 arg1) { InvokeAll(new object[] { arg0, arg1 }); }
 	}
 }
