@@ -17,21 +17,7 @@ namespace PlayFab
 		public static void LoginWithCustomID(LoginWithCustomIDRequest request, Action<LoginResult> resultCallback, Action<PlayFabError> errorCallback)
 		{
 			PlayFabTitle title = PlayFabTitle.Load();
-			string playFabId;
-			bool created = false;
-			if (!title.CustomIds.TryGetValue(request.CustomId, out playFabId))
-			{
-				if (request.CreateAccount != true)
-				{
-					Fail(errorCallback, PlayFabErrorCode.AccountNotFound, "User not found");
-					return;
-				}
-				playFabId = title.CreatePlayer();
-				title.CustomIds[request.CustomId] = playFabId;
-				title.Save();
-				created = true;
-			}
-			LogIn(playFabId, created, resultCallback);
+			LogIn(title, title.CustomIds, request.CustomId, request.CreateAccount, resultCallback, errorCallback);
 		}
 
 		public static void LoginWithFacebook(LoginWithFacebookRequest request, Action<LoginResult> resultCallback, Action<PlayFabError> errorCallback)
@@ -43,21 +29,7 @@ namespace PlayFab
 				return;
 			}
 			PlayFabTitle title = PlayFabTitle.Load();
-			string playFabId;
-			bool created = false;
-			if (!title.FacebookIds.TryGetValue(facebookId, out playFabId))
-			{
-				if (request.CreateAccount != true)
-				{
-					Fail(errorCallback, PlayFabErrorCode.AccountNotFound, "User not found");
-					return;
-				}
-				playFabId = title.CreatePlayer();
-				title.FacebookIds[facebookId] = playFabId;
-				title.Save();
-				created = true;
-			}
-			LogIn(playFabId, created, resultCallback);
+			LogIn(title, title.FacebookIds, facebookId, request.CreateAccount, resultCallback, errorCallback);
 		}
 
 		public static void LinkFacebookAccount(LinkFacebookAccountRequest request, Action<LinkFacebookAccountResult> resultCallback, Action<PlayFabError> errorCallback)
@@ -115,8 +87,23 @@ namespace PlayFab
 			resultCallback(new UpdateUserDataResult { DataVersion = player.DataVersion });
 		}
 
-		static void LogIn(string playFabId, bool created, Action<LoginResult> resultCallback)
+		/// Logs in as the player tied to the id, making the player first where asked to.
+		static void LogIn(PlayFabTitle title, Dictionary<string, string> ids, string id, bool? createAccount, Action<LoginResult> resultCallback, Action<PlayFabError> errorCallback)
 		{
+			string playFabId;
+			bool created = false;
+			if (!ids.TryGetValue(id, out playFabId))
+			{
+				if (createAccount != true)
+				{
+					Fail(errorCallback, PlayFabErrorCode.AccountNotFound, "User not found");
+					return;
+				}
+				playFabId = title.CreatePlayer();
+				ids[id] = playFabId;
+				title.Save();
+				created = true;
+			}
 			s_PlayFabId = playFabId;
 			resultCallback(new LoginResult { PlayFabId = playFabId, NewlyCreated = created });
 		}
