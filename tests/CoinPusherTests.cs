@@ -105,7 +105,7 @@ namespace Tests
 			Collect(g, "Coin(Clone)");
 
 			Assert.Equal(coins + 1, Grid.coinManager.Coins);
-			Assert.Contains("Earned: +1", g.Screen);
+			Assert.Contains("BannerText: +1", g.Screen);
 			Assert.Equal(1, Save.GetStat("CP_Coins_Earned"));
 		}
 
@@ -121,7 +121,7 @@ namespace Tests
 			Collect(g, "Coin(Clone)");
 
 			Assert.Equal(coins + 2, Grid.coinManager.Coins);
-			Assert.Contains("Earned: +2", g.Screen);
+			Assert.Contains("BannerText: +2", g.Screen);
 		}
 
 		[Fact]

@@ -50,7 +50,7 @@ namespace Tests
 
 			var shown = Drop(g);
 
-			Assert.Contains("CoinBannerText: -5", shown);
+			Assert.Contains("BannerText: -5", shown);
 			Assert.DoesNotContain("Each play costs", shown);
 			Assert.Equal(CranePhase.Grab, Machine.CurrentPhase);
 			Assert.False(Tappable(g, "CraneButton") || Tappable(g, "PowerupMenuButton"));

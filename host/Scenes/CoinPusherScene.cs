@@ -149,7 +149,7 @@ namespace Host
 			cheatPanel.Inactive();
 			var banners = UI("Banners", canvas);
 			var prizePoint = UI("PrizeEffectPoint", canvas);
-			Common.CoinPanel(canvas, manager);
+			var coinPanel = Common.CoinPanel(canvas, manager).GetComponent<CoinPanel>();
 
 			manager.cheatPanel = cheatPanel;
 			manager.coinCollector = coinCollector;
@@ -161,7 +161,7 @@ namespace Host
 			manager.gameCamera = gameCamera;
 			manager.prizeEffectPrefab = PrizeEffect();
 			manager.spawnPoint = prizePoint.transform;
-			manager.coinBannerPrefab = CoinBanner();
+			manager.coinBannerPrefab = coinPanel.coinBannerPrefab;
 			manager.bannerParent = (RectTransform)banners.transform;
 			manager.minimumHeight = minimumHeight.transform;
 			manager.earnPrefab = Prefab(Obj("EarnEffect"));
@@ -237,16 +237,6 @@ namespace Host
 			powerup.Set("quantity", quantity);
 			button.onClick.AddPersistentListener(manager, "UsePowerup", powerup);
 			return powerup;
-		}
-
-		/// The "+N" banner over a collected coin; its clip ends with DidFinishAnimation.
-		static GameObject CoinBanner()
-		{
-			var go = UI("CoinBanner");
-			var banner = go.Add<CoinBanner>();
-			banner.animator = Animator(go, ("EarnBig", null, "DidFinishAnimation", 1f));
-			banner.text = Text("Earned", go);
-			return Prefab(go);
 		}
 
 		/// The prize effect over the UI; its clip ends with DidFinishAnimation.

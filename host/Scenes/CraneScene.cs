@@ -166,8 +166,7 @@ namespace Host
 			manager.uiCanvas = canvas.transform;
 			manager.collectedPoint = B.UI("CollectedPoint", canvas).transform;
 			manager.coinBannerSpendTarget = B.UI("CoinBannerTarget", canvas).transform;
-			Common.CoinPanel(canvas, manager);
-			manager.coinBannerPrefab = CoinBanner();
+			manager.coinBannerPrefab = Common.CoinPanel(canvas, manager).GetComponent<CoinPanel>().coinBannerPrefab;
 			manager.collectedEffect = PrizeCollectedEffect();
 
 			var button = B.Button("CraneButton", canvas, null, null);
@@ -237,17 +236,6 @@ namespace Host
 			powerup.Set("quantity", quantity);
 			button.onClick.AddPersistentListener(manager, "OnUsePowerup", powerup);
 			button.onClick.AddPersistentListener(powerup, "Use", 1);
-		}
-
-		/// The floating "+N"/"-N" banner; its clips end with the DidFinishAnimation event.
-		static GameObject CoinBanner()
-		{
-			var go = B.UI("CoinBanner", null);
-			var events = new System.Collections.Generic.List<(string, object, string, float)>();
-			foreach (var trigger in new[] { "Spend", "Earn", "EarnBig", "SpendBig" })
-				events.Add((trigger, null, "DidFinishAnimation", 1f));
-			go.Add<CoinBanner>(b => { b.animator = B.Animator(go, events.ToArray()); b.text = B.Text("CoinBannerText", go); });
-			return B.Prefab(go);
 		}
 
 		/// The "Prize Collected!" effect: its clip starts on willShowPrizeEffect and ends with the
