@@ -69,7 +69,7 @@ namespace Host
 			prizeHandler.prizeContainer = B.Obj("PrizeContainer", machineObject).transform;
 			prizeHandler.prizeContainer.localPosition = new Vector3(0f, 2f, 0f);
 			prizeHandler.spawnPoint = prizeHandler.prizeContainer;
-			prizeHandler.prizePrefab = PrizeEffect();
+			prizeHandler.prizePrefab = Common.PrizeEffect();
 			prizeHandler.audioSource = audio;
 			prizeHandler.OnEndShowPrizeEvent = new PrizeHandler.PrizeHandleEvent();
 			prizeHandler.OnEndShowPrizeEvent.AddPersistentListener(whackamole, "OnRoundEnd");
@@ -239,15 +239,6 @@ namespace Host
 			recyclable.poolKey = key;
 			go.Add<ParticleGroup>().particles = new ParticleSystem[0];
 			return B.Prefab(recyclable);
-		}
-
-		static GameObject PrizeEffect()
-		{
-			var go = B.Obj("PrizeEffect");
-			var effect = go.Add<PrizeEffect>();
-			effect.anim = B.Animator(go, ("willShowPrizeEffect", true, "DidFinishAnimation", 2f));
-			effect.prizeParticlesSpawnPoint = go.transform;
-			return B.Prefab(go);
 		}
 
 		/// The items a popper raises and the prizes, as the data names them; loaded once a run.

@@ -159,7 +159,7 @@ namespace Host
 			manager.initialCoinSpawner = initSpawner;
 			manager.powerups = powerups.ToArray();
 			manager.gameCamera = gameCamera;
-			manager.prizeEffectPrefab = PrizeEffect();
+			manager.prizeEffectPrefab = Common.PrizeEffect();
 			manager.spawnPoint = prizePoint.transform;
 			manager.coinBannerPrefab = coinPanel.coinBannerPrefab;
 			manager.bannerParent = (RectTransform)banners.transform;
@@ -237,18 +237,6 @@ namespace Host
 			powerup.Set("quantity", quantity);
 			button.onClick.AddPersistentListener(manager, "UsePowerup", powerup);
 			return powerup;
-		}
-
-		/// The prize effect over the UI; its clip ends with DidFinishAnimation.
-		static GameObject PrizeEffect()
-		{
-			var go = UI("PrizeEffect");
-			go.Add<PrizeEffect>(e =>
-			{
-				e.anim = Animator(go, ("willShowPrizeEffect", true, "DidFinishAnimation", 1.5f));
-				e.prizeParticlesSpawnPoint = go.transform;
-			});
-			return Prefab(go);
 		}
 	}
 }

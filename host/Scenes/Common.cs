@@ -1,4 +1,5 @@
-// What several scenes build the same way: the coin panel that every scene with coins shows.
+// What several scenes build the same way: the coin panel that every scene with coins shows, and
+// the effect of a prize won.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -38,6 +39,17 @@ namespace Host
 			timer.timerPanel.SetActive(false);
 			panel.coinTimer = timer;
 			return go;
+		}
+
+		/// The effect of a prize won: its clip starts on willShowPrizeEffect and ends with the
+		/// DidFinishAnimation event.
+		public static GameObject PrizeEffect()
+		{
+			var go = Host.Build.UI("PrizeEffect");
+			var effect = go.Add<PrizeEffect>();
+			effect.anim = Host.Build.Animator(go, ("willShowPrizeEffect", true, "DidFinishAnimation", 2f));
+			effect.prizeParticlesSpawnPoint = go.transform;
+			return Host.Build.Prefab(go);
 		}
 	}
 }
