@@ -175,8 +175,8 @@ public class HoopGameManager : PAGameScene, IContinue
     }
 
     /// <summary>
-    /// Clears the round labels and writes the max-score and max-level stats; called once per timer
-    /// expiry, whatever the outcome.
+    /// Clears the round labels and keeps the best score and level in the max stats; called once per
+    /// timer expiry, whatever the outcome.
     /// </summary>
     void RoundEnd()
     {
@@ -189,9 +189,10 @@ public class HoopGameManager : PAGameScene, IContinue
         Grid.soundManager.PlaySFX("hh_whistle", 1.0f);
 
         //Achvt
-        SingletonBehaviour<AccountManager>.Instance.SaveData.SetStat("HH_Max_Score", accumulatedScore);
+        PlayerData saveData = SingletonBehaviour<AccountManager>.Instance.SaveData;
+        saveData.SetStat("HH_Max_Score", Mathf.Max(saveData.GetStat("HH_Max_Score"), accumulatedScore));
         Grid.achievementReporter.CheckStat("HH_Max_Score");
-        SingletonBehaviour<AccountManager>.Instance.SaveData.SetStat("HH_Max_Level", level);
+        saveData.SetStat("HH_Max_Level", Mathf.Max(saveData.GetStat("HH_Max_Level"), level));
         Grid.achievementReporter.CheckStat("HH_Max_Level");
     }
 
@@ -613,13 +614,11 @@ public class HoopGameManager : PAGameScene, IContinue
         Grid.modalManager.ShowModal(ModalGroupType.NoPowerupsWarning);
     }
 
+    /// <summary>
+    /// Shown only on a refused start or continue, when nothing runs: closing it resumes nothing.
+    /// </summary>
     public void ShowInsufficientCoinsWarning()
     {
-        _isRunning = false;
-        machine.PauseGame();
-
-        NoCoinsWarningModalGroup modal = (NoCoinsWarningModalGroup)Grid.modalManager.modalGroupList.Find(group => group.groupType == ModalGroupType.NoCoinsWarning);
-        modal.OnCloseModalGroup += NextAction;
         Grid.modalManager.ShowModal(ModalGroupType.NoCoinsWarning);
     }
 }

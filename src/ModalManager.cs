@@ -49,10 +49,11 @@ public class ModalManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Assumes the closing group is at the head of the queue.
+    /// Only the head of the queue is subscribed, from its showing until its close, so a group shown
+    /// outside the queue does not dequeue the head.
     /// </summary>
     private void OnCloseModalGroup() {        
-        modalGroups.Dequeue();
+        modalGroups.Dequeue().OnCloseModalGroup -= OnCloseModalGroup;
         ProcessModals();
     }
 

@@ -36,6 +36,10 @@ public class Shop : MonoBehaviour {
         SingletonBehaviour<EventManager>.Instance.AddListenerOnce<OnBackPressedEvent>(OnBackPressed);
     }
 
+	private void OnDisable() {
+		SingletonBehaviour<EventManager>.Instance.RemoveListener<OnBackPressedEvent>(OnBackPressed);
+	}
+
 	protected void OnBackPressed(OnBackPressedEvent aEvent) {
 			// Back is ignored while a modal is open, leaving the modal to handle it.
 			if (!Grid.modalManager.IsShowingModal()) {

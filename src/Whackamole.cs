@@ -178,9 +178,10 @@ public class Whackamole : MonoBehaviour, ILife, IWhackamolePowerupHandler {
 		EndLuckyWhacker();
 
         //Machine Stats
-        AccountManager.Instance.SaveData.SetStat("AW_Max_Score", whackamoleManager.GetScore());
+        PlayerData saveData = AccountManager.Instance.SaveData;
+        saveData.SetStat("AW_Max_Score", Mathf.Max(saveData.GetStat("AW_Max_Score"), whackamoleManager.GetScore()));
         Grid.achievementReporter.CheckStat("AW_Max_Score");
-        AccountManager.Instance.SaveData.SetStat("AW_Max_Level", roundManager.Round);
+        saveData.SetStat("AW_Max_Level", Mathf.Max(saveData.GetStat("AW_Max_Level"), roundManager.Round));
         Grid.achievementReporter.CheckStat("AW_Max_Level");
         
         // The clean level-50 stat requires no powerup since the last ResetMachine and no

@@ -146,6 +146,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheHighScoreKeepsTheBestGameAfterAWorseOne()
+		{
+			var g = Started();
+			Touch(g, Up(Alien));
+			int score = Save.GetStat("AW_Alien_Hits");
+			Until(g, () => Offer);
+			g.Do("click NoThanksButton", "click StartButton", "wait 3.1");
+			Until(g, () => Offer);
+			g.Do("click NoThanksButton");
+			Assert.Contains("HighScore: " + score, g.Screen);
+		}
+
+		[Fact]
 		public void AContinueWithoutItsCostShowsTheNoCoinsWarningAndKeepsTheOffer()
 		{
 			var g = Started(9);

@@ -69,6 +69,12 @@ namespace Tests
 			Assert.Contains("modal: NoCoinsWarning", screen);
 			Assert.Equal(4, Grid.coinManager.Coins);
 			Assert.False(Hoop.machine.IsStarted);
+
+			// Closing it starts nothing: the start button stays.
+			var closed = g.Do("click NoCoinsCloseButton", "wait 3.5", "screen");
+			Assert.Contains("StartButton", closed.Split("buttons:")[1]);
+			Assert.False(Hoop.machine.IsStarted);
+			Assert.Empty(Engine.Exceptions);
 		}
 
 		[Fact]
@@ -197,6 +203,21 @@ namespace Tests
 			Assert.Contains("modal: NoCoinsWarning", screen);
 			Assert.Contains("ContinueButton", screen);
 			Assert.Equal(4, Grid.coinManager.Coins);
+
+			// Closing it resumes nothing, so no second game over follows: the offer stays.
+			var closed = g.Do("click NoCoinsCloseButton", "wait 3.5", "screen");
+			Assert.DoesNotContain("Game over.", closed);
+			Assert.Contains("ContinueButton", closed.Split("buttons:")[1]);
+		}
+
+		[Fact]
+		public void TheHighScoreKeepsTheBestGameAfterAWorseOne()
+		{
+			var g = Playing();
+			Basket(g);
+			g.Do("wait 31", "click DeclineButton", "click StartButton");
+			Assert.Contains(" score 2 (best", g.Do("wait 34"));
+			Assert.Contains("HighScore: 2", g.Do("click DeclineButton", "wait 0.1", "screen"));
 		}
 
 		[Fact]

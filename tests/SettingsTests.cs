@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using Facebook.Unity;
 using Lanretor.Util;
+using PlayFab;
+using PlayFab.ClientModels;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -209,6 +212,33 @@ namespace Tests
 			Assert.Contains("modal: DailyReward", g.Screen);
 			Assert.True(Save.Equals(Game.Cloud()));
 			Assert.Empty(Engine.Exceptions);
+		}
+
+		static readonly string[] KeepLocal = { "click KeepLocalButton", "click CloudSyncSelectButton", "wait 0.5",
+			"type CloudSyncConfirmField yes", "click CloudSyncConfirmButton", "wait 0.5", "click CloudSyncOkButton", "wait 4" };
+
+		/// Another device writes the account's cloud copy while this one earns a coin.
+		static void BothCopiesChange()
+		{
+			PlayFabClientAPI.UpdateUserData(new UpdateUserDataRequest { Data = new Dictionary<string, string> { { "Coins", "300" } } }, r => { }, e => { });
+			Grid.coinManager.AddCoin(1);
+		}
+
+		[Fact]
+		public void AConflictAtALoginAfterOneShownFromTheQueueClosesWithTheLoginModal()
+		{
+			var g = LoggedIn();
+			BothCopiesChange();
+			Assert.Contains("modal: CloudSync", g.Do("pause", "resume", "wait 0.5", "screen"));
+			g.Do(KeepLocal);
+			g.Do("wait 2", "click DailyPrizeOkButton", "wait 6", "click SettingsButton", "wait 0.5", "click FacebookLogoutButton", "click SettingsCloseButton", "wait 0.5");
+
+			BothCopiesChange();
+			Assert.Contains("KeepLocalButton", g.Do("click FacebookLoginButton", "wait 0.5", "click FacebookModalLoginButton", "wait 0.5", "screen"));
+			g.Do(KeepLocal);
+			var settings = g.Do("click SettingsButton", "wait 0.5", "screen");
+			Assert.Contains("modal: Settings", settings);
+			Assert.DoesNotContain("FacebookModalLoginButton", settings);
 		}
 
 		[Fact]

@@ -52,6 +52,14 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheBackKeyOverAMachinesShopClosesOnlyThatShopAfterAnEarlierShopWasClosedByItsButton()
+		{
+			var g = InShop();
+			g.Do("click CloseShop", "wait 0.1", "click CoinPusherButton", "wait 3", "click BuyCoinsButton", "wait 1");
+			Assert.Contains("scenes: 3 CoinPusher\n", g.Do("key back", "wait 3", "screen"));
+		}
+
+		[Fact]
 		public void PowerupsBoughtWithCoinsCostTheUnitPriceTimesTheQuantity()
 		{
 			var g = InShop();
