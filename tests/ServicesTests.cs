@@ -220,9 +220,10 @@ namespace Tests
 		}
 
 		[Fact]
-		public void WithoutTheStoragePermissionAFailedAdAsksForItThenSendsToTheAppSettings()
+		public void WithoutTheStoragePermissionAFailedAdAsksForItUntilTheRefusalIsFinalThenSendsToTheAppSettings()
 		{
-			NoodlePermissionGranter.Denied.Add(NoodlePermissionGranter.NoodleAndroidPermission.WRITE_EXTERNAL_STORAGE);
+			var write = NoodlePermissionGranter.NoodleAndroidPermission.WRITE_EXTERNAL_STORAGE;
+			NoodlePermissionGranter.Denied.Add(write);
 			try
 			{
 				var g = AtWatchAd();
@@ -231,6 +232,10 @@ namespace Tests
 				Assert.DoesNotContain("AdFailedTitle", asked);
 				Assert.Contains("the system asks the player for WRITE_EXTERNAL_STORAGE", g.Do("click PermissionInfoModalAllowButton", "wait 0.5"));
 				Assert.DoesNotContain("PermissionInfoModalAllowButton", g.Screen);
+				// Refused, the system shows its prompt again until the refusal is final.
+				var again = g.Do("click PowerupFailedWatchAdButton", "wait 0.5", "click PermissionInfoModalAllowButton", "wait 0.5");
+				Assert.Contains("the system asks the player", again);
+				NoodlePermissionGranter.RefusedForGood.Add(write);
 
 				var settings = g.Do("click PowerupFailedWatchAdButton", "wait 0.5", "click PermissionInfoModalAllowButton", "wait 0.5");
 				Assert.Contains("the app's settings screen opened", settings);
@@ -245,6 +250,8 @@ namespace Tests
 			finally
 			{
 				NoodlePermissionGranter.Denied.Clear();
+				NoodlePermissionGranter.Refused.Clear();
+				NoodlePermissionGranter.RefusedForGood.Clear();
 			}
 		}
 	}

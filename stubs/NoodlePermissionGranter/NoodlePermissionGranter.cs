@@ -1,6 +1,7 @@
 // Stands in for the NoodlePermissionGranter plug-in: Android runtime permissions, answered from a
-// state that a test can set (every permission granted by default). Requests and the settings
-// redirect are printed.
+// state that a test can set (every permission granted by default); as on Android, the rationale
+// shows after a refused request until the refusal is final. Requests and the settings redirect are
+// printed.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -11,9 +12,10 @@ public static class NoodlePermissionGranter
 	/// The permissions the player has not granted; empty unless a test adds some.
 	public static readonly HashSet<NoodleAndroidPermission> Denied = new HashSet<NoodleAndroidPermission>();
 
-	/// Whether the system would show its rationale for a permission request; false unless a test
-	/// sets it.
-	public static bool ShowsRationale;
+	/// The permissions whose request the player refused, and those of them refused for good ("don't
+	/// ask again"), which only a test adds.
+	public static readonly HashSet<NoodleAndroidPermission> Refused = new HashSet<NoodleAndroidPermission>();
+	public static readonly HashSet<NoodleAndroidPermission> RefusedForGood = new HashSet<NoodleAndroidPermission>();
 
 	public static bool CheckPermission(NoodleAndroidPermission permission)
 	{
@@ -22,12 +24,13 @@ public static class NoodlePermissionGranter
 
 	public static bool CanShowRationale(NoodleAndroidPermission permission)
 	{
-		return ShowsRationale;
+		return Refused.Contains(permission) && !RefusedForGood.Contains(permission);
 	}
 
 	public static void GrantPermission(NoodleAndroidPermission permission)
 	{
 		Debug.Log("[Permissions] the system asks the player for " + permission);
+		if (Denied.Contains(permission)) Refused.Add(permission);
 	}
 
 	public static void RedirectToAppSettings()
