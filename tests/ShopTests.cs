@@ -88,6 +88,8 @@ namespace Tests
 		[Fact]
 		public void AnUnpaidPurchaseShowsTheFailedModalAndGrantsNothing()
 		{
+			// A payment left unused by an earlier start does not carry into this one.
+			StoreStandIn.CompleteNextPurchase();
 			var g = InShop();
 
 			var output = g.Do("click CoinsBag", "wait 0.5");

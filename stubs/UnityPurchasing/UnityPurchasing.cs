@@ -1,7 +1,7 @@
 // Stands in for Unity IAP (UnityEngine.Purchasing): initialising the store with a catalogue through
 // a listener, and the store controller that starts purchases. The store answers unpaid: a purchase
 // fails with PaymentDeclined unless a test has called StoreStandIn.CompleteNextPurchase, which makes
-// the next one go through with a receipt. Callbacks come at once.
+// the next one (before the store initialises again) go through with a receipt. Callbacks come at once.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -77,6 +77,7 @@ namespace UnityEngine.Purchasing
 	{
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
 		{
+			StoreStandIn.s_PayNext = false;
 			var controller = new StandInStoreController(listener, builder.m_Products.Select(d => new Product(d)));
 			Debug.Log("[IAP] Store initialised with " + controller.products.all.Length + " products");
 			listener.OnInitialized(controller, new StandInExtensionProvider());
@@ -89,7 +90,7 @@ namespace UnityEngine.Purchasing
 		internal static bool s_PayNext;
 		internal static int s_Transactions;
 
-		/// The next purchase is paid and completes; every other one fails unpaid.
+		/// The next purchase of this start is paid and completes; every other one fails unpaid.
 		public static void CompleteNextPurchase() { s_PayNext = true; }
 	}
 
