@@ -1,17 +1,15 @@
-// Stands in for the Facebook account behind the SDK stand-in (FB.cs): the calls a test makes to
-// choose who logs in and whether the next login fails or is cancelled, and the token check that
+// Stands in for the Facebook account behind the SDK stand-in (FB.cs): the user who logs in, the
+// calls a test makes to have the next login fail or be cancelled, and the token check that
 // the PlayFab stand-in makes as PlayFab's server asks Facebook whose a token is.
 namespace Facebook.Unity
 {
 	public static class FacebookStandIn
 	{
-		public const string DefaultUserId = "100000000000001";
-
 		const string TokenPrefix = "stand-in-token-";
 
-		/// The Facebook user that a login signs in as: the same on every device unless a test sets
-		/// another, so that two devices reach the same account.
-		public static string UserId { get; set; } = DefaultUserId;
+		/// The Facebook user that a login signs in as: the same on every device, so that two devices
+		/// reach the same account.
+		internal const string UserId = "100000000000001";
 
 		internal static string NextLoginError { get; private set; }
 		internal static bool NextLoginCancelled { get; private set; }

@@ -1,14 +1,11 @@
 // Stands in for the Google Mobile Ads plug-in's InterstitialAd (GoogleMobileAds.Api): a load gets
-// an ad unless a test says none is there; showing it prints that it showed and closed, and uses it.
+// an ad; showing it prints that it showed and closed, and uses it.
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
 	public class InterstitialAd
 	{
-		/// Whether the network fills the next load; true unless a test sets it to false.
-		public static bool AdAvailable = true;
-
 		private readonly string _adUnitId;
 		private bool _loaded;
 
@@ -19,8 +16,8 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request)
 		{
-			_loaded = AdAvailable;
-			Debug.Log("[AdMob] interstitial " + _adUnitId + (_loaded ? " loaded" : " failed to load: no fill"));
+			_loaded = true;
+			Debug.Log("[AdMob] interstitial " + _adUnitId + " loaded");
 		}
 
 		public bool IsLoaded()

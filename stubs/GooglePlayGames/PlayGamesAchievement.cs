@@ -7,6 +7,5 @@ namespace GooglePlayGames
 	{
 		public string id { get; set; }
 		public double percentCompleted { get; set; }
-		public bool completed { get { return percentCompleted >= 100.0; } }
 	}
 }

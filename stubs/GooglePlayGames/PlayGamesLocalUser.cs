@@ -10,7 +10,6 @@ namespace GooglePlayGames
 		private bool _authenticated;
 
 		public string userName { get { return "Player"; } }
-		public string id { get { return "player"; } }
 		public bool authenticated { get { return _authenticated; } }
 
 		public void Authenticate(Action<bool> callback)

@@ -12,7 +12,7 @@ namespace UnityEngine
 		public static float fixedDeltaTime { get { return Engine.FrameTime; } }
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
 
 	public static class Application
 	{

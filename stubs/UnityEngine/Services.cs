@@ -53,7 +53,7 @@ namespace UnityEngine.Analytics
 
 namespace UnityEngine.Purchasing
 {
-	public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined }
+	public enum PurchaseFailureReason { PurchasingUnavailable, ProductUnavailable, SignatureInvalid, PaymentDeclined }
 
 	public class ProductDefinition
 	{
