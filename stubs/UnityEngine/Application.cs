@@ -53,7 +53,7 @@ namespace UnityEngine
 	public static class Debug
 	{
 		/// Debug.isDebugBuild: a development build shows the cheat panels; the host runs a release
-		/// build unless it is told otherwise.
+		/// build, and only a test can set it to a development one.
 		public static bool isDebugBuild { get; set; }
 
 		public static Action<string> Output = Console.WriteLine;
