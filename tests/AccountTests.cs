@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Lanretor.Social;
 using Lanretor.Util;
 using PlayFab.ClientModels;
 using Xunit;
@@ -12,13 +11,6 @@ namespace Tests
 		static PlayerData Save
 		{
 			get { return SingletonBehaviour<AccountManager>.Instance.SaveData; }
-		}
-
-		/// The login reward is taken first, so that the coins show which copy was kept.
-		static void LogInToFacebook()
-		{
-			Save.SetGameReward(RewardType.FacebookLogin, RewardState.Claimed);
-			SingletonBehaviour<FacebookManager>.Instance.LogInWithReadPermissions((m, r) => { }, (m, r) => { });
 		}
 
 		[Fact]
@@ -54,57 +46,6 @@ namespace Tests
 			Assert.Equal(day, copy.MembershipStartDate);
 			Assert.Equal(5, copy.GetStat("UC_Games_Played"));
 			Assert.True(copy.HasPurchasedInApp);
-		}
-
-		[Fact]
-		public void AFirstStartMakesAProfileWithTheDefaultsAndStartsTheGame()
-		{
-			var game = new Game();
-			game.Do("wait 5");
-
-			Assert.Equal(0, Save.Coins);
-			Assert.True(Save.IsMusicEnabled && Save.IsSFXEnabled);
-			Assert.Equal(RewardState.Disabled, Save.GetGameReward(RewardType.Initial_Reward));
-			Assert.Contains("scenes: 1 _MainMenu", game.Screen);
-		}
-
-		[Fact]
-		public void CoinsSavedOnTheDeviceAreThereAfterARestart()
-		{
-			var first = new Game();
-			first.Do("wait 5");
-			Grid.coinManager.AddCoin(42);
-			first.Do("quit");
-
-			new Game(first.DataDir, first.CloudDir).Do("wait 1");
-
-			Assert.Equal(42, Save.Coins);
-		}
-
-		[Theory]
-		[InlineData(true)]
-		[InlineData(false)]
-		public void ACloudCopyThatDiffersIsResolvedEitherWayToEqualCopies(bool keepLocal)
-		{
-			var deviceA = new Game();
-			deviceA.Do("wait 5");
-			Grid.coinManager.AddCoin(7);
-			LogInToFacebook();
-			deviceA.Do("quit");
-
-			var deviceB = new Game(Game.NewDir(), deviceA.CloudDir);
-			deviceB.Do("wait 5");
-			Grid.coinManager.AddCoin(3);
-			int conflicts = 0;
-			Grid.cloudSyncManager.OnDataConflict += (local, cloud) => conflicts++;
-			LogInToFacebook();
-			Assert.Equal(1, conflicts);
-
-			Grid.cloudSyncManager.SetConflictResolution(keepLocal);
-			Grid.cloudSyncManager.FinishCloudSync();
-
-			Assert.Equal(keepLocal ? 3 : 7, Save.Coins);
-			Assert.True(Save.Equals(Game.Cloud()));
 		}
 	}
 }

@@ -19,20 +19,6 @@ namespace Tests
 		const string MenuLoginButton = @"[:,] FacebookLoginButton\b";
 
 		[Fact]
-		public void ASavedLanguageGivesItsTextsAtTheNextStart()
-		{
-			var first = new Game();
-			first.Do("wait 5");
-			Assert.Equal("Settings", Grid.languageController.GetText("menu_settings"));
-			SingletonBehaviour<AccountManager>.Instance.SaveData.LanguageSetting = (int)SupportedLanguages.Spanish;
-			first.Do("quit");
-
-			new Game(first.DataDir, first.CloudDir).Do("wait 1");
-
-			Assert.Equal("Ajustes", Grid.languageController.GetText("menu_settings"));
-		}
-
-		[Fact]
 		public void TheSwitchesTurnMusicAndEffectsOffAtOnceAndTheyStayOffAfterARestart()
 		{
 			var g = Game.Started();

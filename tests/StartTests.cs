@@ -26,6 +26,8 @@ namespace Tests
 			Assert.True(AccountManager.Instance.IsInitialized);
 			Assert.True(PlayFabManager.Instance.IsLoggedIn);
 			Assert.Equal(0, Save.Coins);
+			Assert.True(Save.IsMusicEnabled && Save.IsSFXEnabled);
+			Assert.Equal(RewardState.Disabled, Save.GetGameReward(RewardType.Initial_Reward));
 
 			Assert.Contains("scenes: 0 Preload", g.Do("wait 3.9", "screen"));
 			var menu = g.Do("wait 0.2", "screen");
