@@ -15,8 +15,8 @@ namespace Tests
 
 		static Game Enter(int coins)
 		{
-			var g = new Game();
-			g.Do("wait 6", "click WelcomeConfirmButton", "wait 4", "click AlienWhackerButton", "wait 3");
+			var g = Game.Started();
+			g.Do("click AlienWhackerButton", "wait 3");
 			Grid.coinManager.SetCoin(coins);
 			return g;
 		}

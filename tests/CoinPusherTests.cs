@@ -12,8 +12,8 @@ namespace Tests
 		/// A new player takes the welcome coins and enters the coin pusher from the main menu.
 		static Game Enter()
 		{
-			var g = new Game();
-			g.Do("wait 6", "click WelcomeConfirmButton", "wait 5", "click CoinPusherButton", "wait 3");
+			var g = Game.Started();
+			g.Do("click CoinPusherButton", "wait 3");
 			Assert.True(g.Screen.Contains("3 CoinPusher"), g.Screen);
 			return g;
 		}

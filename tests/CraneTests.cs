@@ -12,8 +12,7 @@ namespace Tests
 		/// crane machine once its pile has been filled.
 		static Game Crane(int coins, params PowerupType[] powerups)
 		{
-			var g = new Game();
-			g.Do("wait 6", "click WelcomeConfirmButton", "wait 5");
+			var g = Game.Started();
 			Grid.coinManager.SetCoin(coins);
 			foreach (var p in powerups)
 				Grid.powerupManager.AddPowerup(p, 1);

@@ -13,8 +13,7 @@ namespace Tests
 		/// into the hoop machine.
 		static Game Enter(int coins = 100)
 		{
-			var g = new Game();
-			g.Do("wait 6", "click WelcomeConfirmButton", "wait 5");
+			var g = Game.Started();
 			Grid.coinManager.UseCoin(100 - coins);
 			g.Do("click HoopHeroButton", "wait 3");
 			return g;
