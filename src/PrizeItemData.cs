@@ -28,7 +28,6 @@ public class PrizeItemData : ScriptableObject {
       
       rand -= item.chance;
     
-      // Items with chance zero are never picked, even when rand already sits below zero.
       if (item.chance > 0 && rand < 0)
         return item;
 		}

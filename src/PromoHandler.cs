@@ -46,7 +46,6 @@ public class PromoHandler : MonoBehaviour
 
     void ShowReward(RewardType rewardType)
     {
-        // Subscriptions here and in Start may stack, depending on how rewardHandler adds handlers.
         Grid.rewardHandler.OnFinishRewards += OnFinishRewards;
 
         Debug.Log("SHOW");
