@@ -31,6 +31,7 @@ namespace Host
 			Debug.Output = _out.WriteLine;
 			Engine.Reset();
 			Vungle.Reset();
+			Social.Active = null;
 			Scenes.Register();
 			Engine.LoadFirstScene(0);
 		}

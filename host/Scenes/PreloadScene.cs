@@ -37,6 +37,9 @@ namespace Host
 			var modalManager = holder.Add<ModalManager>();
 			holder.Add<DataManager>().saveDataType = "PlayerData";
 			holder.Add<PlayFabManager>();
+			// Ahead of the sync manager, whose start checks the days played at once: Play Games is
+			// activated and signed in first, so that the start's achievement reaches it.
+			holder.Add<GameCenterController>();
 			holder.Add<PlayFabSyncManager>();
 			holder.Add<AccountManager>();
 			var spinner = holder.Add<Spinner>();
@@ -97,7 +100,6 @@ namespace Host
 			});
 			holder.Add<PowerupManager>();
 			holder.Add<PA_Leaderboards>();
-			holder.Add<GameCenterController>();
 			holder.Add<FacebookManager>();
 			holder.Add<PurchaseManager>().productIds = shopItems.shopItemList
 				.Where(i => i.costType == CostType.Hard).Select(i => i.itemStoreCode).ToList();
