@@ -205,6 +205,7 @@ namespace Tests
 			var g = Enter();
 			foreach (var type in new[] { PowerupType.HH_TimeBonus, PowerupType.HH_DoublePoint, PowerupType.HH_BigHoop })
 				Grid.powerupManager.AddPowerup(type, 1);
+			Grid.powerupManager.AddPowerup(PowerupType.HH_TimeBonus, 1);
 			g.Do("click StartButton", "wait 3", "click PowerupButton", "wait 0.5");
 
 			g.Do("click TimeBonusButton");
@@ -212,6 +213,8 @@ namespace Tests
 			float timer = Hoop.timer;
 			Basket(g);
 			Assert.InRange(Hoop.timer, timer + 4f, timer + 5f);
+			// Past its cooldown, the second one is used too.
+			g.Do("wait 3", "click TimeBonusButton");
 
 			g.Do("click DoublePointButton");
 			Basket(g);

@@ -223,13 +223,14 @@ namespace Host
 		}
 
 		/// A power-up button: its tap asks PowerUpManager to use it, its use and the end of its
-		/// cooldown (the power-up's duration) call Activate and Deactivate.
+		/// cooldown (the power-up's duration) call Activate and Deactivate. After the cooldown the
+		/// icon's "enable" clip re-enables it.
 		static HoopPowerUp PowerUp(string name, PowerupType type, GameObject panel, PowerUpManager manager)
 		{
 			var button = Button(name + "Button", panel, null, null);
 			var go = button.gameObject;
 			go.Add<Cooldown>();
-			Animator(go);
+			Animator(go, ("enable", null, "EnablePowerup", 0.5f));
 			var quantity = go.Add<Quantity>();
 			quantity.quantityPanel = UI(name + "Stock", go);
 			quantity.quantityLabel = Text(name + "Count", quantity.quantityPanel);
