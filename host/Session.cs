@@ -97,11 +97,13 @@ namespace Host
 					break;
 				case "trigger":
 					Engine.Trigger(Find(a[0]).GetComponent<Collider>(), Find(a[1]).GetComponent<Collider>(), a.Length > 2 && a[2] == "exit" ? "OnTriggerExit" : "OnTriggerEnter");
+					Engine.Step();
 					_out.WriteLine("contact " + a[0] + " with " + a[1]);
 					break;
 				case "collide":
 					var speed = a.Length > 2 ? Num(a[2]) : 1f;
 					Engine.Collide(Find(a[0]).GetComponent<Collider>(), Find(a[1]).GetComponent<Collider>(), Vector3.down * speed);
+					Engine.Step();
 					_out.WriteLine("collision " + a[0] + " with " + a[1] + " at " + speed);
 					break;
 				case "key":

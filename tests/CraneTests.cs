@@ -103,7 +103,8 @@ namespace Tests
 			var asteroid = Item(false).GetComponent<CraneItem>();
 			int prizes = Spawner.currentPrizes;
 
-			g.Do("trigger PrizeCollector " + twins[0].name);
+			// A prize enters the chute once: it is gone by a second contact.
+			g.Do("trigger PrizeCollector " + twins[0].name, "trigger PrizeCollector " + twins[0].name);
 			Assert.Equal(0, Grid.coinManager.Coins);
 			g.Do("trigger PrizeCollector " + twins[1].name);
 			Assert.Equal(Grid.rewardsManager.duplicatePrizeReward, Grid.coinManager.Coins);
@@ -149,8 +150,9 @@ namespace Tests
 			Assert.True(Spawner.currentPrizes >= Spawner.prizeRange.x);
 			Assert.Equal(Spawner.items.Count(i => i.GetComponent<CraneItem>().isPrize), Spawner.currentPrizes);
 			Assert.All(Spawner.items, i => Assert.NotNull(data.PrizeItemForKey(i.GetComponent<CraneItem>().key)));
-			// Collected below the minimum, the machine refills to its item count.
-			foreach (var item in Spawner.items.Take(Spawner.items.Count - Spawner.minItemCount + 1).ToList())
+			// Collected below the minimum (asteroids, which leave the prizes' top-up idle), the
+			// machine refills to its item count.
+			foreach (var item in Spawner.items.Where(i => !i.GetComponent<CraneItem>().isPrize).Take(Spawner.items.Count - Spawner.minItemCount + 1).ToList())
 				g.Do("trigger PrizeCollector " + item.name);
 			g.Do("wait 4");
 			Assert.True(Spawner.items.Count >= Spawner.maxItemCount);
