@@ -167,7 +167,7 @@ namespace Tests
 			g.Do("click StartButton", "wait 3.1");
 
 			int aliens = Up(Alien).Length;
-			g.Do("click MalletButton");
+			Assert.Contains("[PlayGames] achievement powerup_user progress 100", g.Do("click MalletButton"));
 			Assert.Contains("Score: " + aliens, g.Screen);
 			Assert.Empty(Up(Alien));
 			Assert.Equal(0, Grid.powerupManager.GetCount(PowerupType.AW_MightyMallet));
