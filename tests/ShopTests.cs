@@ -78,6 +78,10 @@ namespace Tests
 			Assert.Contains("PowerupFailedTitle: Need More Coins!", g.Screen);
 			Assert.Equal(100, Save.Coins);
 			Assert.Equal(0, Grid.powerupManager.GetCount(PowerupType.UC_Magnet));
+			// Closed and met again before its hide clip ends, it stays shown.
+			g.Do("click PowerupFailedCloseButton", "wait 0.1", "click PowerupInfoModalAddButton", "click PowerupInfoModalAddButton",
+				"click PowerupInfoModalBuyButton", "wait 0.5");
+			Assert.Contains("PowerupFailedTitle: Need More Coins!", g.Screen);
 
 			g.Do("click PowerupFailedWatchAdButton", "wait 6");
 

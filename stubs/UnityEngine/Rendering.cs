@@ -231,6 +231,9 @@ namespace UnityEngine
 				if (transition == null) return;
 				m_State = transition.to;
 			}
+			else if (!m_Events.Exists(e => e.parameter == name) && !m_Poses.Exists(p => p.parameter == name)) return;
+			// The clip started leaves the one playing, whose events not yet reached never fire.
+			s_Due.RemoveAll(k => k.Key == this);
 			foreach (var p in m_Poses)
 			{
 				if (p.parameter != name) continue;
