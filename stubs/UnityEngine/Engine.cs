@@ -68,6 +68,8 @@ namespace UnityEngine
 			s_Defer = 0; s_BuildScene = int.MinValue; s_ActiveScene = 0; s_Frame = 0; s_Time = 0f;
 			Input.Clear();
 			Animator.Clear();
+			// Each run draws the same random numbers, whatever earlier runs in the process drew.
+			Random.InitState(12345);
 		}
 
 		/// Loads the first scene as the player does at start: no OnLevelWasLoaded.
