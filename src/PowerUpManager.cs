@@ -55,14 +55,14 @@ public class PowerUpManager : MonoBehaviour
     #region Public Methods
     public void UsePowerup(HoopPowerUp powerup)
     {
-        // With no stock, the warning fires but the method goes on; the powerup's own Use then
-        // refuses to spend it.
+        // With no stock, the warning fires and nothing is used or counted.
         if (!powerup.HasStock())
         {
             if (_onNoPowerup != null)
             {
                 _onNoPowerup(powerup);
             }
+            return;
         }
 
         if (_delegate != null && !_delegate.CanUsePowerup(powerup))

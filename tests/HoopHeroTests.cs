@@ -257,6 +257,9 @@ namespace Tests
 			Assert.Contains("modal: NoPowerupsWarning", screen);
 			Assert.True(Hoop.machine.IsPaused);
 			Assert.False(Hoop.hoopManager.ringAnim.GetBool("bighoop"));
+			// Nothing was used, so nothing counts toward the use achievements.
+			Assert.Equal(0, AccountManager.Instance.SaveData.GetStat("HH_BigHoop_Used"));
+			Assert.Equal(0, AccountManager.Instance.SaveData.GetStat("Powerup_Used"));
 
 			g.Do("click NoPowerupsModalCloseButton", "wait 3.5");
 			Assert.True(Hoop.machine.IsStarted);
