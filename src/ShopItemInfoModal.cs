@@ -152,10 +152,10 @@ public class ShopItemInfoModal : BaseModal {
 	}
 
 	/// <summary>
-	/// The check passes quantity 1 while the purchase uses the item's own quantity.
+	/// The check and the purchase both use the item's own quantity.
 	/// </summary>
 	public void BuyItem() {
-		if (Grid.shopManager.CanBuyItem(shopItem, 1)) {
+		if (Grid.shopManager.CanBuyItem(shopItem, shopItem.qty)) {
 			Grid.shopManager.BuyItem(shopItem, shopItem.qty);
 		} else {
 			Debug.LogWarning("Not enough coins.");
