@@ -89,11 +89,7 @@ public class PA_AdManager : SingletonBehaviour<PA_AdManager>
 		UnityThreadHelper.Dispatcher.Dispatch(() =>
 		{
 			Grid.spinner.Hide();
-
-			//Send failed callback
-			if (_failedCallback != null) {
-				_failedCallback();
-			}
+			SendFailedCallback();
 		});
 	}
 
@@ -105,11 +101,16 @@ public class PA_AdManager : SingletonBehaviour<PA_AdManager>
 
 		UnityThreadHelper.Dispatcher.Dispatch(() =>
 		{
+			// The request is answered: its callbacks are dropped, so a later report of the network
+			// does not answer it again.
+			Action successCallback = _onSuccessCallback;
+			_onSuccessCallback = _failedCallback = null;
+
 			//Send success callback
-			if (_onSuccessCallback != null) {
+			if (successCallback != null) {
 				// Success fires only for a completed view; an ad closed early still reaches
 				// OnAdClosed but not this.
-				_onSuccessCallback();
+				successCallback();
 			}
 		});
 	}
@@ -168,9 +169,13 @@ public class PA_AdManager : SingletonBehaviour<PA_AdManager>
 
 	private void SendFailedCallback()
 	{
+		// As for success, the request's callbacks are dropped before the call.
+		Action failedCallback = _failedCallback;
+		_onSuccessCallback = _failedCallback = null;
+
 		//Send failed callback
-		if (_failedCallback != null) {
-			_failedCallback();
+		if (failedCallback != null) {
+			failedCallback();
 		}
 	}
 	#endregion

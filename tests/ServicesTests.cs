@@ -217,6 +217,13 @@ namespace Tests
 			PA_AdManager.Instance.ShowAd(null, () => failures++);
 			g.Do("wait 0.5", "click AdFailedOkButton", "wait 0.5");
 			Assert.Equal(1, failures);
+
+			// A request is answered once: a later report of no ad answers neither it nor one that paid.
+			Vungle.ReportPlayable(false);
+			Vungle.AdAvailable = true;
+			PA_AdManager.Instance.ShowAd(null, () => failures++);
+			Vungle.ReportPlayable(false);
+			Assert.Equal(1, failures);
 		}
 
 		[Fact]

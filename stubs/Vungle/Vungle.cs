@@ -28,6 +28,13 @@ public static class Vungle
 		WatchedToTheEnd = true;
 	}
 
+	/// The network reports on its own whether an ad is ready, as it does when its cache changes; for
+	/// a test.
+	public static void ReportPlayable(bool isAdAvailable)
+	{
+		if (adPlayableEvent != null) adPlayableEvent(isAdAvailable);
+	}
+
 	public static void init(string androidAppId, string iosAppId, string winAppId)
 	{
 		Debug.Log("[Vungle] init " + androidAppId);
