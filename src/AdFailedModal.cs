@@ -19,6 +19,11 @@ public class AdFailedModal : BaseModal
 
         ChangeLanguage();
     }
+
+    void OnDestroy()
+    {
+        Grid.languageController.ChangeLanguage -= ChangeLanguage;
+    }
     #endregion
 
     void ChangeLanguage()

@@ -39,6 +39,11 @@ public class DailyRewardModal : BaseModal
         ChangeLanguage();
     }
 
+    void OnDestroy()
+    {
+        Grid.languageController.ChangeLanguage -= ChangeLanguage;
+    }
+
     void ChangeLanguage()
     {
         dailyRewardsText.text = Grid.languageController.GetText("modal_daily_title");

@@ -12,6 +12,11 @@ public class FacebookLoginErrorModal : BaseModal
         ChangeLanguage();
     }
 
+    void OnDestroy()
+    {
+        Grid.languageController.ChangeLanguage -= ChangeLanguage;
+    }
+
     void ChangeLanguage()
     {
         facebookFail.text = Grid.languageController.GetText("menu_fb_failed");

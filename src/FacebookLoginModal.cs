@@ -38,7 +38,7 @@ public class FacebookLoginModal : BaseModal
     public Text layacrossmultipledevices;
 
     /// <summary>
-    /// Start subscribes to language changes and never unsubscribes, so this modal stays a listener
+    /// Start subscribes to language changes; OnDestroy unsubscribes, so this modal is no listener
     /// after it is destroyed.
     /// </summary>
     void Start()
@@ -47,6 +47,11 @@ public class FacebookLoginModal : BaseModal
 
         Grid.languageController.ChangeLanguage += ChangeLanguage;
         ChangeLanguage();
+    }
+
+    void OnDestroy()
+    {
+        Grid.languageController.ChangeLanguage -= ChangeLanguage;
     }
 
     /// <summary>

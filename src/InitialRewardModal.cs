@@ -25,6 +25,11 @@ public class InitialRewardModal : BaseModal
         ChangeLanguage();
     }
 
+    void OnDestroy()
+    {
+        Grid.languageController.ChangeLanguage -= ChangeLanguage;
+    }
+
     void ChangeLanguage()
     {
         string welcome = Grid.languageController.GetText("modal_initial_title");

@@ -11,6 +11,11 @@ public class LanguageModal : BaseModal
         CheckButton();
     }
 
+    void OnDestroy()
+    {
+        Grid.languageController.ChangeLanguage -= CheckButton;
+    }
+
     /// <summary>
     /// Disables only the current language's button, and runs again on every language change.
     /// </summary>

@@ -8,12 +8,18 @@ public class NoCoinsWarningModal : BaseModal
     public Text goToShop;
 
     /// <summary>
-    /// Start subscribes to language changes and never unsubscribes.
+    /// Start subscribes to language changes; OnDestroy unsubscribes, so a destroyed modal is not
+    /// called.
     /// </summary>
     void Start()
     {
         Grid.languageController.ChangeLanguage += ChangeLanguage;
         ChangeLanguage();
+    }
+
+    void OnDestroy()
+    {
+        Grid.languageController.ChangeLanguage -= ChangeLanguage;
     }
 
     /// <summary>

@@ -57,6 +57,11 @@ public class SettingsModal : BaseModal
         applicationVersion.text = "Game Version " + Application.version;
     }
 
+    void OnDestroy()
+    {
+        Grid.languageController.ChangeLanguage -= ChangeLanguage;
+    }
+
     void ChangeLanguage()
     {
         settingsText.text = Grid.languageController.GetText("menu_settings");

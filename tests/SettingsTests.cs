@@ -63,8 +63,13 @@ namespace Tests
 			Assert.Contains("LanguageConfirmText: Do you want to change your language to Russian?", g.Screen);
 			g.Do("click LanguageDenyButton", "wait 0.5");
 			Assert.Contains("SettingsTitle: Settings", g.Screen);
+			// A modal destroyed, as when its scene goes, is no longer called by the change.
+			var noCoins = Object.FindObjectOfType<NoCoinsWarningModal>();
+			string needMoreCoins = noCoins.needMoreCoins.text;
+			Object.Destroy(noCoins.gameObject);
 
 			var spanish = g.Do("click SpanishButton", "wait 0.5", "click LanguageConfirmButton", "wait 0.5", "screen");
+			Assert.Equal(needMoreCoins, noCoins.needMoreCoins.text);
 			Assert.Contains("SettingsTitle: Ajustes", spanish);
 			Assert.Contains("SelectedLanguage: SPANISH", spanish);
 			Assert.Contains("FacebookConnect: Conectar", spanish);
