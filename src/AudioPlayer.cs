@@ -15,9 +15,9 @@ public class AudioPlayer : MonoBehaviour {
   }
 
   /// <summary>
-  /// Plays on every frame while OnAwake is set.
+  /// Plays once on awake when OnAwake is set.
   /// </summary>
-  private void Update()
+  private void Awake()
   {
     if (OnAwake)
     {
