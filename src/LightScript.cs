@@ -17,9 +17,9 @@ public class LightScript : MonoBehaviour {
 
     private void Update() {
         if (Impact == true) {
-            // The drop per frame is divided by deltaTime, so the fade runs faster in frames at a
-            // higher frame rate.
-            light.intensity -= (1 / Time.deltaTime * Sqr) * (0.0001f);
+            // The drop is per second, so the fade takes the same time at any frame rate: about
+            // 1.6 s from 7, as at the game's 30 frames a second.
+            light.intensity -= Time.deltaTime * Sqr * (0.09f);
             if (light.intensity <= 0) {
                 Destroy(gameObject);
             }
