@@ -75,9 +75,9 @@ public class PowerupShopItemInfoModal : ShopItemInfoModal {
 		// NoPowerupsWarningModal on the same object.
 		string sItemName;
 		if(itemName != null){
-			sItemName = itemName.text.ToUpper();
+			sItemName = itemName.text.ToUpperInvariant();
 		}else{
-			sItemName = GetComponent<NoPowerupsWarningModal> ().GetPowerupHolder ().rewardName.ToUpper();
+			sItemName = GetComponent<NoPowerupsWarningModal> ().GetPowerupHolder ().rewardName.ToUpperInvariant();
 		}
 		switch (sItemName) {
 			//UFO Catcher powerups

@@ -89,10 +89,10 @@ public class RewardModal : BaseModal
 
         if (message != null)
         {
-            // The match ignores case. A reward name not listed keeps the English text from
-            // SetData. This must run after SetData has set rewardNameHolder, or ToUpper is called
-            // on null.
-            switch (rewardNameHolder.ToUpper())
+            // The match ignores case, in any device culture. A reward name not listed keeps the
+            // English text from SetData. This must run after SetData has set rewardNameHolder, or
+            // ToUpperInvariant is called on null.
+            switch (rewardNameHolder.ToUpperInvariant())
             {
                 case "COINS":
                     string coinsTextBuffer = Grid.languageController.GetText("shop_header_coins");

@@ -43,22 +43,22 @@ public class ShopItemCell : MonoBehaviour {
 
 	private void ChangeLanguage(){
 		string nameCaturity = nameText.text.ToString().ToUpper();
-		if (nameText.text.ToString().ToUpper() == "HANDFUL OF COINS")
+		if (nameText.text.ToString().ToUpperInvariant() == "HANDFUL OF COINS")
 		{
 			string hc = Grid.languageController.GetText("shop_coins_handful");
 			nameText.text = hc;
 		}
-		else if (nameText.text.ToString().ToUpper() == "BAG OF COINS")
+		else if (nameText.text.ToString().ToUpperInvariant() == "BAG OF COINS")
 		{
 			string hc = Grid.languageController.GetText("shop_coins_bag");
 			nameText.text = hc;
 		}
-		else if (nameText.text.ToString().ToUpper() == "BOX OF COINS")
+		else if (nameText.text.ToString().ToUpperInvariant() == "BOX OF COINS")
 		{
 			string hc = Grid.languageController.GetText("shop_coins_box");
 			nameText.text = hc;
 		}
-		else if (nameText.text.ToString().ToUpper() == "PURSE OF COINS")
+		else if (nameText.text.ToString().ToUpperInvariant() == "PURSE OF COINS")
 		{
 			string hc = Grid.languageController.GetText("shop_coins_purse");
 			nameText.text = hc;

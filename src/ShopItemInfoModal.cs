@@ -22,8 +22,8 @@ public class ShopItemInfoModal : BaseModal {
 
 	private void ChangeLanguage() { 
 		if(itemName != null){
-			string nameCaturity = itemName.text.ToString().ToUpper();
-			if (itemName.text.ToString().ToUpper() == nameCaturity.ToUpper())
+			string nameCaturity = itemName.text.ToString().ToUpperInvariant();
+			if (itemName.text.ToString().ToUpperInvariant() == nameCaturity.ToUpperInvariant())
 			{
 				
 				switch(nameCaturity){

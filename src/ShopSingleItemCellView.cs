@@ -55,12 +55,12 @@ public class ShopSingleItemCellView : EnhancedScrollerCellView {
 	/// </summary>
 	private void ChangeLanguage() {
 		
-		string itemNameText = itemName.text.ToString().ToUpper();
+		string itemNameText = itemName.text.ToString().ToUpperInvariant();
 		// assigning values that will translate
 		{
 			
 			// Always true, since it compares the same upper-cased text that was just computed.
-			if(itemName.text.ToString().ToUpper() == itemNameText){
+			if(itemName.text.ToString().ToUpperInvariant() == itemNameText){
 				switch(itemNameText){
 				
 					case "INSTA-PRIZE":
