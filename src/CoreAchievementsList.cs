@@ -239,9 +239,11 @@ public class AchievementReporter : MonoBehaviour
                 // Progress is only ever 0 or 100.
                 float progress = System.Convert.ToInt32(achievementComplete) * 100;
                 Debug.Log(achievement.key + ' '+ "status: " + progress );
+                // An incomplete achievement is skipped, a frame later, and reports nothing.
                 if ( !achievementComplete )
                 {
                     yield return null;
+                    continue;
                 }
 
                 // Platforms other than iPhone and Android report nothing.
