@@ -59,7 +59,7 @@ public class CurrencyBurst : MonoBehaviour
             item.awayEaseCurve = awayEaseCurve;
             // Points from where the particle will stop after moving out toward the target, so the
             // outward ease bends it toward where it will fly next.
-            item.awayEaseVector = (target - (transform.position + angleVector)).normalized;
+            item.awayEaseVector = (target - angleVector).normalized;
             item.waitTime = waitTime;
             item.towardMoveCurve = towardMoveCurve;
             item.towardSpeed = towardSpeed;
