@@ -101,7 +101,7 @@ public class DailyRewardModal : BaseModal
             cellItemAsset.transform.localScale = Vector3.one;
 
             cellIndex++;
-            if (cellIndex % rowLimit == 0 && rowIndex < rows.Count)
+            if (cellIndex % rowLimit == 0 && rowIndex < rows.Count - 1)
             {
                 rowIndex++;
             }
