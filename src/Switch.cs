@@ -12,7 +12,7 @@ public class Switch : MonoBehaviour
     public void Toggle(float value)
     {
         slider.value = value;
-        offText.SetActive(value == 1);
+        offText.SetActive(value == 0);
         handleImage.sprite = value == 0 ? handleOff : handleOn;
         handleImage.SetNativeSize();
     }
