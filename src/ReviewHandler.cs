@@ -31,8 +31,8 @@ public class ReviewHandler : MonoBehaviour
     /// </summary>
     public void OnFeedback()
     {
-        string subject = WWW.EscapeURL(PA_MO_FEEDBACK_SUBJECT);
-        string body = WWW.EscapeURL(PA_MO_FEEDBACK_BODY);
+        string subject = System.Uri.EscapeDataString(PA_MO_FEEDBACK_SUBJECT);
+        string body = System.Uri.EscapeDataString(PA_MO_FEEDBACK_BODY);
 
         Application.OpenURL("mailto:" + PA_MO_FEEDBACK_TARGET + "?subject=" + subject + "&body=" + body);
     }
