@@ -63,12 +63,12 @@ public class RewardWindow : MonoBehaviour
         if (coins.Key != null )
         {
             GameRewardDataPair dataPair = coins.Value;
-            // Zero coins shows no dialog, but count was not lowered for that entry, so the button
-            // texts after it count one too many.
+            // count is lowered for this entry even when zero coins show no dialog.
+            count--;
             if (dataPair.amount > 0)
             {
                 GameRewardData rewardData = dataPair.gameReward;
-                Enqueue(rewardData.rewardSprite, "Awesome", prefix + "\n" + dataPair.amount + " coins\n", GetButtonText(--count), CollectType.Coin, dataPair.amount);
+                Enqueue(rewardData.rewardSprite, "Awesome", prefix + "\n" + dataPair.amount + " coins\n", GetButtonText(count), CollectType.Coin, dataPair.amount);
             }
         }
 
