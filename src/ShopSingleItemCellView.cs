@@ -41,7 +41,7 @@ public class ShopSingleItemCellView : EnhancedScrollerCellView {
         }
 		// A cost of zero or less leaves whatever price text the reused cell already had; "00" pads
 		// 5 to "05".
-		if(item.cost > 0){
+		if(item.cost > 0 && itemPrice != null){
 			itemPrice.text = item.cost.ToString("00");
 		}
 		// Runs after itemName is set because it matches on that text; itemName must be assigned
