@@ -10,7 +10,7 @@ public class AchievementsIcon : MonoBehaviour
 
     void Start()
     {
-        iconImage.sprite = spriteAndroid;
+        iconImage.sprite = Application.platform == RuntimePlatform.IPhonePlayer ? spriteIOS : spriteAndroid;
     }
 
     public void OpenAchievements()
