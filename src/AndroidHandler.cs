@@ -27,9 +27,9 @@ public class AndroidHandler : MonoBehaviour
                 {
                     // On the root scene with no modal open, the activity is moved to the
                     // background rather than finished, so the game keeps its state.
-                    AndroidJavaClass unity3d = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-                    AndroidJavaObject activity = unity3d.GetStatic<AndroidJavaObject>("currentActivity");
-                    activity.Call<bool>("moveTaskToBack", true);
+                    using (AndroidJavaClass unity3d = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                    using (AndroidJavaObject activity = unity3d.GetStatic<AndroidJavaObject>("currentActivity"))
+                        activity.Call<bool>("moveTaskToBack", true);
                 }
                 }
                 else
