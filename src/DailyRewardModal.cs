@@ -39,6 +39,11 @@ public class DailyRewardModal : BaseModal
         ChangeLanguage();
     }
 
+    void OnDestroy()
+    {
+        Grid.languageController.ChangeLanguage -= ChangeLanguage;
+    }
+
     void ChangeLanguage()
     {
         dailyRewardsText.text = Grid.languageController.GetText("modal_daily_title");
@@ -96,7 +101,7 @@ public class DailyRewardModal : BaseModal
             cellItemAsset.transform.localScale = Vector3.one;
 
             cellIndex++;
-            if (cellIndex % rowLimit == 0 && rowIndex < rows.Count)
+            if (cellIndex % rowLimit == 0 && rowIndex < rows.Count - 1)
             {
                 rowIndex++;
             }

@@ -22,8 +22,8 @@ public class ShopItemInfoModal : BaseModal {
 
 	private void ChangeLanguage() { 
 		if(itemName != null){
-			string nameCaturity = itemName.text.ToString().ToUpper();
-			if (itemName.text.ToString().ToUpper() == nameCaturity.ToUpper())
+			string nameCaturity = itemName.text.ToString().ToUpperInvariant();
+			if (itemName.text.ToString().ToUpperInvariant() == nameCaturity.ToUpperInvariant())
 			{
 				
 				switch(nameCaturity){
@@ -152,10 +152,10 @@ public class ShopItemInfoModal : BaseModal {
 	}
 
 	/// <summary>
-	/// The check passes quantity 1 while the purchase uses the item's own quantity.
+	/// The check and the purchase both use the item's own quantity.
 	/// </summary>
 	public void BuyItem() {
-		if (Grid.shopManager.CanBuyItem(shopItem, 1)) {
+		if (Grid.shopManager.CanBuyItem(shopItem, shopItem.qty)) {
 			Grid.shopManager.BuyItem(shopItem, shopItem.qty);
 		} else {
 			Debug.LogWarning("Not enough coins.");
