@@ -140,8 +140,8 @@ public class MovingClaw : Claw {
 	}
 
 	/// <summary>
-	/// The third argument is used as units per second added to the height, so it only rises; a
-	/// lower target never gets within 0.05 and the loop does not end.
+	/// The third argument is the speed in units per second; the height moves toward the target
+	/// whatever its sign, so a positive or a negative lowerDuration both lower the arm.
 	/// </summary>
 	protected virtual IEnumerator GrabRoutine(float startValue, float targetValue, float speed, Action callback = null) {
 		float currentValue = startValue;
@@ -150,7 +150,7 @@ public class MovingClaw : Claw {
 			Vector3 currentPosition = armObj.transform.position;
 			currentPosition.y = currentValue;
 			armObj.transform.position = currentPosition;
-			currentValue += (speed * Time.fixedDeltaTime);
+			currentValue = Mathf.MoveTowards (currentValue, targetValue, Mathf.Abs (speed) * Time.fixedDeltaTime);
 			delta = targetValue - currentValue;
 			yield return new WaitForFixedUpdate ();
 		}
