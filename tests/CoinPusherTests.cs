@@ -94,6 +94,19 @@ namespace Tests
 			Assert.Equal(phase + Time.time, Find<CoinDozerMachine>("Machine").GetLerpTime(), 3);
 		}
 
+		[Fact]
+		public void ASavedItemThatTheMachineNoLongerHasIsLeftOutAndTheRestOfTheBoardComesBack()
+		{
+			var g = Game.Started();
+			Save.CoinDozerItems.Add(new ItemSpawnData("Retired", new Vector3(0f, 1f, 6f), Quaternion.identity));
+			Save.CoinDozerItems.Add(new ItemSpawnData("Coin", new Vector3(0f, 1f, 5f), Quaternion.identity));
+
+			g.Do("click CoinPusherButton", "wait 3");
+
+			Assert.Equal(new[] { "Coin" }, Items.Select(i => i.key));
+			Assert.Empty(Engine.Exceptions);
+		}
+
 		// ---- 2. collect -------------------------------------------------------------------------
 
 		[Fact]

@@ -47,9 +47,11 @@ namespace CoinDozer
 			} else {
 				//spawn using the data supplied
 				for (int i = 0; i < itemDataList.Count; i++) {
-					// A saved key missing from the item data makes the lookup return null.
+					// A saved key missing from the item data finds nothing, and that item is skipped.
 					PrizeItem spawnItemData = itemData.itemList.Find(x => x.key == itemDataList[i].Key);
-					SpawnObjectAtPosition(spawnItemData, itemDataList[i].TransformPair.Position, itemDataList[i].TransformPair.Rotation);
+					if (spawnItemData != null) {
+						SpawnObjectAtPosition(spawnItemData, itemDataList[i].TransformPair.Position, itemDataList[i].TransformPair.Rotation);
+					}
 				}
 			
 			}
