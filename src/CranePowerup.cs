@@ -21,14 +21,22 @@ public class CranePowerup : BasePowerup
 		iconAnimator = GetComponent<Animator>();
 		SetCount();
 
-		// This lambda is never unsubscribed, so the manager keeps this component referenced after
-		// it is destroyed.
-		Grid.powerupManager.OnUpdatePowerup += (PowerupManager powerupManager, PowerupType powerupType) => {
-			if (this.powerupType == powerupType) {
-				SetCount();
-			}
-		};
+		// OnDestroy unsubscribes, so the manager keeps no reference to this component after it is
+		// destroyed.
+		Grid.powerupManager.OnUpdatePowerup += UpdatePowerup;
 		ChangeLanguage();
+	}
+
+	private void UpdatePowerup(PowerupManager powerupManager, PowerupType powerupType)
+	{
+		if (this.powerupType == powerupType) {
+			SetCount();
+		}
+	}
+
+	private void OnDestroy()
+	{
+		Grid.powerupManager.OnUpdatePowerup -= UpdatePowerup;
 	}
 
 	private void ChangeLanguage()

@@ -245,6 +245,19 @@ namespace Tests
 			Assert.Equal(0, Save.GetStat("CP_Shake_Used"));
 		}
 
+		[Fact]
+		public void APowerupGainedAfterLeavingTheMachineNoLongerReachesItsButtons()
+		{
+			var g = Enter();
+			var stock = Find<Quantity>("ShakeButton");
+			g.Do("click BackButton", "wait 3");
+
+			Grid.powerupManager.AddPowerup(PowerupType.CP_Shake, 2);
+
+			Assert.Equal(0, stock.quantity);
+			Assert.Contains("ShakeCount: 2", g.Do("click CoinPusherButton", "wait 3", "screen"));
+		}
+
 		// ---- 4. cheat panel ---------------------------------------------------------------------
 
 		[Fact]

@@ -254,6 +254,19 @@ namespace Tests
 			Assert.True(Tappable(g, "CraneButton"));
 		}
 
+		[Fact]
+		public void APowerupGainedAfterLeavingTheMachineNoLongerReachesItsButtons()
+		{
+			var g = Crane(0);
+			g.Do("click PowerupMenuButton", "wait 0.5");
+			var stock = GameObject.Find("BombButton").GetComponent<Quantity>();
+			g.Do("key back", "wait 4");
+
+			Grid.powerupManager.AddPowerup(PowerupType.UC_Bomb, 2);
+
+			Assert.Equal(0, stock.quantity);
+		}
+
 		class VectorClose : IEqualityComparer<Vector3>
 		{
 			public bool Equals(Vector3 a, Vector3 b) { return (a - b).magnitude < 0.05f; }

@@ -30,13 +30,20 @@ namespace CoinDozer
 			
 			iconAnimator = GetComponent<Animator>();
 			SetCount();
-			// Keeps the shown count in sync when the power-up manager changes this type's count.
-			Grid.powerupManager.OnUpdatePowerup += delegate(PowerupManager powerupManager, PowerupType powerupType) {
-				if (this.powerupType == powerupType) {
-					SetCount();
-				}
-			};
+			// Keeps the shown count in sync when the power-up manager changes this type's count;
+			// OnDestroy unsubscribes so the manager does not call a destroyed button.
+			Grid.powerupManager.OnUpdatePowerup += UpdatePowerup;
 			ChangeLanguage();
+		}
+
+		private void UpdatePowerup(PowerupManager powerupManager, PowerupType powerupType) {
+			if (this.powerupType == powerupType) {
+				SetCount();
+			}
+		}
+
+		private void OnDestroy() {
+			Grid.powerupManager.OnUpdatePowerup -= UpdatePowerup;
 		}
 
 		/// <summary>
