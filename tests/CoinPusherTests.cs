@@ -107,6 +107,26 @@ namespace Tests
 			Assert.Empty(Engine.Exceptions);
 		}
 
+		[Fact]
+		public void APusherInAMachinePlacedAwayFromTheOriginSweepsInPlace()
+		{
+			var g = new Game();
+			var machine = new GameObject("Rig").transform;
+			machine.position = new Vector3(5f, 2f, 0f);
+			var pusher = new GameObject("RigPusher");
+			pusher.transform.SetParent(machine);
+			pusher.transform.localPosition = new Vector3(0f, 0.75f, 15f);
+			pusher.AddComponent<Rigidbody>().isKinematic = true;
+			var p = pusher.AddComponent<Pusher>();
+			p.minZ = 14f;
+			p.maxZ = 16f;
+
+			g.Do("wait 1");
+
+			Assert.Equal(new Vector2(5f, 2.75f), new Vector2(pusher.transform.position.x, pusher.transform.position.y));
+			Assert.InRange(pusher.transform.localPosition.z, 14f, 16f);
+		}
+
 		// ---- 2. collect -------------------------------------------------------------------------
 
 		[Fact]

@@ -25,8 +25,8 @@ namespace CoinDozer
 		{
 			// The endpoints are fixed from the start position, so later inspector edits to minZ or
 			// maxZ have no effect until Start runs again.
-			vStart = new Vector3 (transform.position.x, transform.position.y, maxZ);
-			vEnd = new Vector3 (transform.position.x, transform.position.y, minZ);
+			vStart = new Vector3 (transform.localPosition.x, transform.localPosition.y, maxZ);
+			vEnd = new Vector3 (transform.localPosition.x, transform.localPosition.y, minZ);
 			
 			theRigidBody = GetComponent<Rigidbody> ();
 		}
