@@ -24,7 +24,7 @@ namespace CoinDozer
 			for (int i = 0; i < itemList.Count; i++) {
 				PrizeItem item = itemList[i];
 				randomVal -= item.chance;
-				if (item.chance > 0 && randomVal <= 0) {
+				if (item.chance > 0 && randomVal < 0) {
 					return item;
 				}
 			}
@@ -43,7 +43,7 @@ namespace CoinDozer
 
 				if (item.isPrize) {
 					randomVal -= item.chance;
-					if (item.chance > 0 && randomVal <= 0) {
+					if (item.chance > 0 && randomVal < 0) {
 						return item;
 					}
 				}
