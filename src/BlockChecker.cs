@@ -47,8 +47,7 @@ public class BlockChecker : MonoBehaviour {
 
     IEnumerator WaitRoutine()
     {
-        // Fixed at 2 seconds, so the WaitDuration field does not change this delay.
-        yield return new WaitForSeconds(2.0f);
+        yield return new WaitForSeconds(WaitDuration);
 
         foreach (Rigidbody b in list)
         {
