@@ -8,8 +8,8 @@ public class Point : MonoBehaviour {
     public Text pointText;
 
     public void SetPoint(int point) {
-        // The "+0" format adds a plus to positive numbers. For example, 15 gives "+15" and 0 gives
-        // "+0".
-        pointText.text = point.ToString("+0");
+        // The "+0;-0" format adds a plus to positive numbers and only a minus to negative ones. For
+        // example, 15 gives "+15", 0 gives "+0" and -5 gives "-5".
+        pointText.text = point.ToString("+0;-0");
     }
 }
