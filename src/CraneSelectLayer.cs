@@ -34,6 +34,8 @@ public class CraneSelectLayer : MonoBehaviour
     {
         if (!EventSystem.current.IsPointerOverGameObject() && lastItem) {
             UnlightObject(lastItem);
+            lastItem = null;
+            godRay.SetActive(false);
         }
     }
 
