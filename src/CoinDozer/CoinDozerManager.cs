@@ -155,8 +155,8 @@ namespace CoinDozer
 		
 		/// <summary>
 		/// Counts earning collections that land while the timer runs; the first collection after it
-		/// expires restarts the window at zero, so the stat fires once when the tenth collection
-		/// arrives within one window.
+		/// expires restarts the window and counts as one, so the stat fires once when the tenth
+		/// collection arrives within one window.
 		/// </summary>
 		private void CheckSimultaneousCoins() {
 
@@ -173,7 +173,7 @@ namespace CoinDozer
 				}
 				
 			} else {
-				simultaneousCoinCount = 0;
+				simultaneousCoinCount = 1;
 				simultaneousCounter.ResetTimer();
 				simultaneousCounter.StartTimer();
 			}
@@ -226,9 +226,8 @@ namespace CoinDozer
 				Grid.achievementReporter.CheckStat("CP_Giant_Coins_Earned");
 			}
 			
-			// Prizes also add their value here, so this stat counts every collected item, not only
-			// coins.
-			AccountManager.Instance.SaveData.IncrementStat("CP_Coins_Earned", item.value);
+			// Counts the coins this collection paid: a coin's value or a duplicate prize's reward.
+			AccountManager.Instance.SaveData.IncrementStat("CP_Coins_Earned", earnValue);
 			Grid.achievementReporter.CheckStat("CP_Coins_Earned");
 		}
 		
