@@ -143,6 +143,14 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ElevenCoinsCollectedWithinTwoSecondsEarnTheTenAtOnceAchievement()
+		{
+			var g = Enter();
+
+			Assert.Contains("[PlayGames] achievement cp_coins_simultaneous progress 100", Collect(g, "Coin(Clone)", 11) + g.Do("wait 0.1"));
+		}
+
+		[Fact]
 		public void ACoinThatPassedABonusCollectorPaysDouble()
 		{
 			var g = Enter();
