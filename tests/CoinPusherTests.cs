@@ -94,6 +94,39 @@ namespace Tests
 			Assert.Equal(phase + Time.time, Find<CoinDozerMachine>("Machine").GetLerpTime(), 3);
 		}
 
+		[Fact]
+		public void ASavedItemThatTheMachineNoLongerHasIsLeftOutAndTheRestOfTheBoardComesBack()
+		{
+			var g = Game.Started();
+			Save.CoinDozerItems.Add(new ItemSpawnData("Retired", new Vector3(0f, 1f, 6f), Quaternion.identity));
+			Save.CoinDozerItems.Add(new ItemSpawnData("Coin", new Vector3(0f, 1f, 5f), Quaternion.identity));
+
+			g.Do("click CoinPusherButton", "wait 3");
+
+			Assert.Equal(new[] { "Coin" }, Items.Select(i => i.key));
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void APusherInAMachinePlacedAwayFromTheOriginSweepsInPlace()
+		{
+			var g = new Game();
+			var machine = new GameObject("Rig").transform;
+			machine.position = new Vector3(5f, 2f, 0f);
+			var pusher = new GameObject("RigPusher");
+			pusher.transform.SetParent(machine);
+			pusher.transform.localPosition = new Vector3(0f, 0.75f, 15f);
+			pusher.AddComponent<Rigidbody>().isKinematic = true;
+			var p = pusher.AddComponent<Pusher>();
+			p.minZ = 14f;
+			p.maxZ = 16f;
+
+			g.Do("wait 1");
+
+			Assert.Equal(new Vector2(5f, 2.75f), new Vector2(pusher.transform.position.x, pusher.transform.position.y));
+			Assert.InRange(pusher.transform.localPosition.z, 14f, 16f);
+		}
+
 		// ---- 2. collect -------------------------------------------------------------------------
 
 		[Fact]
@@ -107,6 +140,14 @@ namespace Tests
 			Assert.Equal(coins + 1, Grid.coinManager.Coins);
 			Assert.Contains("BannerText: +1", g.Screen);
 			Assert.Equal(1, Save.GetStat("CP_Coins_Earned"));
+		}
+
+		[Fact]
+		public void ElevenCoinsCollectedWithinTwoSecondsEarnTheTenAtOnceAchievement()
+		{
+			var g = Enter();
+
+			Assert.Contains("[PlayGames] achievement cp_coins_simultaneous progress 100", Collect(g, "Coin(Clone)", 11) + g.Do("wait 0.1"));
 		}
 
 		[Fact]
@@ -230,6 +271,19 @@ namespace Tests
 			Assert.Contains("modal: NoPowerupsWarning", g.Screen);
 			Assert.Contains("Shake", g.Screen.Split('\n').Single(l => l.Contains("NoPowerupsText")));
 			Assert.Equal(0, Save.GetStat("CP_Shake_Used"));
+		}
+
+		[Fact]
+		public void APowerupGainedAfterLeavingTheMachineNoLongerReachesItsButtons()
+		{
+			var g = Enter();
+			var stock = Find<Quantity>("ShakeButton");
+			g.Do("click BackButton", "wait 3");
+
+			Grid.powerupManager.AddPowerup(PowerupType.CP_Shake, 2);
+
+			Assert.Equal(0, stock.quantity);
+			Assert.Contains("ShakeCount: 2", g.Do("click CoinPusherButton", "wait 3", "screen"));
 		}
 
 		// ---- 4. cheat panel ---------------------------------------------------------------------
