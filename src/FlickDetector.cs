@@ -167,7 +167,7 @@ public class FlickDetector : MonoBehaviour
 
     void OnInputHold(FlickData data, Vector3 updatePosition)
     {
-        if (data.targetBall == null)
+        if (ReferenceEquals(data, null) || data.targetBall == null)
             return;
 
         InterpolateMotion(data);
@@ -176,7 +176,7 @@ public class FlickDetector : MonoBehaviour
 
     void OnInputRelease(FlickData data, Vector3 inputPosition)
     {
-        if (data.targetBall == null)
+        if (ReferenceEquals(data, null) || data.targetBall == null)
             return;
 
         data.targetBall.IsHeld = false;
@@ -322,6 +322,7 @@ public class FlickDetector : MonoBehaviour
                         break;
 
                     case TouchPhase.Ended:
+                    case TouchPhase.Canceled:
                         {
                             OnInputRelease(_flickData[touch.fingerId], inputPosition);
                         }

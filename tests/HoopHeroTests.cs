@@ -102,6 +102,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ATouchTheSystemCancelsLetsGoOfTheHeldBall()
+		{
+			var g = Playing();
+			Input.SetTouch(TouchPhase.Began, new Vector2(360, 180));
+			Engine.Step();
+			var ball = Hoop.ballManager.balls.Select(b => b.GetComponent<Ball>()).Single(b => b.IsHeld);
+			Input.SetTouch(TouchPhase.Canceled, new Vector2(360, 180));
+			Engine.Step();
+			Assert.False(ball.IsHeld);
+			Assert.False(ball.GetComponent<Rigidbody>().isKinematic);
+		}
+
+		[Fact]
 		public void FiveBasketsInARowPutTheShooterOnFireForThreePointsUntilABallMisses()
 		{
 			var g = Playing();
