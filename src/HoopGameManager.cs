@@ -111,8 +111,9 @@ public class HoopGameManager : PAGameScene, IContinue
 
     void OnPauseGame()
     {
-        // Only a running session should resume when the shop closes. The event's add accessor
-        // removes before adding, so repeated pauses do not stack the handler.
+        // Only a running session should resume when the shop closes; game over removes the handler
+        // again. The event's add accessor removes before adding, so repeated pauses do not stack the
+        // handler.
         if (_isRunning)
         {
             Grid.gameManager.OnUnloadShop += ContinueGame;
@@ -122,6 +123,7 @@ public class HoopGameManager : PAGameScene, IContinue
     void OnGameOver()
     {
         _isRunning = false;
+        Grid.gameManager.OnUnloadShop -= ContinueGame;
         // Recorded before the continue offer, so the score is submitted even if the player then
         // pays to continue.
         Grid.pa_Leaderboards.RecordScore(PA_Leaderboards.HH_Leaderboard);

@@ -206,6 +206,26 @@ namespace Tests
 			Assert.Equal(90, Grid.coinManager.Coins);
 		}
 
+		/// A shop visit in play resumes the game; after game over, at the offer or after declining
+		/// it, a shop visit resumes nothing.
+		[Fact]
+		public void TheShopResumesOnlyARunningGame()
+		{
+			var g = Playing();
+			Assert.Contains("Machine has started.", g.Do("click BuyCoinsButton", "wait 1", "click CloseShop", "wait 3.5"));
+
+			g.Do("wait 31");
+			Assert.DoesNotContain("Machine has started.", g.Do("click BuyCoinsButton", "wait 1", "click CloseShop", "wait 3.5"));
+			Assert.Contains("ContinueButton", g.Screen.Split("buttons:")[1]);
+
+			g.Do("click DeclineButton", "wait 0.5");
+			Assert.DoesNotContain("Machine has started.", g.Do("click BuyCoinsButton", "wait 1", "click CloseShop", "wait 3.5"));
+			var screen = g.Screen;
+			Assert.Contains("StartButton", screen.Split("buttons:")[1]);
+			Assert.DoesNotContain("ContinueButton", screen);
+			Assert.Equal(95, Grid.coinManager.Coins);
+		}
+
 		[Fact]
 		public void AContinueWithTooFewCoinsShowsTheNoCoinsWarningAndKeepsTheOffer()
 		{
