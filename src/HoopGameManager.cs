@@ -599,11 +599,15 @@ public class HoopGameManager : PAGameScene, IContinue
         {
             ContinueGame();
         }
+        else
+        {
+            Grid.gameManager.OnUnloadShop += ContinueGame;
+        }
     }
 
     /// <summary>
-    /// Pauses play while the modal is shown; NextAction resumes when it closes unless the shop is
-    /// open.
+    /// Pauses play while the modal is shown; NextAction resumes when it closes, or when the shop
+    /// closes if the modal opened it.
     /// </summary>
     public void ShowNoPowerupsWarning(HoopPowerUp hoopPowerUp)
     {

@@ -293,6 +293,12 @@ namespace Tests
 
 			g.Do("click NoPowerupsModalCloseButton", "wait 3.5");
 			Assert.True(Hoop.machine.IsStarted);
+
+			// Its shop button pauses until the shop closes.
+			g.Do("click BigHoopButton", "wait 1", "click NoPowerupsShopButton", "wait 1");
+			Assert.True(Hoop.machine.IsPaused);
+			g.Do("click CloseShop", "wait 3.5");
+			Assert.True(Hoop.machine.IsStarted);
 		}
 	}
 }
