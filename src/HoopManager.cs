@@ -41,6 +41,7 @@ public class HoopManager : MonoBehaviour
     #region Custom Functions
     void ResetHoop()
     {
+        StopAllCoroutines();
         _start = false;
         _goMove = true;
         hoop.localPosition = new Vector3(0f, hoop.localPosition.y, hoop.localPosition.z);
