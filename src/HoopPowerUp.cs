@@ -38,15 +38,13 @@ public class HoopPowerUp : BasePowerup, ICooldown
 
         iconAnimator = GetComponent<Animator>();
         SetCount();
-        // This lambda is never unsubscribed, so the manager keeps a reference to the button after
-        // it is destroyed.
-        Grid.powerupManager.OnUpdatePowerup += (powerupManager, powerupType) =>
-        {
-            if (this.powerupType == powerupType)
-                SetCount();
-
-        };
+        Grid.powerupManager.OnUpdatePowerup += UpdatePowerup;
         ChangeLanguage();
+    }
+
+    void OnDestroy()
+    {
+        Grid.powerupManager.OnUpdatePowerup -= UpdatePowerup;
     }
     #endregion
 
@@ -76,6 +74,13 @@ public class HoopPowerUp : BasePowerup, ICooldown
     {
         int amount = Grid.powerupManager.GetCount(powerupType);
         quantity.SetCount(amount);
+    }
+
+    void UpdatePowerup(PowerupManager powerupManager, PowerupType powerupType)
+    {
+        if (this.powerupType == powerupType)
+            SetCount();
+
     }
 
 

@@ -29,14 +29,20 @@ public class WhackamolePowerup : BasePowerup, ICooldown {
 
 		SetCount();
 
-		Grid.powerupManager.OnUpdatePowerup += delegate(PowerupManager powerupManager, PowerupType powerupType) {
-			if (this.powerupType == powerupType) {
-				SetCount();
-			}
-		};
+		Grid.powerupManager.OnUpdatePowerup += UpdatePowerup;
 
         ChangeLanguage();
 
+	}
+
+	void OnDestroy () {
+		Grid.powerupManager.OnUpdatePowerup -= UpdatePowerup;
+	}
+
+	void UpdatePowerup (PowerupManager powerupManager, PowerupType powerupType) {
+		if (this.powerupType == powerupType) {
+			SetCount();
+		}
 	}
 
     void ChangeLanguage(){
