@@ -417,9 +417,8 @@ public class Whackamole : MonoBehaviour, ILife, IWhackamolePowerupHandler {
 	public void StartMachine(GameMode gameMode) {
 		machineStarted = true;
 		SetupNextRound(gameMode);
-		// Subscribed on every StartMachine call with no dedup, so after several starts
-		// SetMachineState fires several times per timer; it sets the same state, but each call
-		// runs StartNextRound.
+		// Subscribed on every StartMachine call; the timer's event removes a handler before adding
+		// it, so SetMachineState still runs once per timer.
 		startTimer.OnFinishTimer += SetMachineState;
 		startTimer.BeginTimer();
 	}
