@@ -71,7 +71,7 @@ public class WhackamolePowerupHandler : MonoBehaviour {
 	
 	public void UsePowerup (WhackamolePowerup powerup) {
         // The no-stock warning fires before the delegate check, so it can show even when the board
-        // would refuse the powerup; Use then does nothing for lack of stock.
+        // would refuse the powerup; showing it pauses the machine, so the delegate then refuses.
         if(!powerup.HasStock() && _onNoPowerup != null){
             _onNoPowerup (powerup);
         }
