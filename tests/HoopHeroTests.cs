@@ -102,6 +102,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ATouchTheSystemCancelsLetsGoOfTheHeldBall()
+		{
+			var g = Playing();
+			Input.SetTouch(TouchPhase.Began, new Vector2(360, 180));
+			Engine.Step();
+			var ball = Hoop.ballManager.balls.Select(b => b.GetComponent<Ball>()).Single(b => b.IsHeld);
+			Input.SetTouch(TouchPhase.Canceled, new Vector2(360, 180));
+			Engine.Step();
+			Assert.False(ball.IsHeld);
+			Assert.False(ball.GetComponent<Rigidbody>().isKinematic);
+		}
+
+		[Fact]
 		public void FiveBasketsInARowPutTheShooterOnFireForThreePointsUntilABallMisses()
 		{
 			var g = Playing();
@@ -166,6 +179,22 @@ namespace Tests
 			Assert.Contains("Level: Round 03", g.Do("wait 8", "screen"));
 		}
 
+		/// A hoop that waits 2 s at each stop, sent away with the app during a wait and restarted
+		/// within it by a countdown begun before (two quick trips away), starts over at its first
+		/// stop and waits there.
+		[Fact]
+		public void AHoopPausedDuringAStopWaitStartsItsPatternOverAfterTheRestart()
+		{
+			var g = Enter();
+			Hoop.hoopLevelData.levelData[0].hoopType = "2Sweep";
+			Hoop.hoopLevelData.levelData[0].hoopSpeed = 3;
+			g.Do("click StartButton", "wait 2.7", "pause", "resume", "wait 2.3", "pause", "resume", "wait 1.9");
+			Assert.Equal(3.2f, Hoop.hoopManager.hoop.localPosition.x);
+			g.Do("pause", "resume", "wait 2");
+			Assert.Equal(3.2f, Hoop.hoopManager.hoop.localPosition.x);
+			Assert.True(Hoop.machine.IsStarted);
+		}
+
 		[Fact]
 		public void WhenTimeRunsOutShortOfTheTargetTheScoreIsRecordedAndAContinueIsOffered()
 		{
@@ -191,6 +220,26 @@ namespace Tests
 			Assert.DoesNotContain("ContinueButton", stopped);
 			Assert.Equal(-9.81f, Physics.gravity.y);
 			Assert.Equal(90, Grid.coinManager.Coins);
+		}
+
+		/// A shop visit in play resumes the game; after game over, at the offer or after declining
+		/// it, a shop visit resumes nothing.
+		[Fact]
+		public void TheShopResumesOnlyARunningGame()
+		{
+			var g = Playing();
+			Assert.Contains("Machine has started.", g.Do("click BuyCoinsButton", "wait 1", "click CloseShop", "wait 3.5"));
+
+			g.Do("wait 31");
+			Assert.DoesNotContain("Machine has started.", g.Do("click BuyCoinsButton", "wait 1", "click CloseShop", "wait 3.5"));
+			Assert.Contains("ContinueButton", g.Screen.Split("buttons:")[1]);
+
+			g.Do("click DeclineButton", "wait 0.5");
+			Assert.DoesNotContain("Machine has started.", g.Do("click BuyCoinsButton", "wait 1", "click CloseShop", "wait 3.5"));
+			var screen = g.Screen;
+			Assert.Contains("StartButton", screen.Split("buttons:")[1]);
+			Assert.DoesNotContain("ContinueButton", screen);
+			Assert.Equal(95, Grid.coinManager.Coins);
 		}
 
 		[Fact]
@@ -262,6 +311,12 @@ namespace Tests
 			Assert.Equal(0, AccountManager.Instance.SaveData.GetStat("Powerup_Used"));
 
 			g.Do("click NoPowerupsModalCloseButton", "wait 3.5");
+			Assert.True(Hoop.machine.IsStarted);
+
+			// Its shop button pauses until the shop closes.
+			g.Do("click BigHoopButton", "wait 1", "click NoPowerupsShopButton", "wait 1");
+			Assert.True(Hoop.machine.IsPaused);
+			g.Do("click CloseShop", "wait 3.5");
 			Assert.True(Hoop.machine.IsStarted);
 		}
 	}
