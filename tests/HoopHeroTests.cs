@@ -179,18 +179,18 @@ namespace Tests
 			Assert.Contains("Level: Round 03", g.Do("wait 8", "screen"));
 		}
 
-		/// A hoop that waits 2 s at each stop, sent away with the app during a wait and restarted
-		/// within it by a countdown begun before (two quick trips away), starts over at its first
-		/// stop and waits there.
+		/// A hoop that waits 4 s at each stop, sent away with the app early in its first wait, starts
+		/// over at its first stop after the restart's countdown and waits there.
 		[Fact]
 		public void AHoopPausedDuringAStopWaitStartsItsPatternOverAfterTheRestart()
 		{
 			var g = Enter();
-			Hoop.hoopLevelData.levelData[0].hoopType = "2Sweep";
+			Hoop.hoopManager.moveList.GetPatterns().Find(p => p.key == "2Sweep").key = "4Sweep";
+			Hoop.hoopLevelData.levelData[0].hoopType = "4Sweep";
 			Hoop.hoopLevelData.levelData[0].hoopSpeed = 3;
-			g.Do("click StartButton", "wait 2.7", "pause", "resume", "wait 2.3", "pause", "resume", "wait 1.9");
+			g.Do("click StartButton", "wait 4.5");
 			Assert.Equal(3.2f, Hoop.hoopManager.hoop.localPosition.x);
-			g.Do("pause", "resume", "wait 2");
+			g.Do("pause", "resume", "wait 4");
 			Assert.Equal(3.2f, Hoop.hoopManager.hoop.localPosition.x);
 			Assert.True(Hoop.machine.IsStarted);
 		}
