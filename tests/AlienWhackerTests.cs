@@ -218,6 +218,18 @@ namespace Tests
 		}
 
 		[Fact]
+		public void APowerupGainedAfterLeavingTheMachineNoLongerReachesItsButtons()
+		{
+			var g = Enter(20);
+			var stock = GameObject.Find("GravityButton").GetComponent<Quantity>();
+			Assert.Contains("scenes: 1 _MainMenu\n", g.Do("key back", "wait 4", "screen"));
+
+			Grid.powerupManager.AddPowerup(PowerupType.AW_ZeroGravity, 2);
+
+			Assert.Equal(0, stock.quantity);
+		}
+
+		[Fact]
 		public void EveryTenthRoundIsABonusRoundOfGiftsAndALifeWithOneHit()
 		{
 			var g = Started();
