@@ -35,32 +35,32 @@ internal static class Grid
 	/// </summary>
 	static Grid()
 	{
-		// If "_holder" is missing, t is null and the first SafeComponent call below throws, which
+		// If "_holder" is missing, holder is null and the first SafeComponent call below throws, which
 		// fails the type initializer for the rest of the run.
-		var t = SafeFind ("_holder");
+		var holder = SafeFind ("_holder");
 
-		spinner				= (Spinner)SafeComponent (t, "Spinner");
-		modalManager 		= (ModalManager)SafeComponent (t, "ModalManager");
-		initialRewardManager= (InitialRewardManager)SafeComponent (t, "InitialRewardManager");
-		dailyRewardManager	= (DailyRewardManager)SafeComponent (t, "DailyRewardManager");
-		facebookHandler     = (FacebookHandler)SafeComponent (t, "FacebookHandler");
-		cloudSyncManager    = (CloudSyncManager)SafeComponent (t, "CloudSyncManager");
-		languageController  = (LanguageController)SafeComponent (t, "LanguageController");
-        grantPermissionManager = (GrantPermissionManager)SafeComponent(t, "GrantPermissionManager");
-        achievementReporter = (AchievementReporter)SafeComponent(t, "AchievementReporter");
-		prizeManager		= (PrizeManager)SafeComponent (t, "PrizeManager");
-		shopManager			= (ShopManager)SafeComponent (t, "ShopManager");
-		rewardHandler		= (RewardHandler)SafeComponent (t, "RewardHandler");
-		gameManager			= (GameManager)SafeComponent (t, "GameManager");
-		coinManager			= (CoinManager)SafeComponent (t, "CoinManager");
-		rewardsManager	    = (RewardsManager)SafeComponent (t, "RewardsManager");
-		soundManager		= (SoundManager)SafeComponent (t, "SoundManager");
-		powerupManager      = (PowerupManager)SafeComponent (t, "PowerupManager");
+		spinner				= (Spinner)SafeComponent (holder, "Spinner");
+		modalManager 		= (ModalManager)SafeComponent (holder, "ModalManager");
+		initialRewardManager= (InitialRewardManager)SafeComponent (holder, "InitialRewardManager");
+		dailyRewardManager	= (DailyRewardManager)SafeComponent (holder, "DailyRewardManager");
+		facebookHandler     = (FacebookHandler)SafeComponent (holder, "FacebookHandler");
+		cloudSyncManager    = (CloudSyncManager)SafeComponent (holder, "CloudSyncManager");
+		languageController  = (LanguageController)SafeComponent (holder, "LanguageController");
+        grantPermissionManager = (GrantPermissionManager)SafeComponent(holder, "GrantPermissionManager");
+        achievementReporter = (AchievementReporter)SafeComponent(holder, "AchievementReporter");
+		prizeManager		= (PrizeManager)SafeComponent (holder, "PrizeManager");
+		shopManager			= (ShopManager)SafeComponent (holder, "ShopManager");
+		rewardHandler		= (RewardHandler)SafeComponent (holder, "RewardHandler");
+		gameManager			= (GameManager)SafeComponent (holder, "GameManager");
+		coinManager			= (CoinManager)SafeComponent (holder, "CoinManager");
+		rewardsManager	    = (RewardsManager)SafeComponent (holder, "RewardsManager");
+		soundManager		= (SoundManager)SafeComponent (holder, "SoundManager");
+		powerupManager      = (PowerupManager)SafeComponent (holder, "PowerupManager");
 
-		pa_Leaderboards = (PA_Leaderboards)SafeComponent (t, "PA_Leaderboards");
-        gameCenterController = (GameCenterController)SafeComponent (t, "GameCenterController");
+		pa_Leaderboards = (PA_Leaderboards)SafeComponent (holder, "PA_Leaderboards");
+        gameCenterController = (GameCenterController)SafeComponent (holder, "GameCenterController");
 	
-        promoHandler = (PromoHandler)SafeComponent(t, "PromoHandler");
+        promoHandler = (PromoHandler)SafeComponent(holder, "PromoHandler");
 	}
 
 	/// <summary>
@@ -72,30 +72,30 @@ internal static class Grid
 		Debug.Log ("Confirming to developer that the Grid is working fine.");
 	}
 
-	private static GameObject SafeFind(string s)
+	private static GameObject SafeFind(string objectName)
 	{
-		GameObject g = GameObject.Find(s);
+		GameObject found = GameObject.Find(objectName);
 
-		if (g == null) {
-			BigProblem ("The " + s + " game object is not in this scene. You're stuffed.");
+		if (found == null) {
+			BigProblem ("The " + objectName + " game object is not in this scene. You're stuffed.");
 		}
 
-		return g;
+		return found;
 	}
 
 	/// <summary>
 	/// Looks up by type name string, so renaming a component class breaks lookup without a compile
 	/// error.
 	/// </summary>
-	private static Component SafeComponent(GameObject g, string s)
+	private static Component SafeComponent(GameObject holder, string typeName)
 	{
-		Component c = g.GetComponent (s);
+		Component found = holder.GetComponent (typeName);
 
-		if (c == null) {
-			BigProblem ("The " + s + " component is not there. You're stuffed.");
+		if (found == null) {
+			BigProblem ("The " + typeName + " component is not there. You're stuffed.");
 		}
 
-		return c;
+		return found;
 	}
 
 	/// <summary>
