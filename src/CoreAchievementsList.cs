@@ -173,11 +173,11 @@ public class AchievementReporter : MonoBehaviour
 
     private void CheckDaysPlayed()
     {
-        System.DateTime currentTime = SingletonBehaviour<AccountManager>.Instance.SaveData.LastActiveSessionTime;
+        System.DateTime lastSessionTime = SingletonBehaviour<AccountManager>.Instance.SaveData.LastActiveSessionTime;
         // Measuring from midnight of the last session day counts calendar days, not 24-hour spans.
         // For example, a last session at 23:50 and a login at 00:10 the next day gives Days = 1.
-        System.DateTime d1 = new System.DateTime(currentTime.Year, currentTime.Month, currentTime.Day);
-        int numDaysSinceLastLogin = System.DateTime.Now.Subtract(d1).Days;
+        System.DateTime lastSessionDay = new System.DateTime(lastSessionTime.Year, lastSessionTime.Month, lastSessionTime.Day);
+        int numDaysSinceLastLogin = System.DateTime.Now.Subtract(lastSessionDay).Days;
         int daysPlayed = SingletonBehaviour<AccountManager>.Instance.SaveData.GetStat(StatConstants.Days_Played);
         
         // The first day ever starts the streak at 1 without checking achievements. A same-day
