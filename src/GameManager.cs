@@ -168,13 +168,13 @@ public class GameManager : Lanretor.Util.BaseBehaviour
 	public void LoadShop()
 	{
 		_isShopLoaded = true;
-		UnityEngine.SceneManagement.SceneManager.LoadScene(7, UnityEngine.SceneManagement.LoadSceneMode.Additive);
+		UnityEngine.SceneManagement.SceneManager.LoadScene((int)GameScene.Shop, UnityEngine.SceneManagement.LoadSceneMode.Additive);
 	}
 
 	public void UnloadShop()
 	{
 		_isShopLoaded = false;
-		UnityEngine.SceneManagement.SceneManager.UnloadScene(7);
+		UnityEngine.SceneManagement.SceneManager.UnloadScene((int)GameScene.Shop);
 		if (_onUnloadShop != null) {
 			_onUnloadShop ();
 		}
