@@ -54,9 +54,6 @@ public class GameManager : Lanretor.Util.BaseBehaviour
 			return _sceneToLoad == GameScene.AlienWhacker ||
 				_sceneToLoad == GameScene.CoinPusher ||
 				_sceneToLoad == GameScene.CraneGame ||
-				_sceneToLoad == GameScene.HoopHero ||
-				_sceneToLoad == GameScene.CoinPusher ||
-				_sceneToLoad == GameScene.CraneGame ||
 				_sceneToLoad == GameScene.HoopHero;
 		}
 	}
