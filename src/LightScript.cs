@@ -16,7 +16,7 @@ public class LightScript : MonoBehaviour {
     }
 
     private void Update() {
-        if (Impact == true) {
+        if (Impact) {
             // The drop is per second, so the fade takes the same time at any frame rate: about
             // 1.6 s from 7, as at the game's 30 frames a second.
             light.intensity -= Time.deltaTime * Sqr * (0.09f);
