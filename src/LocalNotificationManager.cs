@@ -127,8 +127,7 @@ public class LocalNotificationManager : MonoBehaviour {
 			// With no daily reward started, the delay is near 0 and the notification is skipped.
 			if(Grid.dailyRewardManager.HasStartedDailyReward())
 			{
-				System.DateTime dailyRewardNextDate = Grid.dailyRewardManager.GetNextRewardDate();
-                nextTimerDate = dailyRewardNextDate;
+				nextTimerDate = Grid.dailyRewardManager.GetNextRewardDate();
 			}
 
 			break;
@@ -163,9 +162,7 @@ public class LocalNotificationManager : MonoBehaviour {
 
 	string GetNotificationTitle(NotificationType notificationType)
 	{
-		string title = "Pocket Arcade";
-		
-		return title;
+		return "Pocket Arcade";
 	}
 
 	string GetNotificationMessage(NotificationType notificationType)
