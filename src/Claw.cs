@@ -76,7 +76,7 @@ public class Claw : MonoBehaviour
 	/// </summary>
 	protected virtual float DetermineHeight()
 	{
-		return minHeight.transform.position.y;
+		return minHeight.position.y;
 	}
 
 	public void ActivateLight(bool isOn)

@@ -26,8 +26,8 @@ public class CraneInstaprizePowerup : MonoBehaviour {
 	}
 
 	public void EnablePowerup(bool shouldEnable) {
-		touchLayer.gameObject.SetActive (shouldEnable);
-		textLayer.gameObject.SetActive (shouldEnable);
+		touchLayer.SetActive (shouldEnable);
+		textLayer.SetActive (shouldEnable);
 	}
 
 	IEnumerator AnimatedThrow(CraneItem craneItem, Vector3 targetPosition, float throwAngle) {
@@ -70,12 +70,12 @@ public class CraneInstaprizePowerup : MonoBehaviour {
 		Grid.soundManager.PlaySingle (audioSource, "arcane_impact");
 		throwable.transform.localScale = new Vector3 (0.01f, 0.01f, 0.01f);
 		// Hidden between shrink and respawn so it is not seen jumping to the drop point.
-		throwable.gameObject.SetActive (false);
+		throwable.SetActive (false);
 
 		abducter.transform.position = targetPosition;
 		yield return new WaitForSeconds (0.9f);
 
-		throwable.gameObject.SetActive (true);
+		throwable.SetActive (true);
 		craneItem.transform.rotation = rotated;
 
 

@@ -89,7 +89,7 @@ public class CraneManager : PAGameScene, ICollectArea<CraneItem>
 			}
 			else
 			{
-				GameObject gameObject2 = Instantiate(GetObjectSegment(i).gameObject, transform.position, Quaternion.identity);
+				GameObject gameObject2 = Instantiate(GetObjectSegment(i), transform.position, Quaternion.identity);
 				gameObject2.transform.SetParent(segments[1].transform);
 				gameObject2.GetComponent<Text>().text = helpTextHolder[i];
 				gameObject2.transform.localScale = new Vector2(1f, 2f);
@@ -296,15 +296,15 @@ public class CraneManager : PAGameScene, ICollectArea<CraneItem>
 		GameObject particle = Instantiate(collectedEffect);
 		particle.transform.position = collectedPoint.position;
 		particle.transform.rotation = collectedPoint.rotation;
-		particle.transform.SetParent(collectedPoint.transform);
+		particle.transform.SetParent(collectedPoint);
 	}
 
 	private void ShowEarnEffect(int value, Transform transform)
 	{
 		GameObject effect = Instantiate(coinBannerPrefab);
 		CoinBanner banner = effect.GetComponent<CoinBanner>();
-		banner.GetComponent<CoinBanner>().Resize(128);
-		banner.EarnBigAt(transform, collectedPoint.transform, value);
+		banner.Resize(128);
+		banner.EarnBigAt(transform, collectedPoint, value);
 		effect.transform.localRotation = Quaternion.identity;
 	}
 
@@ -339,14 +339,14 @@ public class CraneManager : PAGameScene, ICollectArea<CraneItem>
 
 		GameObject coinEffect = Instantiate(coinBannerPrefab);
 		coinEffect.GetComponent<CoinBanner>().Resize(128);
-		coinEffect.GetComponent<CoinBanner>().EarnBigAt(transform, collectedPoint.transform, item.coinValue);
+		coinEffect.GetComponent<CoinBanner>().EarnBigAt(transform, collectedPoint, item.coinValue);
 		coinEffect.transform.localRotation = Quaternion.identity;
 
 		GameObject coinParticle = Instantiate(coinParticleEffect);
 		coinParticle.transform.position = item.transform.position;
 
 		EarnCoins(item.coinValue);
-		Grid.soundManager.PlaySingleAtPoint("uc_meteor_coin", collectedPoint.transform.position);
+		Grid.soundManager.PlaySingleAtPoint("uc_meteor_coin", collectedPoint.position);
 
 		SingletonBehaviour<AccountManager>.Instance.SaveData.IncrementStat("UC_Asteroid", 1);
 		Grid.achievementReporter.CheckStat("UC_Asteroid");

@@ -12,7 +12,7 @@ public class CranePrizeEffect : MonoBehaviour {
 	// Use this for initialization
 	public IEnumerator Start () {
 		anim.SetBool("willShowPrizeEffect", true);
-		particles = Instantiate(prefab) as GameObject;
+		particles = Instantiate(prefab);
 		particles.transform.position = prizeParticlesSpawnPoint.position;
 		yield return null;
 	}

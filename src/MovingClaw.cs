@@ -135,7 +135,7 @@ public class MovingClaw : Claw {
 				grabRoutine = null;
 			}
 			isUp = true;
-			grabRoutine = StartCoroutine (GrabRoutine (armObj.transform.position.y, maxHeight.transform.position.y, raiseDuration, onComplete));
+			grabRoutine = StartCoroutine (GrabRoutine (armObj.transform.position.y, maxHeight.position.y, raiseDuration, onComplete));
 		}
 	}
 

@@ -205,7 +205,7 @@ public class PhysicsClawMotorFaked : MovingClaw, ICollisionForwarder {
 	/// </summary>
 	protected override float DetermineHeight() {
 		RaycastHit rayHit;
-		Ray ray = new Ray (rayStart.transform.position, Vector3.down);
+		Ray ray = new Ray (rayStart.position, Vector3.down);
 		float playerHeight = base.DetermineHeight ();
 		if (Physics.Raycast (ray, out rayHit, 100, LayerMask.GetMask("Prize"))) {
 			if (rayHit.collider.tag == "CraneFloor") {
@@ -258,7 +258,7 @@ public class PhysicsClawMotorFaked : MovingClaw, ICollisionForwarder {
     {
         while (true)
         {
-            var ray = new Ray(rayStart.transform.position, Vector3.down);
+            var ray = new Ray(rayStart.position, Vector3.down);
             RaycastHit rayhit;
             if (Physics.SphereCast(ray, 0.5f, out rayhit, 100, LayerMask.GetMask("Prize", "Coin")))
             {
