@@ -22,9 +22,8 @@ public class CraneButton : MonoBehaviour {
 	}
 
 	public void SetButtonState(CraneButtonState state) {
-		int index = (int)state;
 		// Sprites must follow the enum order: Forward, Right, Grab, Wait.
-		image.sprite = sprites[index];
+		image.sprite = sprites[(int)state];
 	}
 
 	public void EnableButton(bool isEnabled) {

@@ -33,8 +33,7 @@ public class CraneInstaprizePowerup : MonoBehaviour {
 	IEnumerator AnimatedThrow(CraneItem craneItem, Vector3 targetPosition, float throwAngle) {
 		Grid.soundManager.PlaySingle (audioSource, "uc_laser");
 		particles.Play ();
-		var pos = craneItem.transform.position;
-		abducter.transform.position = pos;
+		abducter.transform.position = craneItem.transform.position;
 		// The item is reserved for the whole animation and released only at the end.
 		craneItem.SetReserve (true);
 
@@ -53,8 +52,7 @@ public class CraneInstaprizePowerup : MonoBehaviour {
 		while(progress <= 1) {
 			// Progress is a distance cap here, so the item rises at most one unit of the five
 			// before the loop ends.
-			var movePos = Vector3.MoveTowards (startPosition, endFloatPosition, progress);
-			throwable.transform.position = movePos;
+			throwable.transform.position = Vector3.MoveTowards (startPosition, endFloatPosition, progress);
 			progress += Time.deltaTime;
 			yield return null;
 		}

@@ -68,8 +68,7 @@ public class CraneManager : PAGameScene, ICollectArea<CraneItem>
 		string text = Grid.languageController.GetText("modal_fail_play");
 		if (text != null)
 		{
-			string text2 = string.Format(text, "5");
-			helpTextHolder = text2.Split(',');
+			helpTextHolder = string.Format(text, "5").Split(',');
 			SpawnLanguage();
 		}
 	}
@@ -364,8 +363,7 @@ public class CraneManager : PAGameScene, ICollectArea<CraneItem>
 	/// </summary>
 	public void DidOpenPowerup()
 	{
-		bool isOpen = powerupMenu.IsOpen();
-		if (isOpen) {
+		if (powerupMenu.IsOpen()) {
 			EnableCraneButton(false);
 		} else {
 			EnableCraneButton(true);

@@ -31,10 +31,9 @@ public class CraneShaker : MonoBehaviour
 	public void ApplyForce(Vector3 direction)
 	{
 		for (int i = 0; i < colliding.Count; i++) {
-			GameObject g = colliding[i];
 			// This is a single default-mode AddForce. It is meant for one call per shake, not per
 			// frame.
-			g.GetComponent<Rigidbody>().AddForce(direction * shakeForce);
+			colliding[i].GetComponent<Rigidbody>().AddForce(direction * shakeForce);
 		}
 	}
 }
