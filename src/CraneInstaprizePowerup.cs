@@ -100,10 +100,10 @@ public class CraneInstaprizePowerup : MonoBehaviour {
 		craneItem.SetReserve (false);
 	}
 
-	IEnumerator DelayedSpawnParticle(GameObject obj, Vector3 position, float delay) {
+	IEnumerator DelayedSpawnParticle(GameObject prefab, Vector3 position, float delay) {
 		yield return new WaitForSeconds (delay);
-		GameObject newObj = GameObject.Instantiate (obj);
-		newObj.transform.position = position;
+		GameObject particle = GameObject.Instantiate (prefab);
+		particle.transform.position = position;
 	}
 
 	Quaternion GetRotatedOrientation(CraneItem item) {

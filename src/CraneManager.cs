@@ -81,17 +81,17 @@ public class CraneManager : PAGameScene, ICollectArea<CraneItem>
 			// parented to segments[1].
 			if (i < 2)
 			{
-				GameObject gameObject = Instantiate(GetObjectSegment(i), transform.position, Quaternion.identity);
-				gameObject.transform.SetParent(GetObjectParent(i));
-				gameObject.GetComponent<Text>().text = helpTextHolder[i];
-				gameObject.transform.localScale = new Vector2(1f, 2f);
+				GameObject segment = Instantiate(GetObjectSegment(i), transform.position, Quaternion.identity);
+				segment.transform.SetParent(GetObjectParent(i));
+				segment.GetComponent<Text>().text = helpTextHolder[i];
+				segment.transform.localScale = new Vector2(1f, 2f);
 			}
 			else
 			{
-				GameObject gameObject2 = Instantiate(GetObjectSegment(i), transform.position, Quaternion.identity);
-				gameObject2.transform.SetParent(segments[1].transform);
-				gameObject2.GetComponent<Text>().text = helpTextHolder[i];
-				gameObject2.transform.localScale = new Vector2(1f, 2f);
+				GameObject segment = Instantiate(GetObjectSegment(i), transform.position, Quaternion.identity);
+				segment.transform.SetParent(segments[1].transform);
+				segment.GetComponent<Text>().text = helpTextHolder[i];
+				segment.transform.localScale = new Vector2(1f, 2f);
 			}
 		}
 	}
@@ -170,10 +170,10 @@ public class CraneManager : PAGameScene, ICollectArea<CraneItem>
 	/// </summary>
 	public void Move()
 	{
-		GameObject gameObject = Instantiate(coinBannerPrefab);
-		gameObject.GetComponent<CoinBanner>().SpendAt(transform, coinBannerSpendTarget, moveCost);
-		gameObject.GetComponent<CoinBanner>().Resize(36);
-		gameObject.transform.localRotation = Quaternion.identity;
+		GameObject coinBanner = Instantiate(coinBannerPrefab);
+		coinBanner.GetComponent<CoinBanner>().SpendAt(transform, coinBannerSpendTarget, moveCost);
+		coinBanner.GetComponent<CoinBanner>().Resize(36);
+		coinBanner.transform.localRotation = Quaternion.identity;
 
 		Grid.coinManager.UseCoin(moveCost);
 	} 

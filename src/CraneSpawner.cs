@@ -125,11 +125,11 @@ public class CraneSpawner : MonoBehaviour
 	/// Ignores objects that are not tracked, so calling it twice for the same object can't
 	/// decrement currentPrizes twice.
 	/// </summary>
-	public void DidCollect(GameObject obj)
+	public void DidCollect(GameObject itemObject)
 	{
-		if (items.Contains(obj)) {
-			items.Remove(obj);
-			CraneItem item = obj.GetComponent<CraneItem>();
+		if (items.Contains(itemObject)) {
+			items.Remove(itemObject);
+			CraneItem item = itemObject.GetComponent<CraneItem>();
 			if (item != null && item.isPrize) {
 				currentPrizes--;
 			}

@@ -206,16 +206,16 @@ public class PhysicsClawMotorFaked : MovingClaw, ICollisionForwarder {
 	protected override float DetermineHeight() {
 		RaycastHit rayHit;
 		Ray ray = new Ray (rayStart.position, Vector3.down);
-		float playerHeight = base.DetermineHeight ();
+		float baseHeight = base.DetermineHeight ();
 		if (Physics.Raycast (ray, out rayHit, 100, LayerMask.GetMask("Prize"))) {
 			if (rayHit.collider.tag == "CraneFloor") {
 				Debug.DrawRay(ray.origin, ray.direction * 1000, Color.red, 5);
-				return playerHeight;
+				return baseHeight;
 			}
 			Debug.DrawRay(ray.origin, ray.direction * rayHit.distance, Color.blue, 10);
 			// With a prize top at 1.2 and grabOffset 0.5 the claw stops at 1.7, unless the base
 			// height is higher.
-			return Mathf.Max (playerHeight, rayHit.point.y + grabOffset);
+			return Mathf.Max (baseHeight, rayHit.point.y + grabOffset);
 		}
 		return base.DetermineHeight ();
 	}
