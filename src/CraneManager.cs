@@ -74,8 +74,7 @@ public class CraneManager : PAGameScene, ICollectArea<CraneItem>
 	}
 	private void SpawnLanguage()
 	{
-		int i;
-		for (i = 0; i < helpTextHolder.Length; i++)
+		for (int i = 0; i < helpTextHolder.Length; i++)
 		{
 			// Only the first two segments can go under segments[0]. All later segments are
 			// parented to segments[1].
@@ -97,9 +96,8 @@ public class CraneManager : PAGameScene, ICollectArea<CraneItem>
 	}
 	private Transform GetObjectParent(int segmentNumber)
 	{
-		// Segment 1 moves to the second container unless it is the "5" cost segment. This uses the
-		// non-short-circuit & operator, so both sides are evaluated.
-		if (segmentNumber == 1 & helpTextHolder[segmentNumber] != "5")
+		// Segment 1 moves to the second container unless it is the "5" cost segment.
+		if (segmentNumber == 1 && helpTextHolder[segmentNumber] != "5")
 		{
 			return segments[1].transform;
 		}
@@ -156,7 +154,7 @@ public class CraneManager : PAGameScene, ICollectArea<CraneItem>
 	/// </summary>
 	public void StartGame()
 	{
-		if (isGameStarted == false) {
+		if (!isGameStarted) {
 			SingletonBehaviour<AccountManager>.Instance.SaveData.SetStat("UC_Play", 1);
 			Grid.achievementReporter.CheckStat("UC_Play");
 			HideHelpPanel();

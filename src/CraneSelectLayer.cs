@@ -50,7 +50,7 @@ public class CraneSelectLayer : MonoBehaviour
             GameObject hitObject = hit.collider.gameObject;
             CraneItem item = hitObject.GetComponent<CraneItem>();
             if (item != null && item.CanSelect()) {
-                if (godRay.activeSelf == false) {
+                if (!godRay.activeSelf) {
                     godRay.SetActive(true);
                 } 
 

@@ -16,7 +16,7 @@ public class CraneShaker : MonoBehaviour
 
 	void OnTriggerEnter(Collider collider)
 	{
-		if (collider.GetComponent<CraneItem>() != null && colliding.Contains(collider.gameObject) == false) {
+		if (collider.GetComponent<CraneItem>() != null && !colliding.Contains(collider.gameObject)) {
 			colliding.Add(collider.gameObject);
 		}
 	}

@@ -76,7 +76,7 @@ public class CraneSpawner : MonoBehaviour
 			currentPrizes++;
 		}
 		// A running suffix keeps instance names unique.
-		item.name = item.name + string.Empty +  (lastSpawned++);
+		item.name = item.name + (lastSpawned++);
 	}
 
 	private void SpawnItem(PrizeItem itemData)
@@ -90,7 +90,7 @@ public class CraneSpawner : MonoBehaviour
 			currentPrizes++;
 		}
 		items.Add(item);
-		item.name = item.name + string.Empty + (lastSpawned++);	
+		item.name = item.name + (lastSpawned++);	
 	}
 
 
