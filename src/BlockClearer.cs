@@ -37,7 +37,7 @@ public class BlockClearer : MonoBehaviour {
             progress += Time.fixedDeltaTime * progressScale;
             // MovePosition inside fixed-update steps lets the moving body push the items in the
             // physics simulation.
-            clearerTransform.MovePosition(Vector3.Lerp(hiddenPosition.transform.position, showPosition.transform.position,progress));
+            clearerTransform.MovePosition(Vector3.Lerp(hiddenPosition.position, showPosition.position,progress));
             yield return new WaitForFixedUpdate();
         }
 
@@ -48,7 +48,7 @@ public class BlockClearer : MonoBehaviour {
         while (progress < 1.0f)
         {
             progress += Time.fixedDeltaTime * progressScale;
-            clearerTransform.MovePosition(Vector3.Lerp(showPosition.transform.position,hiddenPosition.transform.position, progress));
+            clearerTransform.MovePosition(Vector3.Lerp(showPosition.position,hiddenPosition.position, progress));
             yield return new WaitForFixedUpdate();
         }
 
