@@ -11,13 +11,13 @@ public class BlockChecker : MonoBehaviour {
 
     public float WaitDuration = 2.0f;
 
-    private List<Rigidbody> list;
+    private List<Rigidbody> bodies;
     private BlockClearer clearer;
     private Coroutine waitRoutine;
 
 	// Use this for initialization
 	void Start () {
-        list = new List<Rigidbody>();
+        bodies = new List<Rigidbody>();
         clearer = GetComponent<BlockClearer>();
 	}
 
@@ -29,9 +29,9 @@ public class BlockChecker : MonoBehaviour {
 
         // Only objects with a BaseItem are tracked, and the Contains check stops duplicates when
         // an object has several colliders.
-        if(item != null &&!list.Contains(body))
+        if(item != null &&!bodies.Contains(body))
         {
-            list.Add(body);
+            bodies.Add(body);
         }
     }
 
@@ -39,9 +39,9 @@ public class BlockChecker : MonoBehaviour {
     {
         Rigidbody body = collider.gameObject.GetComponent<Rigidbody>();
 
-        if(list.Contains(body))
+        if(bodies.Contains(body))
         {
-            list.Remove(body);
+            bodies.Remove(body);
         }
     }
 
@@ -49,7 +49,7 @@ public class BlockChecker : MonoBehaviour {
     {
         yield return new WaitForSeconds(WaitDuration);
 
-        foreach (Rigidbody b in list)
+        foreach (Rigidbody b in bodies)
         {
             // Checks again after the wait, so an item that started moving in the meantime does not
             // trigger a clear.
@@ -68,9 +68,9 @@ public class BlockChecker : MonoBehaviour {
     void Update()
     {
         // Only one check runs at a time, and none starts while the clearer is moving.
-        if (waitRoutine == null && !clearer.IsAnimated() && list.Count > 0)
+        if (waitRoutine == null && !clearer.IsAnimated() && bodies.Count > 0)
         {
-            foreach (Rigidbody b in list)
+            foreach (Rigidbody b in bodies)
             {
                 if (b != null && b.IsSleeping())
                 {
