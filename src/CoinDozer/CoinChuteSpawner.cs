@@ -42,7 +42,7 @@ namespace CoinDozer
                 // coins at 0.5, 1.0 and 1.5 s.
                 yield return new WaitForSeconds( delay );
                 GameObject coinSpawn =
-                    (GameObject)GameObject.Instantiate( coinData.itemObject.gameObject, transform.position, Quaternion.AngleAxis( coinAngle, Vector3.right ) );
+                    GameObject.Instantiate( coinData.itemObject.gameObject, transform.position, Quaternion.AngleAxis( coinAngle, Vector3.right ) );
                 coinSpawn.transform.SetParent( itemParent );
                 DozerItem coin = coinSpawn.AddComponent<DozerItem>();
                 coin.key = coinData.key;

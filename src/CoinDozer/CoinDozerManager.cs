@@ -196,7 +196,7 @@ namespace CoinDozer
 			//Show particles if duplicate, else show prize UI
 			if (item.isPrize) {
 				ShowPrizeEffect();
-				GameObject earn = Instantiate(earnPrefab) as GameObject;
+				GameObject earn = Instantiate(earnPrefab);
 
 				// An already collected prize pays the duplicate reward instead; CollectPrize below
 				// still runs for every prize.
@@ -236,7 +236,7 @@ namespace CoinDozer
 		/// the banner is never placed beyond that z.
 		/// </summary>
 		private void ShowEarnEffect(int value, Transform transform) {
-			GameObject earnAmount = Instantiate(coinBannerPrefab) as GameObject;
+			GameObject earnAmount = Instantiate(coinBannerPrefab);
 			Vector3 spawnPosition = transform.position;
 			spawnPosition.y = minimumHeight.position.y;
 			spawnPosition.z = Mathf.Min(minimumHeight.position.z, transform.position.z);
@@ -247,7 +247,7 @@ namespace CoinDozer
 		}
 
 		private void ShowPrizeEffect() {
-			GameObject prize = Instantiate(prizeEffectPrefab) as GameObject;
+			GameObject prize = Instantiate(prizeEffectPrefab);
 			prize.transform.position = spawnPoint.position;
 			prize.transform.SetParent(uiCanvas, false);
 		}

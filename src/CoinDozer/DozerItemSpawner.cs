@@ -32,7 +32,7 @@ namespace CoinDozer
 
 			for (int i = 0; i < qty; i++) {
 				int randomIndex = Random.Range(0, prizeList.Count);
-				GameObject spawnObject = Instantiate(prizeList[randomIndex].itemObject.gameObject) as GameObject;
+				GameObject spawnObject = Instantiate(prizeList[randomIndex].itemObject.gameObject);
 
 				Renderer renderer = spawnObject.GetComponent<Renderer>();
 				// Raises the position by half the height of each spawned item, and the change
@@ -61,7 +61,7 @@ namespace CoinDozer
 		public void SpawnGiantCoin() {
 			PrizeItem prizeItem = itemData.itemList.Find(x => x.key == "GiantCoin");
 			Vector3 position = RandomVectorBetween(spawnMinPosition, spawnMaxPosition);
-			GameObject spawnObject = Instantiate(prizeItem.itemObject.gameObject) as GameObject;
+			GameObject spawnObject = Instantiate(prizeItem.itemObject.gameObject);
 			spawnObject.transform.position = transform.TransformPoint(position);
 			spawnObject.transform.rotation = Quaternion.identity;
 			spawnObject.transform.SetParent(itemParent.transform);

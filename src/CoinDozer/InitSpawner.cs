@@ -92,7 +92,7 @@ namespace CoinDozer
 		}
 		
 		public void SpawnObjectAtPosition(PrizeItem itemData, Vector3 position, Quaternion rotation) {
-			GameObject spawnObject = Instantiate(itemData.itemObject.gameObject) as GameObject;
+			GameObject spawnObject = Instantiate(itemData.itemObject.gameObject);
 			spawnObject.transform.position = position;
 			spawnObject.transform.rotation = rotation;
 			spawnObject.transform.SetParent(itemParent.transform);
