@@ -11,8 +11,7 @@ public class DozerItem : BaseItem {
     private bool _isGrounded;
 
     private void Start() {
-        Collider col = GetComponent<Collider>();
-        distToGround = col.bounds.extents.y;
+        distToGround = GetComponent<Collider>().bounds.extents.y;
 
         // The ray reaches 0.1 beyond half the collider height, so it only hits surfaces just under
         // the item.

@@ -37,9 +37,8 @@ public class GiantCoin : MonoBehaviour {
             foreach (Collider c in hitColliders) {
                 // Only objects with DozerCoin are pushed; each must also have a Rigidbody.
                 if (c.gameObject.GetComponent<DozerCoin>() != null) {
-                    Rigidbody _rb = c.GetComponent<Rigidbody>();
                     // The last argument adds an upward lift of 2 to the push.
-                    _rb.AddExplosionForce(explosionForce, new Vector3(transform.position.x, transform.position.y, transform.position.z), overlapRadius, 2);
+                    c.GetComponent<Rigidbody>().AddExplosionForce(explosionForce, new Vector3(transform.position.x, transform.position.y, transform.position.z), overlapRadius, 2);
                 }
             }
         }

@@ -30,8 +30,7 @@ namespace CoinDozer
 		/// Coin size comes from the prefab's renderer bounds and sets the grid spacing.
 		/// </summary>
 		private void Awake() {
-			List<PrizeItem> items = itemData.itemList;
-			coinData = items.Find(x => x.key == "Coin");
+			coinData = itemData.itemList.Find(x => x.key == "Coin");
 			
 			Renderer coinRenderer = coinData.itemObject.GetComponent<MeshRenderer>();
 			coinWidth = coinRenderer.bounds.size.x;
