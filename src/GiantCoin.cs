@@ -30,8 +30,8 @@ public class GiantCoin : MonoBehaviour {
         // Only a collision faster than velocityThreshold, 5 by default, sets off the blast.
         if(collision.relativeVelocity.magnitude > velocityThreshold) {
             SingletonBehaviour<EventManager>.Instance.TriggerEvent(new OnDropGiantCoinEvent());
-            GameObject g = ObjectRecycler.Spawn("giant_coin_particles");
-            g.transform.position = transform.position;
+            GameObject particles = ObjectRecycler.Spawn("giant_coin_particles");
+            particles.transform.position = transform.position;
 
             Collider[] hitColliders = Physics.OverlapSphere(transform.position, overlapRadius);
             foreach (Collider c in hitColliders) {

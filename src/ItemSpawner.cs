@@ -56,28 +56,28 @@ public class ItemSpawner : MonoBehaviour
 	/// </summary>
 	protected void SpawnAt(GameObject toSpawn, Vector3 position, Vector3 rotation)
 	{
-		GameObject gameObject = Object.Instantiate(toSpawn);
-		gameObject.transform.SetParent(base.transform);
-		gameObject.transform.localPosition = position;
-		gameObject.transform.localRotation = Quaternion.Euler(rotation);
-		gameObject.transform.SetParent(itemParent.transform);
+		GameObject spawned = Object.Instantiate(toSpawn);
+		spawned.transform.SetParent(base.transform);
+		spawned.transform.localPosition = position;
+		spawned.transform.localRotation = Quaternion.Euler(rotation);
+		spawned.transform.SetParent(itemParent.transform);
 		if (spawnDelegate != null)
 		{
-			spawnDelegate.Spawn(gameObject);
+			spawnDelegate.Spawn(spawned);
 		}
 	}
 
 	public void SpawnItems(string itemname, int amount = 1)
 	{
-		GameObject gameObject = SpawnableForKey(itemname);
-		if (gameObject != null)
+		GameObject prefab = SpawnableForKey(itemname);
+		if (prefab != null)
 		{
 			// Spawns nothing for zero or negative amounts, or when the key is unknown.
 			while (amount-- > 0)
 			{
 				Vector3 position = RandomVectorBetween(spawnMinPosition, spawnMaxPosition);
 				Vector3 rotation = RandomVectorBetween(spawnMinRotation, spawnMaxRotation);
-				SpawnAt(gameObject, position, rotation);
+				SpawnAt(prefab, position, rotation);
 			}
 		}
 	}

@@ -236,14 +236,14 @@ namespace CoinDozer
 		/// the banner is never placed beyond that z.
 		/// </summary>
 		private void ShowEarnEffect(int value, Transform transform) {
-			GameObject earnAmount = Instantiate(coinBannerPrefab);
+			GameObject coinBanner = Instantiate(coinBannerPrefab);
 			Vector3 spawnPosition = transform.position;
 			spawnPosition.y = minimumHeight.position.y;
 			spawnPosition.z = Mathf.Min(minimumHeight.position.z, transform.position.z);
-			CoinBanner banner = earnAmount.GetComponent<CoinBanner>();
+			CoinBanner banner = coinBanner.GetComponent<CoinBanner>();
 			banner.EarnBigAt(bannerParent, spawnPosition, Quaternion.identity, Vector3.one, value);
 			
-			earnAmount.transform.localRotation = Quaternion.identity;
+			coinBanner.transform.localRotation = Quaternion.identity;
 		}
 
 		private void ShowPrizeEffect() {
