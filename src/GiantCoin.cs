@@ -38,7 +38,7 @@ public class GiantCoin : MonoBehaviour {
                 // Only objects with DozerCoin are pushed; each must also have a Rigidbody.
                 if (c.gameObject.GetComponent<DozerCoin>() != null) {
                     // The last argument adds an upward lift of 2 to the push.
-                    c.GetComponent<Rigidbody>().AddExplosionForce(explosionForce, new Vector3(transform.position.x, transform.position.y, transform.position.z), overlapRadius, 2);
+                    c.GetComponent<Rigidbody>().AddExplosionForce(explosionForce, transform.position, overlapRadius, 2);
                 }
             }
         }

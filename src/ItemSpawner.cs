@@ -57,7 +57,7 @@ public class ItemSpawner : MonoBehaviour
 	protected void SpawnAt(GameObject toSpawn, Vector3 position, Vector3 rotation)
 	{
 		GameObject spawned = Object.Instantiate(toSpawn);
-		spawned.transform.SetParent(base.transform);
+		spawned.transform.SetParent(transform);
 		spawned.transform.localPosition = position;
 		spawned.transform.localRotation = Quaternion.Euler(rotation);
 		spawned.transform.SetParent(itemParent.transform);

@@ -28,7 +28,7 @@ namespace CoinDozer
 		
 		public void SpawnPrizeAt(int qty, Vector3 position, Vector3 rotation, Transform parent) {
 
-			List<PrizeItem> prizeList = itemData.itemList.FindAll(x => x.isPrize == true);
+			List<PrizeItem> prizeList = itemData.itemList.FindAll(x => x.isPrize);
 
 			for (int i = 0; i < qty; i++) {
 				int randomIndex = Random.Range(0, prizeList.Count);
