@@ -26,15 +26,14 @@ public class CraneInstaprizePowerup : MonoBehaviour {
 	}
 
 	public void EnablePowerup(bool shouldEnable) {
-		touchLayer.gameObject.SetActive (shouldEnable);
-		textLayer.gameObject.SetActive (shouldEnable);
+		touchLayer.SetActive (shouldEnable);
+		textLayer.SetActive (shouldEnable);
 	}
 
 	IEnumerator AnimatedThrow(CraneItem craneItem, Vector3 targetPosition, float throwAngle) {
 		Grid.soundManager.PlaySingle (audioSource, "uc_laser");
 		particles.Play ();
-		var pos = craneItem.transform.position;
-		abducter.transform.position = pos;
+		abducter.transform.position = craneItem.transform.position;
 		// The item is reserved for the whole animation and released only at the end.
 		craneItem.SetReserve (true);
 
@@ -53,8 +52,7 @@ public class CraneInstaprizePowerup : MonoBehaviour {
 		while(progress <= 1) {
 			// Progress is a distance cap here, so the item rises at most one unit of the five
 			// before the loop ends.
-			var movePos = Vector3.MoveTowards (startPosition, endFloatPosition, progress);
-			throwable.transform.position = movePos;
+			throwable.transform.position = Vector3.MoveTowards (startPosition, endFloatPosition, progress);
 			progress += Time.deltaTime;
 			yield return null;
 		}
@@ -70,12 +68,12 @@ public class CraneInstaprizePowerup : MonoBehaviour {
 		Grid.soundManager.PlaySingle (audioSource, "arcane_impact");
 		throwable.transform.localScale = new Vector3 (0.01f, 0.01f, 0.01f);
 		// Hidden between shrink and respawn so it is not seen jumping to the drop point.
-		throwable.gameObject.SetActive (false);
+		throwable.SetActive (false);
 
 		abducter.transform.position = targetPosition;
 		yield return new WaitForSeconds (0.9f);
 
-		throwable.gameObject.SetActive (true);
+		throwable.SetActive (true);
 		craneItem.transform.rotation = rotated;
 
 
@@ -102,10 +100,10 @@ public class CraneInstaprizePowerup : MonoBehaviour {
 		craneItem.SetReserve (false);
 	}
 
-	IEnumerator DelayedSpawnParticle(GameObject obj, Vector3 position, float delay) {
+	IEnumerator DelayedSpawnParticle(GameObject prefab, Vector3 position, float delay) {
 		yield return new WaitForSeconds (delay);
-		GameObject newObj = GameObject.Instantiate (obj);
-		newObj.transform.position = position;
+		GameObject particle = GameObject.Instantiate (prefab);
+		particle.transform.position = position;
 	}
 
 	Quaternion GetRotatedOrientation(CraneItem item) {

@@ -68,39 +68,36 @@ public class CraneManager : PAGameScene, ICollectArea<CraneItem>
 		string text = Grid.languageController.GetText("modal_fail_play");
 		if (text != null)
 		{
-			string text2 = string.Format(text, "5");
-			helpTextHolder = text2.Split(',');
+			helpTextHolder = string.Format(text, "5").Split(',');
 			SpawnLanguage();
 		}
 	}
 	private void SpawnLanguage()
 	{
-		int i;
-		for (i = 0; i < helpTextHolder.Length; i++)
+		for (int i = 0; i < helpTextHolder.Length; i++)
 		{
 			// Only the first two segments can go under segments[0]. All later segments are
 			// parented to segments[1].
 			if (i < 2)
 			{
-				GameObject gameObject = Instantiate(GetObjectSegment(i), transform.position, Quaternion.identity);
-				gameObject.transform.SetParent(GetObjectParent(i));
-				gameObject.GetComponent<Text>().text = helpTextHolder[i];
-				gameObject.transform.localScale = new Vector2(1f, 2f);
+				GameObject segment = Instantiate(GetObjectSegment(i), transform.position, Quaternion.identity);
+				segment.transform.SetParent(GetObjectParent(i));
+				segment.GetComponent<Text>().text = helpTextHolder[i];
+				segment.transform.localScale = new Vector2(1f, 2f);
 			}
 			else
 			{
-				GameObject gameObject2 = Instantiate(GetObjectSegment(i).gameObject, transform.position, Quaternion.identity);
-				gameObject2.transform.SetParent(segments[1].transform);
-				gameObject2.GetComponent<Text>().text = helpTextHolder[i];
-				gameObject2.transform.localScale = new Vector2(1f, 2f);
+				GameObject segment = Instantiate(GetObjectSegment(i), transform.position, Quaternion.identity);
+				segment.transform.SetParent(segments[1].transform);
+				segment.GetComponent<Text>().text = helpTextHolder[i];
+				segment.transform.localScale = new Vector2(1f, 2f);
 			}
 		}
 	}
 	private Transform GetObjectParent(int segmentNumber)
 	{
-		// Segment 1 moves to the second container unless it is the "5" cost segment. This uses the
-		// non-short-circuit & operator, so both sides are evaluated.
-		if (segmentNumber == 1 & helpTextHolder[segmentNumber] != "5")
+		// Segment 1 moves to the second container unless it is the "5" cost segment.
+		if (segmentNumber == 1 && helpTextHolder[segmentNumber] != "5")
 		{
 			return segments[1].transform;
 		}
@@ -157,7 +154,7 @@ public class CraneManager : PAGameScene, ICollectArea<CraneItem>
 	/// </summary>
 	public void StartGame()
 	{
-		if (isGameStarted == false) {
+		if (!isGameStarted) {
 			SingletonBehaviour<AccountManager>.Instance.SaveData.SetStat("UC_Play", 1);
 			Grid.achievementReporter.CheckStat("UC_Play");
 			HideHelpPanel();
@@ -171,10 +168,10 @@ public class CraneManager : PAGameScene, ICollectArea<CraneItem>
 	/// </summary>
 	public void Move()
 	{
-		GameObject gameObject = Instantiate(coinBannerPrefab);
-		gameObject.GetComponent<CoinBanner>().SpendAt(transform, coinBannerSpendTarget, moveCost);
-		gameObject.GetComponent<CoinBanner>().Resize(36);
-		gameObject.transform.localRotation = Quaternion.identity;
+		GameObject coinBanner = Instantiate(coinBannerPrefab);
+		coinBanner.GetComponent<CoinBanner>().SpendAt(transform, coinBannerSpendTarget, moveCost);
+		coinBanner.GetComponent<CoinBanner>().Resize(36);
+		coinBanner.transform.localRotation = Quaternion.identity;
 
 		Grid.coinManager.UseCoin(moveCost);
 	} 
@@ -296,15 +293,15 @@ public class CraneManager : PAGameScene, ICollectArea<CraneItem>
 		GameObject particle = Instantiate(collectedEffect);
 		particle.transform.position = collectedPoint.position;
 		particle.transform.rotation = collectedPoint.rotation;
-		particle.transform.SetParent(collectedPoint.transform);
+		particle.transform.SetParent(collectedPoint);
 	}
 
 	private void ShowEarnEffect(int value, Transform transform)
 	{
 		GameObject effect = Instantiate(coinBannerPrefab);
 		CoinBanner banner = effect.GetComponent<CoinBanner>();
-		banner.GetComponent<CoinBanner>().Resize(128);
-		banner.EarnBigAt(transform, collectedPoint.transform, value);
+		banner.Resize(128);
+		banner.EarnBigAt(transform, collectedPoint, value);
 		effect.transform.localRotation = Quaternion.identity;
 	}
 
@@ -339,14 +336,14 @@ public class CraneManager : PAGameScene, ICollectArea<CraneItem>
 
 		GameObject coinEffect = Instantiate(coinBannerPrefab);
 		coinEffect.GetComponent<CoinBanner>().Resize(128);
-		coinEffect.GetComponent<CoinBanner>().EarnBigAt(transform, collectedPoint.transform, item.coinValue);
+		coinEffect.GetComponent<CoinBanner>().EarnBigAt(transform, collectedPoint, item.coinValue);
 		coinEffect.transform.localRotation = Quaternion.identity;
 
 		GameObject coinParticle = Instantiate(coinParticleEffect);
 		coinParticle.transform.position = item.transform.position;
 
 		EarnCoins(item.coinValue);
-		Grid.soundManager.PlaySingleAtPoint("uc_meteor_coin", collectedPoint.transform.position);
+		Grid.soundManager.PlaySingleAtPoint("uc_meteor_coin", collectedPoint.position);
 
 		SingletonBehaviour<AccountManager>.Instance.SaveData.IncrementStat("UC_Asteroid", 1);
 		Grid.achievementReporter.CheckStat("UC_Asteroid");
@@ -364,8 +361,7 @@ public class CraneManager : PAGameScene, ICollectArea<CraneItem>
 	/// </summary>
 	public void DidOpenPowerup()
 	{
-		bool isOpen = powerupMenu.IsOpen();
-		if (isOpen) {
+		if (powerupMenu.IsOpen()) {
 			EnableCraneButton(false);
 		} else {
 			EnableCraneButton(true);

@@ -16,7 +16,7 @@ public class CraneShaker : MonoBehaviour
 
 	void OnTriggerEnter(Collider collider)
 	{
-		if (collider.GetComponent<CraneItem>() != null && colliding.Contains(collider.gameObject) == false) {
+		if (collider.GetComponent<CraneItem>() != null && !colliding.Contains(collider.gameObject)) {
 			colliding.Add(collider.gameObject);
 		}
 	}
@@ -31,10 +31,9 @@ public class CraneShaker : MonoBehaviour
 	public void ApplyForce(Vector3 direction)
 	{
 		for (int i = 0; i < colliding.Count; i++) {
-			GameObject g = colliding[i];
 			// This is a single default-mode AddForce. It is meant for one call per shake, not per
 			// frame.
-			g.GetComponent<Rigidbody>().AddForce(direction * shakeForce);
+			colliding[i].GetComponent<Rigidbody>().AddForce(direction * shakeForce);
 		}
 	}
 }

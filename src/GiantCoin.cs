@@ -30,16 +30,15 @@ public class GiantCoin : MonoBehaviour {
         // Only a collision faster than velocityThreshold, 5 by default, sets off the blast.
         if(collision.relativeVelocity.magnitude > velocityThreshold) {
             SingletonBehaviour<EventManager>.Instance.TriggerEvent(new OnDropGiantCoinEvent());
-            GameObject g = ObjectRecycler.Spawn("giant_coin_particles");
-            g.transform.position = transform.position;
+            GameObject particles = ObjectRecycler.Spawn("giant_coin_particles");
+            particles.transform.position = transform.position;
 
             Collider[] hitColliders = Physics.OverlapSphere(transform.position, overlapRadius);
             foreach (Collider c in hitColliders) {
                 // Only objects with DozerCoin are pushed; each must also have a Rigidbody.
                 if (c.gameObject.GetComponent<DozerCoin>() != null) {
-                    Rigidbody _rb = c.GetComponent<Rigidbody>();
                     // The last argument adds an upward lift of 2 to the push.
-                    _rb.AddExplosionForce(explosionForce, new Vector3(transform.position.x, transform.position.y, transform.position.z), overlapRadius, 2);
+                    c.GetComponent<Rigidbody>().AddExplosionForce(explosionForce, transform.position, overlapRadius, 2);
                 }
             }
         }

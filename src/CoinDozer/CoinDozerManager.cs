@@ -196,7 +196,7 @@ namespace CoinDozer
 			//Show particles if duplicate, else show prize UI
 			if (item.isPrize) {
 				ShowPrizeEffect();
-				GameObject earn = Instantiate(earnPrefab) as GameObject;
+				GameObject earn = Instantiate(earnPrefab);
 
 				// An already collected prize pays the duplicate reward instead; CollectPrize below
 				// still runs for every prize.
@@ -236,18 +236,18 @@ namespace CoinDozer
 		/// the banner is never placed beyond that z.
 		/// </summary>
 		private void ShowEarnEffect(int value, Transform transform) {
-			GameObject earnAmount = Instantiate(coinBannerPrefab) as GameObject;
+			GameObject coinBanner = Instantiate(coinBannerPrefab);
 			Vector3 spawnPosition = transform.position;
 			spawnPosition.y = minimumHeight.position.y;
 			spawnPosition.z = Mathf.Min(minimumHeight.position.z, transform.position.z);
-			CoinBanner banner = earnAmount.GetComponent<CoinBanner>();
+			CoinBanner banner = coinBanner.GetComponent<CoinBanner>();
 			banner.EarnBigAt(bannerParent, spawnPosition, Quaternion.identity, Vector3.one, value);
 			
-			earnAmount.transform.localRotation = Quaternion.identity;
+			coinBanner.transform.localRotation = Quaternion.identity;
 		}
 
 		private void ShowPrizeEffect() {
-			GameObject prize = Instantiate(prizeEffectPrefab) as GameObject;
+			GameObject prize = Instantiate(prizeEffectPrefab);
 			prize.transform.position = spawnPoint.position;
 			prize.transform.SetParent(uiCanvas, false);
 		}
