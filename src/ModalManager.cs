@@ -19,8 +19,8 @@ public class ModalManager : MonoBehaviour {
     /// show it once.
     /// </summary>
     public void ShowModal(ModalGroupType modalGroupType) {
-        ModalGroup modal = modalGroupList.Find(delegate(ModalGroup modal2) {
-            return modal2.groupType == modalGroupType;
+        ModalGroup modal = modalGroupList.Find(delegate(ModalGroup group) {
+            return group.groupType == modalGroupType;
         });
 
         if (modal == null)
