@@ -85,19 +85,19 @@ public class MenuScrollerController : MonoBehaviour, IEnhancedScrollerDelegate {
     }
 
     public EnhancedScrollerCellView GetCellView(EnhancedScroller scroller, int dataIndex, int cellIndex) {
-        MenuItem _data = menuItemList[dataIndex];
+        MenuItem item = menuItemList[dataIndex];
 
-        GameScene gameType = _data.gameType;
+        GameScene gameType = item.gameType;
 
         switch (gameType) {
             case GameScene.Shop: {
                     MenuItemCellView cellView = scroller.GetCellView(menuShopCellViewPrefab) as MenuItemCellView;
-                    cellView.SetItem(_data);
+                    cellView.SetItem(item);
                     return cellView;
                 }
             default: {
                     MenuItemCellView cellView = scroller.GetCellView(menuCellViewPrefab) as MenuItemCellView;
-                    cellView.SetItem(_data);
+                    cellView.SetItem(item);
                     return cellView;
                 }
         }
