@@ -107,14 +107,14 @@ public class MenuScrollerController : MonoBehaviour, IEnhancedScrollerDelegate {
 
     #region EnhancedScroller Event Handlers
 
-    public void MoveLeft(Button b) {
+    public void MoveLeft(Button button) {
         // Adding the count before the modulo keeps the index non-negative, e.g. index 0 of 5 goes
         // to 4. An empty menu divides by zero.
         int index = (currentDataIndex - 1 + menuItemCount) % menuItemCount;
         ScrollToNextIndex(index);
     }
 
-    public void MoveRight(Button b) {
+    public void MoveRight(Button button) {
         int index = (currentDataIndex + 1) % menuItemCount;
         ScrollToNextIndex(index);
     }
