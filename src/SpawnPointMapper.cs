@@ -17,27 +17,27 @@ public class SpawnPointMapper : MonoBehaviour {
 
     public void MapSpawnPoints()
     {
-        List<Transform> _temp = spawnPointParent.transform.Cast<Transform>().ToList();
-        foreach (Transform t in _temp)
+        List<Transform> children = spawnPointParent.transform.Cast<Transform>().ToList();
+        foreach (Transform child in children)
         {
             // DestroyImmediate removes the old points before new ones are made. This also works
             // outside play mode.
-            GameObject.DestroyImmediate(t.gameObject);
+            GameObject.DestroyImmediate(child.gameObject);
         }
 
         popController.poppers.Clear();
 
         for (int i = 0; i < count; ++i)
         {
-            GameObject sp = GameObject.Instantiate<GameObject>(spawnPointObject);
-            sp.transform.SetParent(spawnPointParent.transform);
+            GameObject spawnPoint = GameObject.Instantiate<GameObject>(spawnPointObject);
+            spawnPoint.transform.SetParent(spawnPointParent.transform);
             int xIndex = i % countPerRow;
             int zIndex = i / countPerRow;
             // With countPerRow 3, i = 4 gives column 1 and row 1, placed at startPos plus (3, 0,
             // 3) with the default offsets.
-            sp.transform.localPosition = new Vector3(startPos.x + (xOffset * xIndex), startPos.y, startPos.z + (zOffset * zIndex));
+            spawnPoint.transform.localPosition = new Vector3(startPos.x + (xOffset * xIndex), startPos.y, startPos.z + (zOffset * zIndex));
 
-            Popper popper = sp.GetComponent<Popper>();
+            Popper popper = spawnPoint.GetComponent<Popper>();
             // Objects without a Popper are still placed but are not added to poppers.
             if (popper != null)
             {
