@@ -99,9 +99,9 @@ public class PrizeManager : MonoBehaviour
             // Other collections on the same shelf, matched by name. Any incomplete one returns
             // before the shelf stat is set.
             var relatedCollections = prizeList.collections.FindAll(x => x.shelfNo == prizeShelf && x.collectionName != prizeCollection.collectionName);
-            foreach(var temp in relatedCollections)
+            foreach(var relatedCollection in relatedCollections)
             {
-                if(!IsCollectionComplete(temp))
+                if(!IsCollectionComplete(relatedCollection))
                     return;
             }
 
@@ -115,9 +115,9 @@ public class PrizeManager : MonoBehaviour
     /// </summary>
     public bool IsCollectionComplete(PrizeCollectionData collectionData)
     {
-        foreach(var collection in collectionData.items)
+        foreach(var item in collectionData.items)
         {
-            if(!SingletonBehaviour<AccountManager>.Instance.SaveData.HasCollectedPrize(collection.name))
+            if(!SingletonBehaviour<AccountManager>.Instance.SaveData.HasCollectedPrize(item.name))
             {
                 return false;
             }
