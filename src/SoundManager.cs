@@ -82,11 +82,11 @@ public class SoundManager : BaseManager
             }
         }
 
-        GameObject obj = new GameObject("Audio Source", typeof(AudioSource));
-        obj.GetComponent<AudioSource>().playOnAwake = false;
-        obj.transform.SetParent(sfxParent);
-        _sourceList.Add(obj.GetComponent<AudioSource>());
-        return obj.GetComponent<AudioSource>();
+        GameObject sourceObject = new GameObject("Audio Source", typeof(AudioSource));
+        sourceObject.GetComponent<AudioSource>().playOnAwake = false;
+        sourceObject.transform.SetParent(sfxParent);
+        _sourceList.Add(sourceObject.GetComponent<AudioSource>());
+        return sourceObject.GetComponent<AudioSource>();
 
     }
 
@@ -185,11 +185,11 @@ public class SoundManager : BaseManager
             return;
         }
 
-        GameObject obj = new GameObject("One shot audio", typeof(AudioSource));
-        obj.GetComponent<AudioSource>().clip = _sfx[key];
-        obj.transform.position = position;
-        obj.GetComponent<AudioSource>().Play();
-        Destroy(obj, _sfx[key].length);
+        GameObject sourceObject = new GameObject("One shot audio", typeof(AudioSource));
+        sourceObject.GetComponent<AudioSource>().clip = _sfx[key];
+        sourceObject.transform.position = position;
+        sourceObject.GetComponent<AudioSource>().Play();
+        Destroy(sourceObject, _sfx[key].length);
     }
 
     public void PlayBGM(AudioClip clip)
