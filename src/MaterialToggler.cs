@@ -16,17 +16,17 @@ public class MaterialToggler : MonoBehaviour
         isOn = !isOn;
         if (isOn)
         {
-            foreach (Material m in materials)
+            foreach (Material material in materials)
             {
-                m.SetFloat("_BumpScale", OnHeight);
+                material.SetFloat("_BumpScale", OnHeight);
             }
         }
         else
         {
 
-            foreach (Material m in materials)
+            foreach (Material material in materials)
             {
-                m.SetFloat("_BumpScale", OffHeight);
+                material.SetFloat("_BumpScale", OffHeight);
             }
         }
     }
