@@ -943,14 +943,14 @@ public class PlayerData : PlayFabData
                     DateTime jsonClaimDate = Convert.ToDateTime(claimDate);
 
                     // Claim dates are compared by calendar day only, ignoring time of day.
-                    DateTime _cloudDate = new DateTime(jsonClaimDate.Year, jsonClaimDate.Month, jsonClaimDate.Day);
-                    DateTime _localDate = new DateTime(DailyRewardClaimDate.Year, DailyRewardClaimDate.Month, DailyRewardClaimDate.Day);
+                    DateTime cloudDate = new DateTime(jsonClaimDate.Year, jsonClaimDate.Month, jsonClaimDate.Day);
+                    DateTime localDate = new DateTime(DailyRewardClaimDate.Year, DailyRewardClaimDate.Month, DailyRewardClaimDate.Day);
 
-                    if (_localDate != _cloudDate)
+                    if (localDate != cloudDate)
                     {
                         Debug.Log("SYNC CONFLICT: Daily reward claim date not equal!");
-                        Debug.Log("Local: "+_localDate);
-                        Debug.Log("Cloud: "+_cloudDate);
+                        Debug.Log("Local: "+localDate);
+                        Debug.Log("Cloud: "+cloudDate);
                         return false;
                     }
                 }
