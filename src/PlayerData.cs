@@ -444,14 +444,11 @@ public class PlayerData : PlayFabData
     {
         Dictionary<string,int> jsonDict = new Dictionary<string,int>();
 
-        int i = 0;
-
         foreach (CollectedPrize prize in _collectedPrizes)
         {
             // Dictionary.Add throws on a duplicate key; CollectPrize keeps keys unique, which this
             // relies on.
             jsonDict.Add(prize.Key, prize.Qty);
-            i++;
         }
 
         return Json.Serialize(jsonDict);
