@@ -15,7 +15,6 @@ public class ParticleStoppper : MonoBehaviour
     {
         yield return new WaitForSeconds(duration);
 
-        var particleHolder = GetComponent<ParticleSystem>();
-        particleHolder.Stop();
+        GetComponent<ParticleSystem>().Stop();
     }
 }
