@@ -20,7 +20,6 @@ public class Switch : MonoBehaviour
     public void OnHandleClick()
     {
         // |v − 1| flips 0 to 1 and 1 to 0.
-        var newValue = Mathf.Abs(slider.value - 1);
-        Toggle(newValue);
+        Toggle(Mathf.Abs(slider.value - 1));
     }
 }
