@@ -96,6 +96,6 @@ public class Splash : MonoBehaviour
     void LoadMainMenu()
     {
         // Loads by build index, so it depends on the scene order in the build settings.
-        SceneManager.LoadScene(1);
+        SceneManager.LoadScene((int)GameScene.MainMenu);
     }
 }
