@@ -87,9 +87,7 @@ public class MenuScrollerController : MonoBehaviour, IEnhancedScrollerDelegate {
     public EnhancedScrollerCellView GetCellView(EnhancedScroller scroller, int dataIndex, int cellIndex) {
         MenuItem item = menuItemList[dataIndex];
 
-        GameScene gameType = item.gameType;
-
-        switch (gameType) {
+        switch (item.gameType) {
             case GameScene.Shop: {
                     MenuItemCellView cellView = scroller.GetCellView(menuShopCellViewPrefab) as MenuItemCellView;
                     cellView.SetItem(item);
