@@ -44,7 +44,7 @@ public class MenuScrollerController : MonoBehaviour, IEnhancedScrollerDelegate {
 
         menuItemList = new List<MenuItem>(_data.menuItemList);
         // Copies the list so that removing inactive entries leaves the asset unchanged.
-        menuItemList.RemoveAll(x => x.isActive == false);
+        menuItemList.RemoveAll(x => !x.isActive);
         menuItemCount = menuItemList.Count;
         scroller.ReloadData();        
     }
