@@ -44,7 +44,7 @@ public class MenuScrollerController : MonoBehaviour, IEnhancedScrollerDelegate {
 
         menuItemList = new List<MenuItem>(_data.menuItemList);
         // Copies the list so that removing inactive entries leaves the asset unchanged.
-        menuItemList.RemoveAll(x => x.isActive == false);
+        menuItemList.RemoveAll(x => !x.isActive);
         menuItemCount = menuItemList.Count;
         scroller.ReloadData();        
     }
@@ -85,19 +85,17 @@ public class MenuScrollerController : MonoBehaviour, IEnhancedScrollerDelegate {
     }
 
     public EnhancedScrollerCellView GetCellView(EnhancedScroller scroller, int dataIndex, int cellIndex) {
-        MenuItem _data = menuItemList[dataIndex];
+        MenuItem item = menuItemList[dataIndex];
 
-        GameScene gameType = _data.gameType;
-
-        switch (gameType) {
+        switch (item.gameType) {
             case GameScene.Shop: {
                     MenuItemCellView cellView = scroller.GetCellView(menuShopCellViewPrefab) as MenuItemCellView;
-                    cellView.SetItem(_data);
+                    cellView.SetItem(item);
                     return cellView;
                 }
             default: {
                     MenuItemCellView cellView = scroller.GetCellView(menuCellViewPrefab) as MenuItemCellView;
-                    cellView.SetItem(_data);
+                    cellView.SetItem(item);
                     return cellView;
                 }
         }
@@ -107,14 +105,14 @@ public class MenuScrollerController : MonoBehaviour, IEnhancedScrollerDelegate {
 
     #region EnhancedScroller Event Handlers
 
-    public void MoveLeft(Button b) {
+    public void MoveLeft(Button button) {
         // Adding the count before the modulo keeps the index non-negative, e.g. index 0 of 5 goes
         // to 4. An empty menu divides by zero.
         int index = (currentDataIndex - 1 + menuItemCount) % menuItemCount;
         ScrollToNextIndex(index);
     }
 
-    public void MoveRight(Button b) {
+    public void MoveRight(Button button) {
         int index = (currentDataIndex + 1) % menuItemCount;
         ScrollToNextIndex(index);
     }
