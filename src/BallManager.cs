@@ -70,9 +70,7 @@ public class BallManager : MonoBehaviour
     public void SpawnBall(Transform point, BallType type)
     {
 
-        GameObject tmpBallPrefab = regularBallPrefab;
-
-        Ball ball = Instantiate(tmpBallPrefab).GetComponent<Ball>();
+        Ball ball = Instantiate(regularBallPrefab).GetComponent<Ball>();
 
         // set ball material
         switch (type)
