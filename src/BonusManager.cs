@@ -185,7 +185,7 @@ public class BonusManager : MonoBehaviour
 
         if (value > 0)
         {
-            PACurrencySpawner.Instance.SpawnDaily(prizeContainer.transform.position, Grid.coinManager.Coins, new CurrencyValueCount(value, 1), "coins");
+            PACurrencySpawner.Instance.SpawnDaily(prizeContainer.position, Grid.coinManager.Coins, new CurrencyValueCount(value, 1), "coins");
 
             Grid.coinManager.AddCoin(value, false);
         }
