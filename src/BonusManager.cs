@@ -231,9 +231,9 @@ public class BonusManager : MonoBehaviour
         // The prize is kinematic so physics does not pull it out of the container while it spins.
         rb.isKinematic = true;
 
-        var rotB = prizeObject.AddComponent<RotateBody>();
-        rotB.rotationSpeed = 50;
-        rotB.rotationAxis = Vector3.up;
+        var rotator = prizeObject.AddComponent<RotateBody>();
+        rotator.rotationSpeed = 50;
+        rotator.rotationAxis = Vector3.up;
 
         ShowPrizeEffect();
 
