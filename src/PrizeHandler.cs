@@ -47,7 +47,7 @@ public class PrizeHandler : MonoBehaviour
         // A value of 0 shows no coins and adds none.
         if (value > 0)
         {
-            PACurrencySpawner.Instance.SpawnDaily(prizeContainer.transform.position, (float) Grid.coinManager.Coins, new CurrencyValueCount(value, 1), "coins");
+            PACurrencySpawner.Instance.SpawnDaily(prizeContainer.position, Grid.coinManager.Coins, new CurrencyValueCount(value, 1), "coins");
             Grid.coinManager.AddCoin(value, false);   
         }
 
