@@ -88,9 +88,9 @@ public class PrizeHandler : MonoBehaviour
         // The prize object must have a Rigidbody. Making it kinematic keeps physics from moving it
         // while RotateBody spins it.
         rb.isKinematic = true;
-        RotateBody rotB = prizeObject.AddComponent<RotateBody>();
-        rotB.rotationSpeed = 50f;
-        rotB.rotationAxis = Vector3.up;
+        RotateBody rotator = prizeObject.AddComponent<RotateBody>();
+        rotator.rotationSpeed = 50f;
+        rotator.rotationAxis = Vector3.up;
         
         ShowPrizeEffect();
 
