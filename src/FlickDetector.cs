@@ -66,29 +66,29 @@ public class FlickData : MonoBehaviour
     {
         Vector3 result = inputPosition;
 
-        var t = Camera.main.WorldToScreenPoint(top.position);
-        var b = Camera.main.WorldToScreenPoint(bottom.position);
-        var r = Camera.main.WorldToScreenPoint(right.position);
-        var l = Camera.main.WorldToScreenPoint(left.position);
+        var topOnScreen = Camera.main.WorldToScreenPoint(top.position);
+        var bottomOnScreen = Camera.main.WorldToScreenPoint(bottom.position);
+        var rightOnScreen = Camera.main.WorldToScreenPoint(right.position);
+        var leftOnScreen = Camera.main.WorldToScreenPoint(left.position);
 
-        if (t.y < Camera.main.WorldToScreenPoint(inputPosition).y)
+        if (topOnScreen.y < Camera.main.WorldToScreenPoint(inputPosition).y)
         {
-            result.y = (Camera.main.ScreenToWorldPoint(new Vector3(t.x, t.y, hud.planeDistance + 1))).y;
+            result.y = (Camera.main.ScreenToWorldPoint(new Vector3(topOnScreen.x, topOnScreen.y, hud.planeDistance + 1))).y;
         }
 
-        if (b.y > Camera.main.WorldToScreenPoint(inputPosition).y)
+        if (bottomOnScreen.y > Camera.main.WorldToScreenPoint(inputPosition).y)
         {
-            result.y = (Camera.main.ScreenToWorldPoint(new Vector3(b.x, b.y, hud.planeDistance + 1))).y;
+            result.y = (Camera.main.ScreenToWorldPoint(new Vector3(bottomOnScreen.x, bottomOnScreen.y, hud.planeDistance + 1))).y;
         }
 
-        if (l.x > Camera.main.WorldToScreenPoint(inputPosition).x)
+        if (leftOnScreen.x > Camera.main.WorldToScreenPoint(inputPosition).x)
         {
-            result.x = (Camera.main.ScreenToWorldPoint(new Vector3(l.x, l.y, hud.planeDistance + 1))).x;
+            result.x = (Camera.main.ScreenToWorldPoint(new Vector3(leftOnScreen.x, leftOnScreen.y, hud.planeDistance + 1))).x;
         }
 
-        if (r.x < Camera.main.WorldToScreenPoint(inputPosition).x)
+        if (rightOnScreen.x < Camera.main.WorldToScreenPoint(inputPosition).x)
         {
-            result.x = (Camera.main.ScreenToWorldPoint(new Vector3(r.x, r.y, hud.planeDistance + 1))).x;
+            result.x = (Camera.main.ScreenToWorldPoint(new Vector3(rightOnScreen.x, rightOnScreen.y, hud.planeDistance + 1))).x;
         }
 
         return result;
