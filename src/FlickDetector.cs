@@ -193,30 +193,30 @@ public class FlickDetector : MonoBehaviour
         }
 
         // This is the slope of the swipe on screen. A perfectly vertical swipe makes the
-        // denominator zero, and m becomes infinity.
-        var m = (data.endPosition.y - data.startPosition.y) / (data.endPosition.x - data.startPosition.x);
+        // denominator zero, and slope becomes infinity.
+        var slope = (data.endPosition.y - data.startPosition.y) / (data.endPosition.x - data.startPosition.x);
 
-        var gp = target.position;
+        var targetPosition = target.position;
 
         // Projects the swipe line forward to the target's depth to get the x at which the ball
         // aims, then clamps that x between the two X limits.
-        var z = (gp.z - data.BallPosition.z) / m + data.BallPosition.x;
+        var aimX = (targetPosition.z - data.BallPosition.z) / slope + data.BallPosition.x;
 
-        if (z < leftXLimit.position.x)
+        if (aimX < leftXLimit.position.x)
         {
-            z = leftXLimit.position.x;
+            aimX = leftXLimit.position.x;
         }
-        if (z > rightXLimit.position.x)
+        if (aimX > rightXLimit.position.x)
         {
-            z = rightXLimit.position.x;
+            aimX = rightXLimit.position.x;
         }
 
-        data.targetYZ = new Vector3(z, gp.y, gp.z);
+        data.targetYZ = new Vector3(aimX, targetPosition.y, targetPosition.z);
 
-        float saveY = data.AdjustHeightTrajectory(target);
+        float arcHeight = data.AdjustHeightTrajectory(target);
 
         data.targetBall.IsThrown = true;
-        data.targetBall.ShootBall(data.targetYZ, saveY);
+        data.targetBall.ShootBall(data.targetYZ, arcHeight);
 
         // Random.Range with ints excludes its maximum, so this plays sound hh_hoop1 to hh_hoop3.
         Grid.soundManager.PlaySFX("hh_hoop" + Random.Range(1, 4), 1);
