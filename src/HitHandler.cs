@@ -61,8 +61,8 @@ public class HitHandler : MonoBehaviour
         if (!willHandleHits)
             return;
         RaycastHit hit;
-        Ray r = Camera.main.ScreenPointToRay(hitPosition);
-        if (Physics.Raycast(r, out hit, 100f))
+        Ray ray = Camera.main.ScreenPointToRay(hitPosition);
+        if (Physics.Raycast(ray, out hit, 100f))
         {
             Popper popper = hit.collider.GetComponentInParent<Popper>();
             if (popper == null)
