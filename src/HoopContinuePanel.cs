@@ -25,9 +25,9 @@ public class HoopContinuePanel : MonoBehaviour, IContinuePanel
 
         // The round label is set only when the localisation key resolves. Otherwise the label
         // keeps its previous text.
-        var surpText = Grid.languageController.GetText("hh_round");
+        var roundText = Grid.languageController.GetText("hh_round");
 
-        if (surpText != null)
-            levelText.text = surpText + " " + gameManager.level;
+        if (roundText != null)
+            levelText.text = roundText + " " + gameManager.level;
     }
 }
