@@ -334,9 +334,9 @@ public class HoopGameManager : PAGameScene, IContinue
         if (countDownHolder.activeSelf)
         {
             countDownHolder.SetActive(false);
-            foreach (GameObject gameObject in countdownImages)
+            foreach (GameObject countdownImage in countdownImages)
             {
-                gameObject.SetActive(false);
+                countdownImage.SetActive(false);
             }
         }
 
@@ -360,9 +360,9 @@ public class HoopGameManager : PAGameScene, IContinue
             {
                 break;
             }
-            foreach (GameObject gameObject in countdownImages)
+            foreach (GameObject countdownImage in countdownImages)
             {
-                gameObject.SetActive(false);
+                countdownImage.SetActive(false);
             }
 
             time--;
@@ -373,9 +373,9 @@ public class HoopGameManager : PAGameScene, IContinue
         }
 
         countDownHolder.SetActive(false);
-        foreach (GameObject gameObject in countdownImages)
+        foreach (GameObject countdownImage in countdownImages)
         {
-            gameObject.SetActive(false);
+            countdownImage.SetActive(false);
         }
 
         if (bonusManager.IsActivated)
