@@ -16,9 +16,9 @@ public class HoopMovement
     private void Decode()
     {
         _pattern.Clear();
-        foreach(char text in code.ToCharArray())
+        foreach(char digit in code.ToCharArray())
         {
-            _pattern.Add((Position)(int.Parse(text.ToString())));
+            _pattern.Add((Position)(int.Parse(digit.ToString())));
         }
     }
 
