@@ -72,8 +72,7 @@ public class HoopPowerUp : BasePowerup, ICooldown
 
     public void SetCount()
     {
-        int amount = Grid.powerupManager.GetCount(powerupType);
-        quantity.SetCount(amount);
+        quantity.SetCount(Grid.powerupManager.GetCount(powerupType));
     }
 
     void UpdatePowerup(PowerupManager powerupManager, PowerupType powerupType)
