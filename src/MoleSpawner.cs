@@ -94,8 +94,7 @@ public class MoleSpawner : MonoBehaviour
 
     private WhackamoleItem GetGiftData(string key)
     {
-        WhackamoleItem prize = giftItem.Find(x => x.key == key);
-        return prize;
+        return giftItem.Find(x => x.key == key);
     }
 
     private WhackamoleItem GetMoleData()
