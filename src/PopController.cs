@@ -146,11 +146,11 @@ public class PopController : MonoBehaviour
     List<Popper> GetRandomPoppers(int count)
     {
         // Works on a copy, so the order of poppers is kept for SelectBonusPoppers.
-        List<Popper> _temp = new List<Popper>(poppers);
+        List<Popper> shuffled = new List<Popper>(poppers);
         
-        _temp.ShuffleList();
+        shuffled.ShuffleList();
         
-        return _temp.Take(count).ToList();
+        return shuffled.Take(count).ToList();
     }
 
     public void ResetPoppers()
