@@ -57,10 +57,10 @@ public class Popper : MonoBehaviour
 
     public void Clear()
     {
-        foreach (Transform move in container.transform)
+        foreach (Transform child in container.transform)
         {
             // Destroy is deferred to the end of the frame, so childCount does not drop right away.
-            GameObject.Destroy(move.gameObject);
+            GameObject.Destroy(child.gameObject);
         }
     }
 
