@@ -252,7 +252,7 @@ public class Whackamole : MonoBehaviour, ILife, IWhackamolePowerupHandler {
 	}
 
 	void SpawnXMarkAtPosition(Vector3 position) {
-		GameObject xMarkObj = Instantiate(xMark) as GameObject;
+		GameObject xMarkObj = Instantiate(xMark);
 		// The mark keeps the mole's x, is raised to a fixed height and nudged 0.25 along z.
 		xMarkObj.transform.position = new Vector3(position.x, 2.35f, position.z + 0.25f);
 	}
@@ -355,7 +355,7 @@ public class Whackamole : MonoBehaviour, ILife, IWhackamolePowerupHandler {
 			
 			Grid.coinManager.AddCoin(prizeMultiplier, true);
 
-            GameObject _coinBanner =  Instantiate(coinBannerPrefab) as GameObject;
+            GameObject _coinBanner =  Instantiate(coinBannerPrefab);
 
             _coinBanner.GetComponent<CoinBanner>().EarnBigAt(bannerParent, mole.transform.position, Quaternion.identity, Vector3.one, prizeMultiplier);
 
