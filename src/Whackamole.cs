@@ -355,11 +355,11 @@ public class Whackamole : MonoBehaviour, ILife, IWhackamolePowerupHandler {
 			
 			Grid.coinManager.AddCoin(prizeMultiplier, true);
 
-            GameObject _coinBanner =  Instantiate(coinBannerPrefab);
+            GameObject coinBanner =  Instantiate(coinBannerPrefab);
 
-            _coinBanner.GetComponent<CoinBanner>().EarnBigAt(bannerParent, mole.transform.position, Quaternion.identity, Vector3.one, prizeMultiplier);
+            coinBanner.GetComponent<CoinBanner>().EarnBigAt(bannerParent, mole.transform.position, Quaternion.identity, Vector3.one, prizeMultiplier);
 
-            _coinBanner.transform.localRotation = Quaternion.identity;
+            coinBanner.transform.localRotation = Quaternion.identity;
 
 			
 		}
