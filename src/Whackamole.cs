@@ -330,13 +330,13 @@ public class Whackamole : MonoBehaviour, ILife, IWhackamolePowerupHandler {
 			probSum += prob.percentChance;
 		}
 		
-		float val = Random.value * probSum;
+		float roll = Random.value * probSum;
 		
 		foreach (LuckyWhackerChance prob in luckyWhackerProb) {
-			if (val <= prob.percentChance) {
+			if (roll <= prob.percentChance) {
 				return prob;
 			}
-			val -= prob.percentChance;
+			roll -= prob.percentChance;
 		}
 		
 		// Fallback for floating-point rounding past the last entry; an empty array throws here.
