@@ -350,8 +350,7 @@ public class Whackamole : MonoBehaviour, ILife, IWhackamolePowerupHandler {
 		// amount.
 		if (powerupHandler.IsPowerupActivated(PowerupType.AW_LuckyWhacker) && !roundManager.IsBonusRound && mole.CanHit) {
 			
-			LuckyWhackerChance target = GetLuckyWhackerChance();
-			int prizeMultiplier = target.multiplier;
+			int prizeMultiplier = GetLuckyWhackerChance().multiplier;
 			
 			Grid.coinManager.AddCoin(prizeMultiplier, true);
 
