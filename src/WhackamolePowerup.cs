@@ -47,24 +47,24 @@ public class WhackamolePowerup : BasePowerup, ICooldown {
 
     void ChangeLanguage(){
         
-        string luckyWhackerKey = Grid.languageController.GetText("aw_powerup_lucky_whacker");
-        string zeroGravityKey = Grid.languageController.GetText("aw_powerup_zero_gravity");
-        string mightyMalletKey = Grid.languageController.GetText("aw_powerup_mighty_mallet");
+        string luckyWhackerText = Grid.languageController.GetText("aw_powerup_lucky_whacker");
+        string zeroGravityText = Grid.languageController.GetText("aw_powerup_zero_gravity");
+        string mightyMalletText = Grid.languageController.GetText("aw_powerup_mighty_mallet");
 
 
         // The serialized text acts as a placeholder key and is replaced with the localized name;
         // other text is left as is.
         if(pUpText.text == "MightyMalletKey"){
-            if(mightyMalletKey != null){
-                pUpText.text = mightyMalletKey;
+            if(mightyMalletText != null){
+                pUpText.text = mightyMalletText;
             }
         }else if(pUpText.text == "ZeroGravityKey"){
-            if(zeroGravityKey != null){
-                pUpText.text = zeroGravityKey;
+            if(zeroGravityText != null){
+                pUpText.text = zeroGravityText;
             }
         }else if(pUpText.text == "LuckyWhackerKey"){
-            if(luckyWhackerKey != null){
-                pUpText.text = luckyWhackerKey;
+            if(luckyWhackerText != null){
+                pUpText.text = luckyWhackerText;
             }
         }
 
