@@ -72,8 +72,7 @@ public class WhackamolePowerup : BasePowerup, ICooldown {
     }
 
 	public void SetCount () {
-		int count = Grid.powerupManager.GetCount(powerupType);
-		quantity.SetCount(count);
+		quantity.SetCount(Grid.powerupManager.GetCount(powerupType));
 	}
 
 	public void EnablePowerup () {
