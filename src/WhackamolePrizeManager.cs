@@ -54,13 +54,11 @@ public class WhackamolePrizeManager : MonoBehaviour {
 
 	PrizeItem GetSingleCoinPrize () {
 		// Returns null if no item has the key.
-		PrizeItem _prizeItem = prizeList.Find(x => x.key == "Coin");
-		return _prizeItem;
+		return prizeList.Find(x => x.key == "Coin");
 	}
 
 	PrizeItem GetCoinStackPrize () {
-		PrizeItem _prizeItem = prizeList.Find(x => x.key == "CoinStack");
-		return _prizeItem;
+		return prizeList.Find(x => x.key == "CoinStack");
 	}
 
 	PrizeItem GetPrize () {
