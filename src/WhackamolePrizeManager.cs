@@ -25,12 +25,12 @@ public class WhackamolePrizeManager : MonoBehaviour {
 		// Round / bonusRoundInterval is integer division before the cast, so the tier is
 		// floor(round/interval) - 1; e.g. round 10 with interval 5 gives tier 1. Clamping keeps
 		// early rounds at tier 0 and late ones at the last tier.
-		int round = Mathf.RoundToInt((float) (roundManager.Round/roundManager.bonusRoundInterval)) - 1;
-		round = Mathf.Clamp(round, 0, prizeChance.Length-1);
+		int tier = Mathf.RoundToInt((float) (roundManager.Round/roundManager.bonusRoundInterval)) - 1;
+		tier = Mathf.Clamp(tier, 0, prizeChance.Length-1);
 
-		float singleChance = singleCoinChance[round];
-		float coinBundle = coinBundleChance[round];
-		float prize = prizeChance[round];
+		float singleChance = singleCoinChance[tier];
+		float coinBundle = coinBundleChance[tier];
+		float prize = prizeChance[tier];
 
 		float totalProb = singleChance + coinBundle + prize;
 
