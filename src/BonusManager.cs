@@ -185,7 +185,7 @@ public class BonusManager : MonoBehaviour
 
         if (value > 0)
         {
-            PACurrencySpawner.Instance.SpawnDaily(prizeContainer.transform.position, Grid.coinManager.Coins, new CurrencyValueCount(value, 1), "coins");
+            PACurrencySpawner.Instance.SpawnDaily(prizeContainer.position, Grid.coinManager.Coins, new CurrencyValueCount(value, 1), "coins");
 
             Grid.coinManager.AddCoin(value, false);
         }
@@ -231,9 +231,9 @@ public class BonusManager : MonoBehaviour
         // The prize is kinematic so physics does not pull it out of the container while it spins.
         rb.isKinematic = true;
 
-        var rotB = prizeObject.AddComponent<RotateBody>();
-        rotB.rotationSpeed = 50;
-        rotB.rotationAxis = Vector3.up;
+        var rotator = prizeObject.AddComponent<RotateBody>();
+        rotator.rotationSpeed = 50;
+        rotator.rotationAxis = Vector3.up;
 
         ShowPrizeEffect();
 

@@ -47,7 +47,7 @@ public class PrizeHandler : MonoBehaviour
         // A value of 0 shows no coins and adds none.
         if (value > 0)
         {
-            PACurrencySpawner.Instance.SpawnDaily(prizeContainer.transform.position, (float) Grid.coinManager.Coins, new CurrencyValueCount(value, 1), "coins");
+            PACurrencySpawner.Instance.SpawnDaily(prizeContainer.position, Grid.coinManager.Coins, new CurrencyValueCount(value, 1), "coins");
             Grid.coinManager.AddCoin(value, false);   
         }
 
@@ -88,9 +88,9 @@ public class PrizeHandler : MonoBehaviour
         // The prize object must have a Rigidbody. Making it kinematic keeps physics from moving it
         // while RotateBody spins it.
         rb.isKinematic = true;
-        RotateBody rotB = prizeObject.AddComponent<RotateBody>();
-        rotB.rotationSpeed = 50f;
-        rotB.rotationAxis = Vector3.up;
+        RotateBody rotator = prizeObject.AddComponent<RotateBody>();
+        rotator.rotationSpeed = 50f;
+        rotator.rotationAxis = Vector3.up;
         
         ShowPrizeEffect();
 

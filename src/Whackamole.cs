@@ -252,7 +252,7 @@ public class Whackamole : MonoBehaviour, ILife, IWhackamolePowerupHandler {
 	}
 
 	void SpawnXMarkAtPosition(Vector3 position) {
-		GameObject xMarkObj = Instantiate(xMark) as GameObject;
+		GameObject xMarkObj = Instantiate(xMark);
 		// The mark keeps the mole's x, is raised to a fixed height and nudged 0.25 along z.
 		xMarkObj.transform.position = new Vector3(position.x, 2.35f, position.z + 0.25f);
 	}
@@ -330,13 +330,13 @@ public class Whackamole : MonoBehaviour, ILife, IWhackamolePowerupHandler {
 			probSum += prob.percentChance;
 		}
 		
-		float val = Random.value * probSum;
+		float roll = Random.value * probSum;
 		
 		foreach (LuckyWhackerChance prob in luckyWhackerProb) {
-			if (val <= prob.percentChance) {
+			if (roll <= prob.percentChance) {
 				return prob;
 			}
-			val -= prob.percentChance;
+			roll -= prob.percentChance;
 		}
 		
 		// Fallback for floating-point rounding past the last entry; an empty array throws here.
@@ -350,16 +350,15 @@ public class Whackamole : MonoBehaviour, ILife, IWhackamolePowerupHandler {
 		// amount.
 		if (powerupHandler.IsPowerupActivated(PowerupType.AW_LuckyWhacker) && !roundManager.IsBonusRound && mole.CanHit) {
 			
-			LuckyWhackerChance target = GetLuckyWhackerChance();
-			int prizeMultiplier = target.multiplier;
+			int prizeMultiplier = GetLuckyWhackerChance().multiplier;
 			
 			Grid.coinManager.AddCoin(prizeMultiplier, true);
 
-            GameObject _coinBanner =  Instantiate(coinBannerPrefab) as GameObject;
+            GameObject coinBanner =  Instantiate(coinBannerPrefab);
 
-            _coinBanner.GetComponent<CoinBanner>().EarnBigAt(bannerParent, mole.transform.position, Quaternion.identity, Vector3.one, prizeMultiplier);
+            coinBanner.GetComponent<CoinBanner>().EarnBigAt(bannerParent, mole.transform.position, Quaternion.identity, Vector3.one, prizeMultiplier);
 
-            _coinBanner.transform.localRotation = Quaternion.identity;
+            coinBanner.transform.localRotation = Quaternion.identity;
 
 			
 		}
