@@ -18,7 +18,7 @@ public class AdRewardHandler : MonoBehaviour
 
     private void AwardReward()
     {
-        watchAdButton.gameObject.SetActive(false);
+        watchAdButton.SetActive(false);
         Grid.rewardHandler.SetMultiplier(multiplier);
         rewardModal.Close();
     }

@@ -20,7 +20,7 @@ public class DailyRewardModalGroup : ModalGroup
 
     private void ShowRewards()
     {
-        adRewardHandler.watchAdButton.gameObject.SetActive(true);
+        adRewardHandler.watchAdButton.SetActive(true);
         Grid.rewardHandler.SetModal(rewardModal);
         Grid.rewardHandler.SetRewards(Grid.dailyRewardManager.GetRewardData());
         Grid.rewardHandler.ShowRewards();

@@ -194,7 +194,7 @@ public class RewardModal : BaseModal
         if (willOpenReward) {
             // For an openable reward, the watch-ad button is hidden so the reward cannot be
             // doubled while it opens.
-            watchAdButton.gameObject.SetActive(false);
+            watchAdButton.SetActive(false);
             OpenReward();
         }
         else {
