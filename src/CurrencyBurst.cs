@@ -79,7 +79,7 @@ public class CurrencyBurst : MonoBehaviour
 
     protected virtual CurrencyItem NewParticle(Sprite sprite)
     {
-        GameObject gameObject = (GameObject)Instantiate(particlePrefab);
+        GameObject gameObject = Instantiate(particlePrefab);
         gameObject.transform.SetParent(transform);
         gameObject.transform.localPosition = Vector3.zero;
         gameObject.transform.localScale = Vector3.one;

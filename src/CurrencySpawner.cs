@@ -100,7 +100,7 @@ public class CurrencySpawner : MonoBehaviour
 
     protected virtual CurrencyBurst CreateBurst(CurrencyBurstData data, GameObject burstToSpawn)
     {
-        GameObject burstInstance = (GameObject)Instantiate(burstToSpawn);
+        GameObject burstInstance = Instantiate(burstToSpawn);
         CurrencyBurst burst = burstInstance.GetComponent<CurrencyBurst>();
         burst.transform.SetParent(transform);
         burst.transform.localScale = Vector3.one;

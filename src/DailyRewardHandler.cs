@@ -29,7 +29,7 @@ public class DailyRewardHandler : MonoBehaviour
         
         // Spawns the reward pop-up under this object and stretches it to fill its parent with a
         // fixed size delta.
-        GameObject rewardModalObject = (GameObject)Instantiate(rewardModalPrefab);
+        GameObject rewardModalObject = Instantiate(rewardModalPrefab);
         rewardModalObject.transform.SetParent(transform);
         RectTransform rectTransform = (RectTransform)rewardModalObject.transform;
         Vector2 anchor = rectTransform.anchoredPosition;

@@ -87,7 +87,7 @@ public class DailyRewardModal : BaseModal
         {
             GameObject prefab = rewardPrefabs.PrefabForCellType(reward.cellType);
 
-            GameObject cellItemAsset = (GameObject) Instantiate(prefab);
+            GameObject cellItemAsset = Instantiate(prefab);
             cellItemAsset.transform.SetParent(rows[rowIndex].transform);
 
             CellItem cell = cellItemAsset.GetComponent<CellItem>();
