@@ -40,13 +40,13 @@ public class SpecialPromoCellView : EnhancedScrollerCellView {
                 case "bundle_giveaway":
                 case "bundle_starter":
                     itemDescription2Text.text = "Random Power-ups";
-                    ItemCell randomCell = (ItemCell)Instantiate(randomItemCellPrefab, powerupContainer, false);
+                    ItemCell randomCell = Instantiate(randomItemCellPrefab, powerupContainer, false);
                     randomCell.transform.localScale = Vector3.one;
                     randomCell.SetData(data.item.rightItems[i].item, data.item.rightItems[i].quantity);
                     break;
                 default:
                     itemDescription2Text.text = "Power-ups";
-                    ItemCell cell = (ItemCell)Instantiate(itemCellPrefab, powerupContainer, false);
+                    ItemCell cell = Instantiate(itemCellPrefab, powerupContainer, false);
                     cell.transform.localScale = Vector3.one;
                     cell.SetData(data.item.rightItems[i].item, data.item.rightItems[i].quantity);
                     break;
