@@ -93,7 +93,7 @@ public class CoinManager : BaseManager
 			float lastCoinRestockTimer = SingletonBehaviour<AccountManager>.Instance.SaveData.CoinRestockTimer;
 			// The timer progress saved at exit is added so a partly run cycle still counts. E.g.
 			// countdownTime 300, saved 120, 700 s away: 820 s gives 2 coins and a timer at 220.
-			countTime = (float)passedTime + lastCoinRestockTimer;
+			countTime = passedTime + lastCoinRestockTimer;
 
 			//Earn coins
 			EarnOfflineCoins(countTime);
