@@ -53,7 +53,7 @@ public class RewardItemDialog : MonoBehaviour
 
     public void Hide() {
         grayOut.SetActive(false);
-        animator.GetComponent<Animator>().SetTrigger("Hide");
+        animator.SetTrigger("Hide");
     }
 
     /// <summary>
@@ -77,7 +77,7 @@ public class RewardItemDialog : MonoBehaviour
     }
 
     public void AnimateHide() {
-        animator.GetComponent<Animator>().SetTrigger("Open");
+        animator.SetTrigger("Open");
     }
 
     public void ChestOpen() {
