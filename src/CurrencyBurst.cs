@@ -79,15 +79,15 @@ public class CurrencyBurst : MonoBehaviour
 
     protected virtual CurrencyItem NewParticle(Sprite sprite)
     {
-        GameObject gameObject = Instantiate(particlePrefab);
-        gameObject.transform.SetParent(transform);
-        gameObject.transform.localPosition = Vector3.zero;
-        gameObject.transform.localScale = Vector3.one;
-        gameObject.transform.localRotation = Quaternion.identity;
-        UnityEngine.UI.Image image = gameObject.GetComponent<UnityEngine.UI.Image>();
+        GameObject particleObject = Instantiate(particlePrefab);
+        particleObject.transform.SetParent(transform);
+        particleObject.transform.localPosition = Vector3.zero;
+        particleObject.transform.localScale = Vector3.one;
+        particleObject.transform.localRotation = Quaternion.identity;
+        UnityEngine.UI.Image image = particleObject.GetComponent<UnityEngine.UI.Image>();
         image.sprite = sprite;
         image.SetNativeSize();
-        CurrencyItem particle = gameObject.GetComponent<CurrencyItem>();
+        CurrencyItem particle = particleObject.GetComponent<CurrencyItem>();
         
         return particle;
     }
