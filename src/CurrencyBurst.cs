@@ -87,9 +87,7 @@ public class CurrencyBurst : MonoBehaviour
         UnityEngine.UI.Image image = particleObject.GetComponent<UnityEngine.UI.Image>();
         image.sprite = sprite;
         image.SetNativeSize();
-        CurrencyItem particle = particleObject.GetComponent<CurrencyItem>();
-        
-        return particle;
+        return particleObject.GetComponent<CurrencyItem>();
     }
 
     protected virtual void Update()
