@@ -93,9 +93,8 @@ public class CurrencySpawner : MonoBehaviour
             rectTransform.anchoredPosition3D = start;
             finalPosition -= new Vector3(rectTransform.anchoredPosition.x, rectTransform.anchoredPosition.y, 0);
         }
-        Sprite sprite = particleSprite;
 
-        burst.LoadWithData(sprite, finalPosition, burstData);
+        burst.LoadWithData(particleSprite, finalPosition, burstData);
     }
 
     protected virtual CurrencyBurst CreateBurst(CurrencyBurstData data, GameObject burstToSpawn)
