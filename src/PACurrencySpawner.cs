@@ -30,21 +30,21 @@ public class PACurrencySpawner : CurrencySpawner {
     /// Splits an amount into particles: below 10 it is one particle per unit, otherwise 10, 20 or
     /// 30 particles share it, e.g. 300 gives 10 of 30 each.
     /// </summary>
-    public static CurrencyValueCount CoinCountForValue(int gemValue) {
+    public static CurrencyValueCount CoinCountForValue(int amount) {
         // Zero or a negative value gives a count of zero or less.
-        if (gemValue < 10) {
-            return new CurrencyValueCount(gemValue, 1);
-        } else if(gemValue <= 500) {
+        if (amount < 10) {
+            return new CurrencyValueCount(amount, 1);
+        } else if(amount <= 500) {
             int count = 10;
-            float countStep = (float)gemValue / count;
+            float countStep = (float)amount / count;
             return new CurrencyValueCount(count, countStep);
-        } else if(gemValue <= 1500) {
+        } else if(amount <= 1500) {
             int count = 20;
-            float countStep = (float)gemValue / count;
+            float countStep = (float)amount / count;
             return new CurrencyValueCount(count, countStep);
         } else {
             int count = 30;
-            float countStep = (float)gemValue / count;
+            float countStep = (float)amount / count;
             return new CurrencyValueCount(count, countStep);
         }
     }
