@@ -86,20 +86,20 @@ public class CoinPanel : MonoBehaviour, ICurrencyCallback {
   /// Keeps three significant digits and then shortens. For example, 123456 becomes 123000 and then
   /// "123K", and 1234567 becomes 1230000 and then "1.23M".
   /// </summary>
-  static string FormatNumber(long num)
+  static string FormatNumber(long number)
   {
-     // For num 0 or less, Log10 is -Infinity or NaN. Math.Max returns 0 for -Infinity, giving x =
-     // 1.
-     long x = (long)
-      Math.Pow(10, (int)Math.Max(0, Math.Log10(num) - 2));
-     num = num / x * x; 
-     if(num >= 1000000000)
-             return (num / 1000000000D).ToString("0.##") + "B";
-     if(num >= 1000000)
-             return (num / 1000000D).ToString("0.##") + "M";
-     if(num >= 1000)
-             return (num / 1000D).ToString("0.##") + "K";
-     return num.ToString("#,0");
+     // For number 0 or less, Log10 is -Infinity or NaN. Math.Max returns 0 for -Infinity, giving
+     // roundingUnit = 1.
+     long roundingUnit = (long)
+      Math.Pow(10, (int)Math.Max(0, Math.Log10(number) - 2));
+     number = number / roundingUnit * roundingUnit; 
+     if(number >= 1000000000)
+             return (number / 1000000000D).ToString("0.##") + "B";
+     if(number >= 1000000)
+             return (number / 1000000D).ToString("0.##") + "M";
+     if(number >= 1000)
+             return (number / 1000D).ToString("0.##") + "K";
+     return number.ToString("#,0");
   }
 
   public void EnableBuyButton (bool enabled)
