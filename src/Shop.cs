@@ -15,17 +15,17 @@ public class Shop : MonoBehaviour {
 	private void ChangeLanguage()
 	{
 		// coin CP
-		string gerCoin = Grid.languageController.GetText("shop_header_coins");
-		if (gerCoin != null)
+		string coinsText = Grid.languageController.GetText("shop_header_coins");
+		if (coinsText != null)
 		{
-			coinsTab.text = gerCoin;
+			coinsTab.text = coinsText;
 		}
 		
 		// power ups
-		string ger = Grid.languageController.GetText("shop_powerups");
-		if (ger != null)
+		string powerupsText = Grid.languageController.GetText("shop_powerups");
+		if (powerupsText != null)
 		{
-			powerUpsTab.text = ger;
+			powerUpsTab.text = powerupsText;
 		}
 	}
 
