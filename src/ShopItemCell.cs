@@ -42,7 +42,7 @@ public class ShopItemCell : MonoBehaviour {
 	}
 
 	private void ChangeLanguage(){
-		string nameCaturity = nameText.text.ToString().ToUpper();
+		string upperName = nameText.text.ToString().ToUpper();
 		if (nameText.text.ToString().ToUpperInvariant() == "HANDFUL OF COINS")
 		{
 			string hc = Grid.languageController.GetText("shop_coins_handful");

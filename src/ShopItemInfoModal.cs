@@ -22,11 +22,11 @@ public class ShopItemInfoModal : BaseModal {
 
 	private void ChangeLanguage() { 
 		if(itemName != null){
-			string nameCaturity = itemName.text.ToString().ToUpperInvariant();
-			if (itemName.text.ToString().ToUpperInvariant() == nameCaturity.ToUpperInvariant())
+			string upperName = itemName.text.ToString().ToUpperInvariant();
+			if (itemName.text.ToString().ToUpperInvariant() == upperName.ToUpperInvariant())
 			{
 				
-				switch(nameCaturity){
+				switch(upperName){
 
                 //UFO CATCHER POWERUPS
                 case "INSTA-PRIZE":
