@@ -30,80 +30,63 @@ public class ShopItemInfoModal : BaseModal {
 
                 //UFO CATCHER POWERUPS
                 case "INSTA-PRIZE":
-						string one = Grid.languageController.GetText ("uc_powerup_instaprize");
-						itemName.text = one;
+						itemName.text = Grid.languageController.GetText ("uc_powerup_instaprize");
 					break;
 				case "MAGNET":
-						string two = Grid.languageController.GetText ("uc_powerup_magnet");
-						itemName.text = two;
+						itemName.text = Grid.languageController.GetText ("uc_powerup_magnet");
 					break;
 				case "BOMB":
-						string three = Grid.languageController.GetText ("uc_powerup_bomb");
-						itemName.text = three;
+						itemName.text = Grid.languageController.GetText ("uc_powerup_bomb");
 					break;
 
                 //Coin Pusher Powerups
 				case "COIN WALL":
-						string four = Grid.languageController.GetText ("cp_powerup_coin wall");
-						itemName.text = four;
+						itemName.text = Grid.languageController.GetText ("cp_powerup_coin wall");
 					break;
 				case "BONUS":
-						string five = Grid.languageController.GetText ("cp_powerup_bonus");
-						itemName.text = five;
+						itemName.text = Grid.languageController.GetText ("cp_powerup_bonus");
 					break;
 				case "SHAKE":
-						string six = Grid.languageController.GetText ("cp_powerup_shake");
-						itemName.text = six;
+						itemName.text = Grid.languageController.GetText ("cp_powerup_shake");
 					break;
 				case "GIANT COIN":
-						string seven = Grid.languageController.GetText ("cp_powerup_giant_coin");
-						itemName.text = seven;
+						itemName.text = Grid.languageController.GetText ("cp_powerup_giant_coin");
 					break;
 
                 //Alien Whacker Powerups
 				case "MIGHTY MALLET":
-						string eight = Grid.languageController.GetText ("aw_powerup_mighty_mallet");
-						itemName.text = eight;
+						itemName.text = Grid.languageController.GetText ("aw_powerup_mighty_mallet");
 					break;
 				case "LUCKY WHACKER":
-						string nine = Grid.languageController.GetText ("aw_powerup_lucky_whacker");
-						itemName.text = nine;
+						itemName.text = Grid.languageController.GetText ("aw_powerup_lucky_whacker");
 					break;
 				case "ZERO GRAVITY":
-						string ten = Grid.languageController.GetText ("aw_powerup_zero_gravity");
-						itemName.text = ten;
+						itemName.text = Grid.languageController.GetText ("aw_powerup_zero_gravity");
 					break;
 
                 //Hoop Hero Powerups
 				case "TIME BALL":
-						string eleven = Grid.languageController.GetText ("hh_powerup_time_ball");
-						itemName.text = eleven;
+						itemName.text = Grid.languageController.GetText ("hh_powerup_time_ball");
 					break;
 				case "DOUBLE SCORE":
-						string twelve = Grid.languageController.GetText ("hh_powerup_double_score");
-						itemName.text = twelve;
+						itemName.text = Grid.languageController.GetText ("hh_powerup_double_score");
 					break;
 				case "BIG HOOP":
-						string thirteen = Grid.languageController.GetText ("hh_powerup_big_hoop");
-						itemName.text = thirteen;
+						itemName.text = Grid.languageController.GetText ("hh_powerup_big_hoop");
 					break;
 
                 //Shop Coin Selection
 				case "HANDFUL OF COINS":
-						string hc = Grid.languageController.GetText ("shop_coins_handful");
-						itemName.text = hc;
+						itemName.text = Grid.languageController.GetText ("shop_coins_handful");
 					break;
 				case "PURSE OF COINS":
-						string pc = Grid.languageController.GetText ("shop_coins_purse");
-						itemName.text = pc;
+						itemName.text = Grid.languageController.GetText ("shop_coins_purse");
 					break;
 				case "BAG OF COINS":
-						string bc = Grid.languageController.GetText ("shop_coins_bag");
-						itemName.text = bc;
+						itemName.text = Grid.languageController.GetText ("shop_coins_bag");
 					break;
 				case "BOX OF COINS":
-						string boc = Grid.languageController.GetText ("shop_coins_box");
-						itemName.text = boc;
+						itemName.text = Grid.languageController.GetText ("shop_coins_box");
 					break;
 				}
 			}	
