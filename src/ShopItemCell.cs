@@ -45,23 +45,19 @@ public class ShopItemCell : MonoBehaviour {
 		string upperName = nameText.text.ToString().ToUpper();
 		if (nameText.text.ToString().ToUpperInvariant() == "HANDFUL OF COINS")
 		{
-			string hc = Grid.languageController.GetText("shop_coins_handful");
-			nameText.text = hc;
+			nameText.text = Grid.languageController.GetText("shop_coins_handful");
 		}
 		else if (nameText.text.ToString().ToUpperInvariant() == "BAG OF COINS")
 		{
-			string hc = Grid.languageController.GetText("shop_coins_bag");
-			nameText.text = hc;
+			nameText.text = Grid.languageController.GetText("shop_coins_bag");
 		}
 		else if (nameText.text.ToString().ToUpperInvariant() == "BOX OF COINS")
 		{
-			string hc = Grid.languageController.GetText("shop_coins_box");
-			nameText.text = hc;
+			nameText.text = Grid.languageController.GetText("shop_coins_box");
 		}
 		else if (nameText.text.ToString().ToUpperInvariant() == "PURSE OF COINS")
 		{
-			string hc = Grid.languageController.GetText("shop_coins_purse");
-			nameText.text = hc;
+			nameText.text = Grid.languageController.GetText("shop_coins_purse");
 		}
 	}
 
