@@ -52,21 +52,17 @@ public class PowerupShopItemInfoModal : ShopItemInfoModal {
 			// as is.
 			switch (gameName.text) {
 			case "Coin Pusher":
-				string course = Grid.languageController.GetText ("cp_name");
-				gameName.text = course;
+				gameName.text = Grid.languageController.GetText ("cp_name");
 				break;
 
 			case "UFO Catcher":
-				string level = Grid.languageController.GetText ("uc_name");
-				gameName.text = level;
+				gameName.text = Grid.languageController.GetText ("uc_name");
 				break;
 			case "Alien Whacker":
-				string level1 = Grid.languageController.GetText ("aw_name");
-				gameName.text = level1;
+				gameName.text = Grid.languageController.GetText ("aw_name");
 				break;
 			case "Hoop Hero":
-				string level2 = Grid.languageController.GetText ("hh_name");
-				gameName.text = level2;
+				gameName.text = Grid.languageController.GetText ("hh_name");
 				break;
 			}
 		}
@@ -82,60 +78,47 @@ public class PowerupShopItemInfoModal : ShopItemInfoModal {
 		switch (sItemName) {
 			//UFO Catcher powerups
 			case "INSTA-PRIZE":
-				string itemUC = Grid.languageController.GetText ("uc_powerup_desc_instaprize");
-				itemDescription.text = itemUC;
+				itemDescription.text = Grid.languageController.GetText ("uc_powerup_desc_instaprize");
 				break;
 			case "MAGNET":
-				string itemMagnet = Grid.languageController.GetText ("uc_powerup_desc_magnet");
-				itemDescription.text = itemMagnet;
+				itemDescription.text = Grid.languageController.GetText ("uc_powerup_desc_magnet");
 				break;
 			case "BOMB":
-				string itemBomb = Grid.languageController.GetText ("uc_powerup_desc_bomb");
-				itemDescription.text = itemBomb;
+				itemDescription.text = Grid.languageController.GetText ("uc_powerup_desc_bomb");
 				break;
 
 			//Coin Pusher Powerups
 			case "COIN WALL":
-				string itemCp1 = Grid.languageController.GetText ("cp_powerup_desc_coin_wall");
-				itemDescription.text = itemCp1;
+				itemDescription.text = Grid.languageController.GetText ("cp_powerup_desc_coin_wall");
 				break;
 			case "BONUS":
-				string itemCp2 = Grid.languageController.GetText ("cp_powerup_desc_bonus");
-				itemDescription.text = itemCp2;
+				itemDescription.text = Grid.languageController.GetText ("cp_powerup_desc_bonus");
 				break;
 			case "SHAKE":
-				string itemCp3 = Grid.languageController.GetText ("cp_powerup_desc_shake");
-				itemDescription.text = itemCp3;
+				itemDescription.text = Grid.languageController.GetText ("cp_powerup_desc_shake");
 				break;
 			case "GIANT COIN":
-				string itemCp4 = Grid.languageController.GetText ("cp_powerup_desc_giant_coin");
-				itemDescription.text = itemCp4;
+				itemDescription.text = Grid.languageController.GetText ("cp_powerup_desc_giant_coin");
 				break;
 			//Aliean Whacker powerups
 			case "MIGHTY MALLET":
-				string itemAw = Grid.languageController.GetText ("aw_powerup_desc_mighty_mallet");
-				itemDescription.text = itemAw;
+				itemDescription.text = Grid.languageController.GetText ("aw_powerup_desc_mighty_mallet");
 				break;
 			case "LUCKY WHACKER":
-				string itemLw = Grid.languageController.GetText ("aw_powerup_desc_lucky_whacker");
-				itemDescription.text = itemLw;
+				itemDescription.text = Grid.languageController.GetText ("aw_powerup_desc_lucky_whacker");
 				break;
 			case "ZERO GRAVITY":
-				string itemZg = Grid.languageController.GetText ("aw_powerup_desc_zero_gravity");
-				itemDescription.text = itemZg;
+				itemDescription.text = Grid.languageController.GetText ("aw_powerup_desc_zero_gravity");
 				break;
 			//Hoopl Hero Powerups
 			case "TIME BALL":
-				string itemTb = Grid.languageController.GetText ("hh_powerup_desc_time_ball");
-				itemDescription.text = itemTb;
+				itemDescription.text = Grid.languageController.GetText ("hh_powerup_desc_time_ball");
 				break;
 			case "DOUBLE SCORE":
-				string itemDs = Grid.languageController.GetText ("hh_powerup_desc_double_score");
-				itemDescription.text = itemDs;
+				itemDescription.text = Grid.languageController.GetText ("hh_powerup_desc_double_score");
 				break;
 			case "BIG HOOP":
-				string itemBh = Grid.languageController.GetText ("hh_powerup_desc_big_hoop");
-				itemDescription.text = itemBh;
+				itemDescription.text = Grid.languageController.GetText ("hh_powerup_desc_big_hoop");
 				break;
 		}
 	}
