@@ -64,83 +64,65 @@ public class ShopSingleItemCellView : EnhancedScrollerCellView {
 				switch(itemNameText){
 				
 					case "INSTA-PRIZE":
-						string instaprize = Grid.languageController.GetText("uc_powerup_instaprize");
-						itemName.text = instaprize;
+						itemName.text = Grid.languageController.GetText("uc_powerup_instaprize");
 						break;
 					case "MAGNET":
-						string magnet = Grid.languageController.GetText("uc_powerup_magnet");
-						itemName.text = magnet;
+						itemName.text = Grid.languageController.GetText("uc_powerup_magnet");
 						break;
 					case "BOMB":
-						string bomb = Grid.languageController.GetText("uc_powerup_bomb");
-						itemName.text = bomb;
+						itemName.text = Grid.languageController.GetText("uc_powerup_bomb");
 						break;
 					
 					//coin
 					case "COIN WALL":
-						string coinWall = Grid.languageController.GetText("cp_powerup_coin wall");
-						itemName.text = coinWall;
+						itemName.text = Grid.languageController.GetText("cp_powerup_coin wall");
 					break;
 					case "BONUS":
-						string bonus = Grid.languageController.GetText("cp_powerup_bonus");
-						itemName.text = bonus;
+						itemName.text = Grid.languageController.GetText("cp_powerup_bonus");
 					break;
 
 					case "SHAKE":
-						string shake = Grid.languageController.GetText("cp_powerup_shake");
-						itemName.text = shake;
+						itemName.text = Grid.languageController.GetText("cp_powerup_shake");
 						break;
 					case "GIANT COIN":
-						string giantCoin = Grid.languageController.GetText("cp_powerup_giant_coin");
-						itemName.text = giantCoin;
+						itemName.text = Grid.languageController.GetText("cp_powerup_giant_coin");
 					break;
 					
 					//all star
 					case "MIGHTY MALLET":
-						string mightyMallet = Grid.languageController.GetText("aw_powerup_mighty_mallet");
-						itemName.text = mightyMallet;
+						itemName.text = Grid.languageController.GetText("aw_powerup_mighty_mallet");
 					break;
 					case "LUCKY WHACKER":
-						string luckyWhacker = Grid.languageController.GetText("aw_powerup_lucky_whacker");
-						itemName.text = luckyWhacker;
+						itemName.text = Grid.languageController.GetText("aw_powerup_lucky_whacker");
 					break;
 					case "ZERO GRAVITY":
-						string zeroGravity = Grid.languageController.GetText("aw_powerup_zero_gravity");
-						itemName.text = zeroGravity;
+						itemName.text = Grid.languageController.GetText("aw_powerup_zero_gravity");
 					break;
 					//hoop
 					case "TIME BALL":
-						string timeBall = Grid.languageController.GetText("hh_powerup_time_ball");
-						itemName.text = timeBall;
+						itemName.text = Grid.languageController.GetText("hh_powerup_time_ball");
 					break;
 					case "DOUBLE SCORE":
-						string doubleScore = Grid.languageController.GetText("hh_powerup_double_score");
-						itemName.text = doubleScore;
+						itemName.text = Grid.languageController.GetText("hh_powerup_double_score");
 					break;
 					case "BIG HOOP":
-						string bigHoop = Grid.languageController.GetText("hh_powerup_big_hoop");
-						itemName.text = bigHoop;
+						itemName.text = Grid.languageController.GetText("hh_powerup_big_hoop");
 					break;						
 					// Only the verb is localized here; the name after it is appended unchanged.
 					case "LIKE ZALRORA MOBILE":
-						string like = Grid.languageController.GetText("like");
-						itemName.text = like + " Zalrora Mobile";
+						itemName.text = Grid.languageController.GetText("like") + " Zalrora Mobile";
 					break;
 					case "LIKE LANRETOR":
-						string like2 = Grid.languageController.GetText("like");
-						itemName.text = like2 + " Lanretor";
+						itemName.text = Grid.languageController.GetText("like") + " Lanretor";
 					break;
 					case "FOLLOW ZALRORA MOBILE":
-						string follow = Grid.languageController.GetText("follow");
-						itemName.text = follow + " Zalrora Mobile";
+						itemName.text = Grid.languageController.GetText("follow") + " Zalrora Mobile";
 					break;
 					case "FOLLOW LANRETOR":
-						string follow2 = Grid.languageController.GetText("follow");
-						itemName.text = follow2 + " Lanretor";
+						itemName.text = Grid.languageController.GetText("follow") + " Lanretor";
 					break;
 					case "WATCH A VIDEO":
-						string watch = Grid.languageController.GetText("modal_watch_a_video");
-						itemName.text = watch;
+						itemName.text = Grid.languageController.GetText("modal_watch_a_video");
 					break;
 							
 				}
