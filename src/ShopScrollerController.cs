@@ -119,9 +119,9 @@ public class ShopScrollerController : MonoBehaviour, IEnhancedScrollerDelegate {
 						memberPromoCell.SetData(shopRow);
 						return memberPromoCell;
 					case SingleRowType.Powerup:
-						PowerupCellView cell2 = scroller.GetCellView(shopPowerupCellViewPrefab) as PowerupCellView;
-						cell2.SetData(shopRow);
-						return cell2;
+						PowerupCellView powerupCell = scroller.GetCellView(shopPowerupCellViewPrefab) as PowerupCellView;
+						powerupCell.SetData(shopRow);
+						return powerupCell;
 						default:
 							return null;
 				}
