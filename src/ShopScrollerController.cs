@@ -92,8 +92,7 @@ public class ShopScrollerController : MonoBehaviour, IEnhancedScrollerDelegate {
 				 // The header named exactly "Special Bundle" gets its own prefab, and that cell is
 				 // returned without SetData.
 				 if(((HeaderShopRow) _data[dataIndex]).headerName == "Special Bundle") {
-					SpecialPromoHeaderCellView specialPromoCellView = scroller.GetCellView(specialPromoHeaderPrefab) as SpecialPromoHeaderCellView;
-					return specialPromoCellView;
+					return scroller.GetCellView(specialPromoHeaderPrefab) as SpecialPromoHeaderCellView;
 				}
 				else {
 					ShopHeaderCellView cellView = scroller.GetCellView(shopHeaderCellViewPrefab) as ShopHeaderCellView;
