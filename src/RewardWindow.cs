@@ -130,22 +130,22 @@ public class RewardWindow : MonoBehaviour
         this.lastDialog.transform.SetParent(this.transform);
 
 
-        RectTransform coinRect = (RectTransform)this.lastDialog.transform;
-        coinRect.localScale = Vector3.one;
+        RectTransform dialogRect = (RectTransform)this.lastDialog.transform;
+        dialogRect.localScale = Vector3.one;
 
-        coinRect.offsetMax = Vector2.zero;
-        coinRect.offsetMin = Vector2.zero;
+        dialogRect.offsetMax = Vector2.zero;
+        dialogRect.offsetMin = Vector2.zero;
 
         // Each dialog's finish advances the chain. The last finish calls completionCallback
         // instead of showing another dialog.
         lastDialog.didFinish += DidPress;
         lastDialog.didClaim += DidClaim;
 
-        Vector2 anchoredPoint = coinRect.anchoredPosition;
-        coinRect.anchoredPosition3D = new Vector3(anchoredPoint.x, anchoredPoint.y, 0);
-        coinRect.localRotation = Quaternion.identity;
+        Vector2 anchoredPoint = dialogRect.anchoredPosition;
+        dialogRect.anchoredPosition3D = new Vector3(anchoredPoint.x, anchoredPoint.y, 0);
+        dialogRect.localRotation = Quaternion.identity;
 
-        coinRect.localScale = Vector3.one;
+        dialogRect.localScale = Vector3.one;
 
         // Chest dialogs close with the open animation instead of the plain hide.
         lastDialog.isChest = data.type == CollectType.Chest;
