@@ -92,11 +92,11 @@ public class PurchasePowerupFailedModal : BaseModal
         particleRewarder.didCompleteAnim.RemoveListener(RewardFinished);
         particleRewarder.didCompleteAnim.AddListener(RewardFinished);
 
-        var gameSetting = Grid.rewardsManager.GetGameRewardDataForKey("coins");
+        var gameRewardData = Grid.rewardsManager.GetGameRewardDataForKey("coins");
 
         particleRewarder.SetStartingCoins(Grid.coinManager.Coins);
 
-        var rewardPair = new GameRewardDataPair(gameSetting, Grid.rewardsManager.watchAdReward);
+        var rewardPair = new GameRewardDataPair(gameRewardData, Grid.rewardsManager.watchAdReward);
         particleRewarder.SetReward(rewardPair);
 
         particleRewarder.TriggerReward();

@@ -55,11 +55,11 @@ public class PurchaseSuccessModal : RewardModal
     /// </summary>
     void ShowReward()
     {
-        var gameSetting = Grid.rewardsManager.GetGameRewardDataForKey(item.key);
-        if (gameSetting != null)
+        var gameRewardData = Grid.rewardsManager.GetGameRewardDataForKey(item.key);
+        if (gameRewardData != null)
         {
             particleRewarder.SetStartingCoins(Grid.coinManager.Coins);
-            var rewardPair = new GameRewardDataPair(gameSetting, item.qty);
+            var rewardPair = new GameRewardDataPair(gameRewardData, item.qty);
             particleRewarder.SetReward(rewardPair);
 
             particleRewarder.TriggerReward();
