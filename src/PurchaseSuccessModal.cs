@@ -40,8 +40,7 @@ public class PurchaseSuccessModal : RewardModal
         item = shopItem;
         itemSprite.sprite = shopItem.itemSprite;
         itemSprite.SetNativeSize();
-        var strHolder = "You now have a\n" + shopItem.itemName;
-        itemDescription.text = strHolder;
+        itemDescription.text = "You now have a\n" + shopItem.itemName;
     }
 
     public void Confirm()
