@@ -72,9 +72,9 @@ public class RewardHandler : MonoBehaviour
         rewardModal.Show();
     }
 
-    public void SetModal(RewardModal tempHolder)
+    public void SetModal(RewardModal modal)
     {
-        rewardModal = tempHolder;
+        rewardModal = modal;
         rewardModal.OnHideRewardModal += ShowRewards;
     }
 
