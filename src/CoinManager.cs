@@ -87,8 +87,7 @@ public class CoinManager : BaseManager
 			DateTime currentTime = DateTime.Now;
 
 			//Get difference in last save time to see when the last time we were in game
-			TimeSpan ts = currentTime.Subtract(lastTime);
-			float passedTime = (float)ts.TotalSeconds;
+			float passedTime = (float)currentTime.Subtract(lastTime).TotalSeconds;
 
 			float lastCoinRestockTimer = SingletonBehaviour<AccountManager>.Instance.SaveData.CoinRestockTimer;
 			// The timer progress saved at exit is added so a partly run cycle still counts. E.g.
