@@ -19,8 +19,7 @@ public class CellItem : MonoBehaviour {
         IsEarned(true);
         // Scale starts at zero so the Show animation can grow the overlay in.
         obtainedRoot.transform.localScale = Vector3.zero;
-        Animator anim = GetComponent<Animator>();
-        anim.SetTrigger("Show");
+        GetComponent<Animator>().SetTrigger("Show");
     }
 
 }
