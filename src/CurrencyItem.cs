@@ -80,8 +80,7 @@ public class CurrencyItem : MonoBehaviour
             // The ease offset is added on top of the lerp, so a curve that does not end at 0
             // leaves the particle displaced from the end point.
             rectTransform.anchoredPosition3D += awayEaseCurve.Evaluate(progress) * awayEaseVector;
-            float animCurveValue = awayAnimCurve.Evaluate(progress);
-            animator.SetFloat("Blend", animCurveValue);
+            animator.SetFloat("Blend", awayAnimCurve.Evaluate(progress));
 
             yield return null;
         }
@@ -98,8 +97,7 @@ public class CurrencyItem : MonoBehaviour
             // The ease uses the outward direction, so a curve that rises and falls makes the path
             // bow outward before it lands.
             rectTransform.anchoredPosition3D += towardEaseCurve.Evaluate(progress) * towardEaseVector;
-            float animCurveValue = towardAnimCurve.Evaluate(progress);
-            animator.SetFloat("Blend", animCurveValue);
+            animator.SetFloat("Blend", towardAnimCurve.Evaluate(progress));
 
             yield return null;
         }
