@@ -81,9 +81,7 @@ public class DailyRewardModal : BaseModal
         int rowIndex = 0;
         int cellIndex = 0;
 
-        List<DailyRewardData> list = Grid.dailyRewardManager.dailyListData.dailyList;
-
-        foreach (DailyRewardData reward in list)
+        foreach (DailyRewardData reward in Grid.dailyRewardManager.dailyListData.dailyList)
         {
             GameObject prefab = rewardPrefabs.PrefabForCellType(reward.cellType);
 
@@ -112,9 +110,7 @@ public class DailyRewardModal : BaseModal
     {
         day = Mathf.Max(1, day);
 
-        CellItem cell = cells[day - 1];
-
-        cell.EarnItem();
+        cells[day - 1].EarnItem();
     }
 
     #region BaseModal
