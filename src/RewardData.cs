@@ -32,8 +32,7 @@ public class RewardData
   {
     if (rewardTable.ContainsKey(rewardKey))
     {
-      GameRewardDataPair data = rewardTable[rewardKey];
-      return data.amount;
+      return rewardTable[rewardKey].amount;
     }
 
     return 0;
@@ -49,12 +48,10 @@ public class RewardData
     
     if (rewardTable.ContainsKey(gameReward.key))
     {
-      GameRewardDataPair data = rewardTable[gameReward.key];
-      data.amount += amount;
+      rewardTable[gameReward.key].amount += amount;
     } else
     {
-      GameRewardDataPair data = new GameRewardDataPair(gameReward, amount);
-      rewardTable[gameReward.key] = data;
+      rewardTable[gameReward.key] = new GameRewardDataPair(gameReward, amount);
     }
   }
 }
