@@ -59,9 +59,8 @@ public class NoPowerupsWarningModal : BaseModal
         string hhTimeBall = Grid.languageController.GetText("hh_powerup_time_ball");
         string hhBigHoop = Grid.languageController.GetText("hh_powerup_big_hoop");
 
-        string ohNo = Grid.languageController.GetText("modal_no_powerup_title");
         // Unlike the other lookups this is assigned unchecked, so a missing key clears the title.
-        ohNoText.text = ohNo;
+        ohNoText.text = Grid.languageController.GetText("modal_no_powerup_title");
         string tempDescription = Grid.languageController.GetText("modal_no_powerup_description");
 
         // This switch overwrites rewardNameHolder with the localized text, so a second call
