@@ -61,7 +61,7 @@ public class NoPowerupsWarningModal : BaseModal
 
         // Unlike the other lookups this is assigned unchecked, so a missing key clears the title.
         ohNoText.text = Grid.languageController.GetText("modal_no_powerup_title");
-        string tempDescription = Grid.languageController.GetText("modal_no_powerup_description");
+        string descriptionFormat = Grid.languageController.GetText("modal_no_powerup_description");
 
         // This switch overwrites rewardNameHolder with the localized text, so a second call
         // without SetPowerup finds no matching case.
@@ -114,8 +114,8 @@ public class NoPowerupsWarningModal : BaseModal
 
         // string.Format puts the name at {0}; with no null check on rewardNameHolder it becomes an
         // empty string.
-        if (tempDescription != null)
-            _description = string.Format(tempDescription, rewardNameHolder);
+        if (descriptionFormat != null)
+            _description = string.Format(descriptionFormat, rewardNameHolder);
     }
     public PowerupRewardData GetPowerupHolder(){
         return pUpholder;
