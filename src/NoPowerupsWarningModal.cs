@@ -59,10 +59,9 @@ public class NoPowerupsWarningModal : BaseModal
         string hhTimeBall = Grid.languageController.GetText("hh_powerup_time_ball");
         string hhBigHoop = Grid.languageController.GetText("hh_powerup_big_hoop");
 
-        string ohNo = Grid.languageController.GetText("modal_no_powerup_title");
         // Unlike the other lookups this is assigned unchecked, so a missing key clears the title.
-        ohNoText.text = ohNo;
-        string tempDescription = Grid.languageController.GetText("modal_no_powerup_description");
+        ohNoText.text = Grid.languageController.GetText("modal_no_powerup_title");
+        string descriptionFormat = Grid.languageController.GetText("modal_no_powerup_description");
 
         // This switch overwrites rewardNameHolder with the localized text, so a second call
         // without SetPowerup finds no matching case.
@@ -115,8 +114,8 @@ public class NoPowerupsWarningModal : BaseModal
 
         // string.Format puts the name at {0}; with no null check on rewardNameHolder it becomes an
         // empty string.
-        if (tempDescription != null)
-            _description = string.Format(tempDescription, rewardNameHolder);
+        if (descriptionFormat != null)
+            _description = string.Format(descriptionFormat, rewardNameHolder);
     }
     public PowerupRewardData GetPowerupHolder(){
         return pUpholder;

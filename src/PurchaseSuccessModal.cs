@@ -40,8 +40,7 @@ public class PurchaseSuccessModal : RewardModal
         item = shopItem;
         itemSprite.sprite = shopItem.itemSprite;
         itemSprite.SetNativeSize();
-        var strHolder = "You now have a\n" + shopItem.itemName;
-        itemDescription.text = strHolder;
+        itemDescription.text = "You now have a\n" + shopItem.itemName;
     }
 
     public void Confirm()
@@ -55,11 +54,11 @@ public class PurchaseSuccessModal : RewardModal
     /// </summary>
     void ShowReward()
     {
-        var gameSetting = Grid.rewardsManager.GetGameRewardDataForKey(item.key);
-        if (gameSetting != null)
+        var gameRewardData = Grid.rewardsManager.GetGameRewardDataForKey(item.key);
+        if (gameRewardData != null)
         {
             particleRewarder.SetStartingCoins(Grid.coinManager.Coins);
-            var rewardPair = new GameRewardDataPair(gameSetting, item.qty);
+            var rewardPair = new GameRewardDataPair(gameRewardData, item.qty);
             particleRewarder.SetReward(rewardPair);
 
             particleRewarder.TriggerReward();

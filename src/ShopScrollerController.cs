@@ -92,8 +92,7 @@ public class ShopScrollerController : MonoBehaviour, IEnhancedScrollerDelegate {
 				 // The header named exactly "Special Bundle" gets its own prefab, and that cell is
 				 // returned without SetData.
 				 if(((HeaderShopRow) _data[dataIndex]).headerName == "Special Bundle") {
-					SpecialPromoHeaderCellView specialPromoCellView = scroller.GetCellView(specialPromoHeaderPrefab) as SpecialPromoHeaderCellView;
-					return specialPromoCellView;
+					return scroller.GetCellView(specialPromoHeaderPrefab) as SpecialPromoHeaderCellView;
 				}
 				else {
 					ShopHeaderCellView cellView = scroller.GetCellView(shopHeaderCellViewPrefab) as ShopHeaderCellView;
@@ -119,9 +118,9 @@ public class ShopScrollerController : MonoBehaviour, IEnhancedScrollerDelegate {
 						memberPromoCell.SetData(shopRow);
 						return memberPromoCell;
 					case SingleRowType.Powerup:
-						PowerupCellView cell2 = scroller.GetCellView(shopPowerupCellViewPrefab) as PowerupCellView;
-						cell2.SetData(shopRow);
-						return cell2;
+						PowerupCellView powerupCell = scroller.GetCellView(shopPowerupCellViewPrefab) as PowerupCellView;
+						powerupCell.SetData(shopRow);
+						return powerupCell;
 						default:
 							return null;
 				}
